@@ -1,0 +1,8 @@
+namespace Telretor.Application.Entities
+{
+
+/// <summary>
+/// Empty subclass; generators create pooled items by this exact type.
+/// </summary>
+public class Content6_1 : Content { }
+}

@@ -1,0 +1,8 @@
+namespace Telretor.Application.Entities
+{
+
+/// <summary>
+/// Empty subclass; generators create pooled items by this exact type.
+/// </summary>
+public class ContentTutorial2 : Content { }
+}

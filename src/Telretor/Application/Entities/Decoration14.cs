@@ -1,0 +1,6 @@
+namespace Telretor.Application.Entities {
+/// <summary>
+/// Empty subclass; generators create pooled items by this exact type.
+/// </summary>
+public class Decoration14 : Decoration { }
+}
