@@ -1,0 +1,22 @@
+// Stand-in for the Unity engine: AudioSource, a player of one clip. It keeps its state (clip,
+// volume, loop, playing or paused) and makes no sound.
+namespace UnityEngine
+{
+    public class AudioSource : Behaviour
+    {
+        private bool playing;
+        private bool paused;
+
+        public AudioClip clip;
+        public float volume = 1f;
+        public bool loop;
+        public bool mute;
+
+        public bool isPlaying => playing && !paused;
+
+        public void Play() { playing = true; paused = false; }
+        public void Stop() { playing = false; paused = false; }
+        public void Pause() { paused = true; }
+        public void UnPause() { paused = false; }
+    }
+}
