@@ -5,6 +5,11 @@ namespace TMPro
 {
     public class TMP_Text : Graphic
     {
-        public string text;
+        public string text = "";
+        public float fontSize = 36f;
+        public float characterSpacing;
+        public float wordSpacing;
+
+        public void SetText(string sourceText) { text = sourceText; }
     }
 }

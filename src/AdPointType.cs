@@ -1,0 +1,27 @@
+public enum AdPointType
+{
+    FlyBoxStart,
+    FlyBoxEnd,
+    FreeCarLevelUpStart,
+    FreeCarLevelUpEnd,
+    LoseStart,
+    LoseEnd,
+    LotteryStart,
+    LotteryEnd,
+    MissionStart,
+    MissionEnd,
+    OfflineStart,
+    OfflineEnd,
+    EarnCoinSpeedStart,
+    EarnCoinSpeedEnd,
+    RebornStart,
+    RebornEnd,
+    SettingStart,
+    SettingEnd,
+    ShopStart,
+    ShopEnd,
+    SignInStart,
+    SignInEnd,
+    WinStart,
+    WinEnd
+}

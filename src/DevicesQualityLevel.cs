@@ -1,0 +1,8 @@
+/// <summary>
+/// (int) indexes ApplicationSettings.farClipPlaneArr.
+/// </summary>
+public enum DevicesQualityLevel
+{
+    UnKnow,
+    High
+}

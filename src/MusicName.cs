@@ -1,0 +1,5 @@
+public enum MusicName
+{
+    BGM1,
+    BGM2
+}

@@ -1,0 +1,6 @@
+public enum TalkType
+{
+    Pass,
+    BeAttack,
+    Attack
+}

@@ -1,0 +1,8 @@
+// Stand-in for the Unity engine: Light. It keeps its colour; nothing is lit.
+namespace UnityEngine
+{
+    public class Light : Behaviour
+    {
+        public Color color = Color.white;
+    }
+}

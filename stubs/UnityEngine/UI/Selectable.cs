@@ -1,0 +1,31 @@
+// Stand-in for the Unity engine's UI: Selectable and the controls built on it (Button, Toggle,
+// Slider). They keep their state; the host's taps call the game's handlers directly.
+namespace UnityEngine.UI
+{
+    public class Selectable : MonoBehaviour
+    {
+        public bool interactable = true;
+    }
+
+    public class Button : Selectable { }
+
+    public class Toggle : Selectable
+    {
+        public bool isOn = true;
+    }
+
+    public class Slider : Selectable
+    {
+        private float current;
+
+        public float minValue;
+        public float maxValue = 1f;
+
+        /// <summary>Kept within minValue..maxValue.</summary>
+        public float value
+        {
+            get { return current; }
+            set { current = Mathf.Clamp(value, minValue, maxValue); }
+        }
+    }
+}
