@@ -48,7 +48,7 @@ public class BoxItem : MonoBehaviour
     {
         SeatPanel.Instance.OpenBox(seatIndex, transform, boxType);
         if(MonoSingletonBase<UIManager>.Instance.curUIPanelType == PanelType.MainPanel)
-            MonoSingletonBase<SceneParticleController>.Instance.PlayParticle("UI_Upgrade01", transform.position);
+            MonoSingletonBase<SceneParticleController>.Instance.PlayParticle("UI_Upgrade01", transform.position, 3);
     }
 
     public void OpenOnClick()

@@ -35,6 +35,14 @@ public static class EventManager
         }
     }
 
+    /// <summary>
+    /// Drops every handler; a scene's panels add theirs again when the scene starts.
+    /// </summary>
+    public static void Clear()
+    {
+        events.Clear();
+    }
+
     private static void Combine(string name, Delegate handler)
     {
         events.TryGetValue(name, out Delegate handlers);

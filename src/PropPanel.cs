@@ -4,7 +4,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
 using DG.Tweening;
-using Dreamteck.Splines.Primitives;
 using Newtonsoft.Json;
 using PathologicalGames;
 /// <summary>

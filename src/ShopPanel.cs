@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
 using PathologicalGames;
-using Dreamteck.Splines.Primitives;
 
 public class ShopPanel : BasePanel
 {
@@ -88,7 +87,7 @@ public class ShopPanel : BasePanel
 /// <summary>
 /// Unlock means the car can't be bought yet at the current max car.
 /// </summary>
-enum BuyType
+public enum BuyType
 {
     Coin,
     Jewel,

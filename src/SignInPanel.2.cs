@@ -107,7 +107,7 @@ public class SignInPanel : BasePanel
                 }
             } else
             {
-                itemList[i].SetState(SignState.NotReach);
+                itemList[i].SetState(SignState.CanNotGet);
             }
         }
         if (hasSign)

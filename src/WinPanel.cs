@@ -1,5 +1,4 @@
 using DG.Tweening;
-using Telretor.Application.Interfaces;
 using Telretor.Application.Managers;
 using TMPro;
 using UnityEngine;
@@ -453,7 +452,7 @@ public class WinPanel : BasePanel
         {
             DOTween.KillAll();
             Time.timeScale = 1f;
-            SceneManager.LoadScene("MainScene");
+            UnityEngine.SceneManagement.SceneManager.LoadScene("MainScene");
         });
         AudioManager.Instance.PlaySound(SoundName.GetAward);
     }

@@ -418,7 +418,7 @@ namespace Telretor
                 // with bundle "com.game.app" becomes "coins".
                 case "Available":
                     // Replace removes every occurrence of the prefix, not only a leading one.
-                    OnPurchaseAvailable(parts[1].Replace(Settings.GetApplicationBundle() + ".", ""), parts[2], parts[3]);
+                    OnPurchaseAvailable(parts[1].Replace(Platform.Settings.GetApplicationBundle() + ".", ""), parts[2], parts[3]);
                     break;
             }
         }
@@ -433,7 +433,7 @@ namespace Telretor
             switch (parts[0])
             {
                 case "Succeed":
-                    OnRestoreSucceed(parts[1].Replace(Settings.GetApplicationBundle() + ".", ""));
+                    OnRestoreSucceed(parts[1].Replace(Platform.Settings.GetApplicationBundle() + ".", ""));
                     break;
 
                 case "Failed":

@@ -56,7 +56,7 @@ namespace Telretor
         /// </summary>
         protected virtual void OnApplicationPaused(bool audio)
         {
-            if (Settings.hideElementsInHierarchy)
+            if (Platform.Settings.hideElementsInHierarchy)
             {
                 foreach (Node element in GetElements())
                 {
@@ -64,7 +64,7 @@ namespace Telretor
                 }
 
                 // parent is used here only when groups are hidden, so it must be set by then.
-                if (Settings.hideElementsInGroups)
+                if (Platform.Settings.hideElementsInGroups)
                 {
                     parent.ShowInHierarchy();
                 }
@@ -73,14 +73,14 @@ namespace Telretor
 
         protected virtual void OnApplicationResumed()
         {
-            if (Settings.hideElementsInHierarchy)
+            if (Platform.Settings.hideElementsInHierarchy)
             {
                 foreach (Node element in GetElements())
                 {
                     element.HideInHierarchy();
                 }
 
-                if (Settings.hideElementsInGroups)
+                if (Platform.Settings.hideElementsInGroups)
                 {
                     parent.HideInHierarchy();
                 }

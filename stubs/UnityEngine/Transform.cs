@@ -150,7 +150,18 @@ namespace UnityEngine
         public Vector3 lossyScale =>
             parentTransform == null ? localScl : Vector3.Scale(parentTransform.lossyScale, localScl);
 
-        public Vector3 forward => rotation * Vector3.forward;
+        /// <summary>Set: turns the object to look along the direction, its up kept towards world up.</summary>
+        public Vector3 forward
+        {
+            get { return rotation * Vector3.forward; }
+            set
+            {
+                Vector3 d = value.normalized;
+                float yaw = Mathf.Atan2(d.x, d.z) * Mathf.Rad2Deg;
+                float pitch = -Mathf.Atan2(d.y, (float)System.Math.Sqrt(d.x * d.x + d.z * d.z)) * Mathf.Rad2Deg;
+                rotation = Quaternion.Euler(pitch, yaw, 0f);
+            }
+        }
         public Vector3 right => rotation * Vector3.right;
         public Vector3 up => rotation * Vector3.up;
 

@@ -30,7 +30,7 @@ namespace Telretor.Platform
             }
 
             Input.multiTouchEnabled = false;
-            Application.targetFrameRate = 60;
+            UnityEngine.Application.targetFrameRate = 60;
 
             Subscribe();
         }
@@ -51,7 +51,7 @@ namespace Telretor.Platform
 
         public static string GetApplicationBundle()
         {
-            return Application.identifier;
+            return UnityEngine.Application.identifier;
         }
 
         #endregion

@@ -10,6 +10,9 @@ namespace UnityEngine.SceneManagement
     public struct Scene
     {
         public string name { get; internal set; }
+
+        /// <summary>Host: the root objects, those kept on load included.</summary>
+        public GameObject[] GetRootGameObjects() => PlayerLoop.roots.ToArray();
     }
 
     public static class SceneManager

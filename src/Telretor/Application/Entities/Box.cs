@@ -1,5 +1,4 @@
 using UnityEngine;
-using Telretor.Resource;
 
 namespace Telretor.Application.Entities
 {

@@ -3,11 +3,8 @@ using DG.Tweening;
 using System;
 using PathologicalGames;
 using Telretor.Entities;
-using Telretor.Events;
 using Telretor.Managers;
 using Math = Telretor.Math;
-using Telretor.Application.Data;
-using Telretor.Application.Events;
 using Telretor.Application.Managers;
 using StatesManager = Telretor.Application.Managers.StatesManager;
 using LevelsManager = Telretor.Application.Managers.LevelsManager;
@@ -29,6 +26,7 @@ namespace Telretor.Application.Entities
             None,
             Start,
             Normal,
+            Move = Normal, Falling = Normal, Running = Normal, Jumping = Normal,
             Finish,
             Stop,
             Crash
@@ -242,10 +240,10 @@ namespace Telretor.Application.Entities
             this.SubscribeChildren();
             this.SubscribeBones();
 
-            Events.Events.MenuState += this.OnMenuState;
-            Events.Events.GameState += this.OnGameState;
-            Events.Events.Pause += this.OnPause;
-            Events.Events.Resume += this.OnResume;
+            Events.MenuState += this.OnMenuState;
+            Events.GameState += this.OnGameState;
+            Events.Pause += this.OnPause;
+            Events.Resume += this.OnResume;
         }
 
         public override void Unsubscribe()
@@ -259,10 +257,10 @@ namespace Telretor.Application.Entities
             this.UnsubscribeChildren();
             this.UnsubscribeBones();
 
-            Events.Events.MenuState -= this.OnMenuState;
-            Events.Events.GameState -= this.OnGameState;
-            Events.Events.Pause -= this.OnPause;
-            Events.Events.Resume -= this.OnResume;
+            Events.MenuState -= this.OnMenuState;
+            Events.GameState -= this.OnGameState;
+            Events.Pause -= this.OnPause;
+            Events.Resume -= this.OnResume;
             Despawn();
         }
 
@@ -501,7 +499,7 @@ namespace Telretor.Application.Entities
             // The Stop state is entered at 80% of the acceleration time, so the speed tweens are
             // still easing out when OnStop runs.
             Sequence(Delay(accelTime * 0.8f), Finish(() => this.SetState(State.Stop)));
-            Events.Events.OnCharacterFinished();
+            Events.OnCharacterFinished();
         }
 
         protected virtual void OnStop()
@@ -929,7 +927,7 @@ namespace Telretor.Application.Entities
                         ShowTalk(this, TalkType.BeAttack, true);
                     }
                     this.SetState(State.Crash);
-                    Events.Events.OnBotCollidedWithPlayer(true);
+                    Events.OnBotCollidedWithPlayer(true);
                     PlayerManager.player.ShowCoinTip(2);
                     GamePanel.Instance.CheckGameMissions(GameMissionsType.Kill, 1);
                     AudioManager.Instance.PlaySound(SoundName.BeAttack);
@@ -952,7 +950,7 @@ namespace Telretor.Application.Entities
                         ShowTalk(this, TalkType.BeAttack, true);
                     }
                     this.SetState(State.Crash);
-                    Events.Events.OnBotCollidedWithPlayer(true);
+                    Events.OnBotCollidedWithPlayer(true);
                     PlayerManager.player.ShowCoinTip(2);
                     GamePanel.Instance.CheckGameMissions(GameMissionsType.Kill, 1);
                     AudioManager.Instance.PlaySound(SoundName.BeAttack);

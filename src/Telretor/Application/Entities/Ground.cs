@@ -1,11 +1,7 @@
 using DG.Tweening;
 using UnityEngine;
 using Telretor.Entities;
-using Telretor.Cameras;
-using Telretor.Controls;
-using Telretor.Animations;
 using Telretor.Application.Managers;
-using I2.Loc;
 
 namespace Telretor.Application.Entities
 {

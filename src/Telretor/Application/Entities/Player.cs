@@ -2,12 +2,7 @@ using System;
 using UnityEngine;
 using DG.Tweening;
 using Telretor.Entities;
-using Telretor.Animations;
-using Telretor.Inputs;
-using Telretor.Cameras;
-using Telretor.Effects;
 using Telretor.Application.Managers;
-using I2.Loc;
 
 namespace Telretor.Application.Entities
 {

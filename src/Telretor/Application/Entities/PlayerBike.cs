@@ -1,7 +1,4 @@
 using Telretor.Managers;
-using Telretor.Animations;
-using Telretor.Ads;
-using Telretor.Effects;
 using Telretor.Application.Managers;
 
 namespace Telretor.Application.Entities

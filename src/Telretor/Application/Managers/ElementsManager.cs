@@ -22,7 +22,7 @@ namespace Telretor.Application.Managers
         /// </summary>
         private static void OnReset()
         {
-            Pool[] elementPools = PoolsManager.GetPools<Element>();
+            var elementPools = PoolsManager.GetPools<Element>();
             foreach (Pool pool in elementPools)
             {
                 pool.Clear();

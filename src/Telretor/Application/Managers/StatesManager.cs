@@ -21,6 +21,7 @@ namespace Telretor.Application.Managers
             Prepare,
             Gift,
             MenuTutorial,
+            Start = Menu, Load = None, Main = Menu, Page = MenuTutorial, Loading = None, Authorize = None, GarageMenu = MenuTutorial,
             Exchange
         }
 
