@@ -138,7 +138,7 @@ public class MissionItem : MonoBehaviour
             unlockjewelTransform.GetComponentInChildren<TextMeshProUGUI>().text = awardCount;
         }
 
-        btnTransform.GetChild(2).GetComponentInChildren<TextMeshProUGUI>().fontSize = BuildSetting.Instance.languageType == LanguageType.English ? 20 : 30;
+        btnTransform.GetChild(2).GetComponentInChildren<TextMeshProUGUI>(true).fontSize = BuildSetting.Instance.languageType == LanguageType.English ? 20 : 30;
     }
     public void ItemClick()
     {

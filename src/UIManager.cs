@@ -1,5 +1,7 @@
+using UnityEngine;
+
 /// <summary>
-/// MainScene's panels. Starting the scene starts the managers the main screen uses, queues the
+/// MainScene's panels and the garage's clock. Starting the scene starts the managers the main screen uses, queues the
 /// pop-ups due on arrival (offline earnings, sign-in, lottery) and opens MainPanel; leaving it drops
 /// the handlers its panels added.
 /// </summary>
@@ -28,6 +30,14 @@ public class UIManager : PanelManager<UIManager>
         guidePanel = GuidePanel.Instance;
         MonoSingletonBase<AutoShowPanel>.Instance.CheckAutoPanel();
         ShowPanel(PanelType.MainPanel);
+    }
+
+    /// <summary>
+    /// The garage runs while MainScene does: the cars on the seats earn and the free boxes drop.
+    /// </summary>
+    private void Update()
+    {
+        SeatPanel.Instance.OnUpdate(Time.deltaTime);
     }
 
     private void OnDestroy()

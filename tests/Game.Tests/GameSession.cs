@@ -1,0 +1,58 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using DG.Tweening;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The game started as run/ starts it, in a data folder of its own; a restart begins again from
+/// the saves, as a new process would.
+/// </summary>
+public sealed class GameSession : IDisposable
+{
+    public readonly string DataPath = Path.Combine(Path.GetTempPath(), "game-tests", Path.GetRandomFileName());
+
+    public GameSession()
+    {
+        Begin();
+    }
+
+    public static PlayerData Player => PlayerData.Instance;
+
+    /// <summary>Carries out the player's actions, one a line, and gives back what they answered.</summary>
+    public string Do(params string[] actions) => string.Concat(actions.Select(Host.Do));
+
+    public void Restart()
+    {
+        Host.Quit();
+        Begin();
+    }
+
+    /// <summary>No script threw since the game started.</summary>
+    public void AssertNoExceptions()
+    {
+        Assert.True(Debug.Exceptions.Count == 0, string.Join("\n", Debug.Exceptions.Select(e => e.ToString())));
+    }
+
+    public void Dispose()
+    {
+        Host.Quit();
+        if (Directory.Exists(DataPath)) Directory.Delete(DataPath, true);
+    }
+
+    private void Begin()
+    {
+        foreach (Type t in typeof(PlayerData).Assembly.GetTypes())
+        {
+            for (Type b = t.BaseType; b != null; b = b.BaseType)
+                if (b.IsGenericType && b.GetGenericTypeDefinition() == typeof(SingletonBase<>) && b.GetGenericArguments()[0] == t)
+                    b.GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        }
+        DOTween.KillAll();
+        Time.timeScale = 1f;
+        Debug.Exceptions.Clear();
+        Host.Start(DataPath);
+    }
+}
