@@ -27,8 +27,10 @@ public static class Scenes
         SceneManager.Register("GameScene", () =>
         {
             Transform ui = Canvas();
-            Root<GameLight>();
-            Root<CameraSpeedUpEffects>();
+            Root<GameLight>().gameObject.AddComponent<Light>();
+            CameraSpeedUpEffects effects = Root<CameraSpeedUpEffects>();
+            effects.psGO.AddComponent<ParticleSystem>();
+            effects.perfectPSGO.AddComponent<ParticleSystem>();
             Root<GameUIManager>();
             Root<MatchPanel>(ui);
         });

@@ -65,7 +65,7 @@ public class MissionCheckMgr : MonoSingletonBase<MissionCheckMgr>
             int index = ids[i] - 1;
             // Every mission with this subtype gets the same increment.
             infoData.countList[index] += addCount;
-            EventManager.Trigger("MissionCheck" + (int)mType);
+            EventManager.Trigger("MissionCheck" + ids[i]);
         }
         SingletonBase<PlayerData>.Instance.SaveData();
     }
@@ -85,7 +85,7 @@ public class MissionCheckMgr : MonoSingletonBase<MissionCheckMgr>
             {
                 infoData.countList[index] = addCount;
             }          
-            EventManager.Trigger("MissionCheck" + (int)mType);
+            EventManager.Trigger("MissionCheck" + ids[i]);
         }
         SingletonBase<PlayerData>.Instance.SaveData();
     }

@@ -129,13 +129,13 @@ public class MissionItem : MonoBehaviour
 
         if (isCoin)
         {
-            coinTransform.GetComponentInChildren<TextMeshProUGUI>().text = awardCount;
-            unlockCoinTransform.GetComponentInChildren<TextMeshProUGUI>().text = awardCount;
+            coinTransform.GetComponentInChildren<TextMeshProUGUI>(true).text = awardCount;
+            unlockCoinTransform.GetComponentInChildren<TextMeshProUGUI>(true).text = awardCount;
         }
         else
         {
-            jewelTransform.GetComponentInChildren<TextMeshProUGUI>().text = awardCount;
-            unlockjewelTransform.GetComponentInChildren<TextMeshProUGUI>().text = awardCount;
+            jewelTransform.GetComponentInChildren<TextMeshProUGUI>(true).text = awardCount;
+            unlockjewelTransform.GetComponentInChildren<TextMeshProUGUI>(true).text = awardCount;
         }
 
         btnTransform.GetChild(2).GetComponentInChildren<TextMeshProUGUI>(true).fontSize = BuildSetting.Instance.languageType == LanguageType.English ? 20 : 30;
