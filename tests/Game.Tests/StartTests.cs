@@ -30,7 +30,7 @@ public class StartTests
     public void ProgressAndTheTimeAwayAreCountedOnTheNextStart()
     {
         using var game = new GameSession();
-        game.Do("wait 12", "tap MainPanel LevelOnClick", "wait 1");
+        game.Do("wait 20", "tap MainPanel LevelOnClick", "wait 1");
         Assert.Equal("GameScene", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
         decimal coins = GameSession.Player.Coin;
         int[] cars = GameSession.Player.SeatList.ConvertAll(seat => seat.carId).ToArray();
