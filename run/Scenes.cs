@@ -21,7 +21,6 @@ public static class Scenes
             Canvas();
             Root<RedPointMgr>();
             Root<GamePSPool>();
-            Root<ShowCarPanel>();
             Root<UIManager>();
         });
         SceneManager.Register("GameScene", () =>

@@ -4,8 +4,9 @@ using UnityEngine;
 /// <summary>
 /// Shows one scene's panels under Canvas/UI. The scene's panels are made from UI/Panel/&lt;name&gt;
 /// and Init-ed when the scene starts, because other code reads their static Instance before they
-/// are first shown. Panels open on top of each other: closing the top one shows the one below
-/// again, so MainPanel, once back on top, goes on with its queued pop-ups.
+/// are first shown. One panel is shown at a time, the guide over it: opening a panel hides the one
+/// it covers and closing it shows that one again, so MainPanel, once back on top, goes on with its
+/// queued pop-ups.
 /// </summary>
 public abstract class PanelManager<T> : MonoSingletonBase<T> where T : MonoBehaviour
 {
@@ -63,10 +64,16 @@ public abstract class PanelManager<T> : MonoSingletonBase<T> where T : MonoBehav
     }
 
     /// <summary>
-    /// Opens the panel on top; a panel already open comes back on top, closing those above it.
+    /// Opens the panel on top and hides the one it covers; a panel already open comes back on top,
+    /// closing those above it. The guide lies over the screen without covering it.
     /// </summary>
     public void ShowPanel(PanelType type)
     {
+        if (panels[type] == guidePanel)
+        {
+            guidePanel.Show();
+            return;
+        }
         if (openPanels.Contains(type))
         {
             while (curUIPanelType != type)
@@ -74,6 +81,10 @@ public abstract class PanelManager<T> : MonoSingletonBase<T> where T : MonoBehav
                 Close();
             }
             openPanels.Remove(type);
+        }
+        else if (openPanels.Count > 0)
+        {
+            panels[curUIPanelType].Hide();
         }
         openPanels.Add(type);
         panels[type].Show();
@@ -112,17 +123,8 @@ public abstract class PanelManager<T> : MonoSingletonBase<T> where T : MonoBehav
         waitPanel.Hide();
     }
 
-    /// <summary>
-    /// Closes the guide; MainScene's guide is one of its panels, GameScene's an overlay.
-    /// </summary>
     public void HideGuidePanel()
     {
-        if (curUIPanelType == PanelType.GuidePanel)
-        {
-            HidePanel();
-            return;
-        }
-        openPanels.Remove(PanelType.GuidePanel);
         guidePanel.Hide();
     }
 }

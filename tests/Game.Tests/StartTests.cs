@@ -20,8 +20,9 @@ public class StartTests
 
         game.Do("tap MainPanel SettingOnClick");
         Assert.Equal(PanelType.SettingPanel, UIManager.Instance.curUIPanelType);
+        Assert.DoesNotContain("[MainPanel]", game.Do("screen"));
         game.Do("tap SettingPanel CloseOnClick");
-        Assert.Equal(PanelType.GuidePanel, UIManager.Instance.curUIPanelType);
+        Assert.Equal(PanelType.MainPanel, UIManager.Instance.curUIPanelType);
         Assert.DoesNotContain("[SettingPanel]", game.Do("screen"));
         game.AssertNoExceptions();
     }
