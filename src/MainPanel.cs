@@ -159,6 +159,7 @@ public class MainPanel : BasePanel {
 		SingletonBase<PlayerData>.Instance.PlayerLevelChange += this.PlayerLevelChange;
 		SingletonBase<PlayerData>.Instance.ExpChange += this.ExpChange;
 		SingletonBase<PlayerData>.Instance.EarnCoinSpeedTimeChange += this.EarnCoinSpeedTimeChange;
+		SingletonBase<PlayerData>.Instance.TurnEarnCoinPercentTimeChange += this.TurnEarnCoinPercentTimeChange;
 		SingletonBase<PlayerData>.Instance.RotateTipTSChange += this.RotateTipTSChange;
 		SingletonBase<PlayerData>.Instance.TicketTSChange += this.TicketTSChange;
 		SingletonBase<PlayerData>.Instance.AutoUpgradeTSChange += this.AutoTSChange;
@@ -186,6 +187,7 @@ public class MainPanel : BasePanel {
 		this.EarnCoinSpeedChange(1f + SingletonBase<PlayerData>.Instance.EarnCoinSpeed);
 		this.PlayerLevelChange(SingletonBase<PlayerData>.Instance.PlayerLevel);
 		this.EarnCoinSpeedTimeChange(SingletonBase<PlayerData>.Instance.EarnCoinSpeedTime);
+		this.TurnEarnCoinPercentTimeChange(SingletonBase<PlayerData>.Instance.TurnEarnCoinPercentTime);
 		this.SetOnlineRewardTime();
 		this.flyBoxGO.SetActive(false);
 		// Every 50 s CheckFlyBox flips the box, so it is shown for 50 s, then hidden for 50 s.
@@ -641,9 +643,37 @@ public class MainPanel : BasePanel {
 	private void EarnCoinSpeedTimeChange(float second) {
 		if (second > 0f) {
 			this.earnCoinSpeedText.text = Util.Seconds2Minute(second);
+			if (!IsInvoking("RecoverEarnCoinSpeedTime")) {
+				base.InvokeRepeating("RecoverEarnCoinSpeedTime", 0f, 1f);
+			}
 		} else {
 			this.earnCoinSpeedText.text = "x2";
+			base.CancelInvoke("RecoverEarnCoinSpeedTime");
 		}
+	}
+
+	private void RecoverEarnCoinSpeedTime() {
+		if (--SingletonBase<PlayerData>.Instance.EarnCoinSpeedTime <= 0f) {
+			SingletonBase<PlayerData>.Instance.EarnCoinSpeed = 0f;
+		}
+	}
+
+	private void TurnEarnCoinPercentTimeChange(float second) {
+		if (second > 0f) {
+			if (!IsInvoking("RecoverTurnEarnCoinPercentTime")) {
+				base.InvokeRepeating("RecoverTurnEarnCoinPercentTime", 1f, 1f);
+			}
+		} else {
+			base.CancelInvoke("RecoverTurnEarnCoinPercentTime");
+		}
+	}
+
+	private void RecoverTurnEarnCoinPercentTime() {
+		float time = SingletonBase<PlayerData>.Instance.TurnEarnCoinPercentTime - 1f;
+		if (time <= 0f) {
+			SingletonBase<PlayerData>.Instance.TurnEarnCoinPercent = 0f;
+		}
+		SingletonBase<PlayerData>.Instance.TurnEarnCoinPercentTime = Mathf.Max(time, 0f);
 	}
 
 	private void PlayerLevelChange(int playerLevel) {

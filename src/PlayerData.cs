@@ -460,7 +460,7 @@ public class PlayerData : IJsonData<PlayerData>
             playerData.playerInfo.turnEarnCoinPercentTime = value;
             if (TurnEarnCoinPercentTimeChange != null)
             {
-                TurnEarnCoinPercentTimeChange(1 + value);
+                TurnEarnCoinPercentTimeChange(value);
             }
         }
     }

@@ -116,6 +116,7 @@ public class EarnCoinSpeedPanel : BasePanel
   {
     Instance = this;
     earnCoinSpeedPage.Init();
+    exchangeCoinPage.Init();
     videoIcon.SetActive(BuildSetting.Instance.IsShowBtnAdIcon);
     btnText.transform.localPosition = BuildSetting.Instance.IsShowBtnAdIcon ? new Vector3(73, 0, 0) : new Vector3(50, 0, 0);
   }

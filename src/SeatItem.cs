@@ -95,9 +95,9 @@ public class SeatItem : MonoBehaviour
     //更改收益速度
     private void EarnCoinSpeedChange(float speed)
     {
-        // Zero restores the base interval; any other value halves it, for example 4000 ms gives 4
-        // s, or 2 s when boosted.
-        if (speed == 0)
+        // 1 (no bonus) restores the base interval; any other value halves it, for example 4000 ms
+        // gives 4 s, or 2 s when boosted.
+        if (speed == 1)
         {
             earnInterval = SingletonBase<CarData>.Instance.GetGoldInterval(seatParam.carId) / 1000f;
         }
