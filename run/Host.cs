@@ -11,7 +11,8 @@ using UnityEngine.UI;
 
 /// <summary>
 /// The engine's part of a host: starts the game at StartScene, runs frames at 60 a second of game
-/// time, and carries out the player's actions (taps, drags, holds, keys, waiting), one a line.
+/// time, and carries out the player's actions (taps, drags, holds, keys, typing, waiting), one a
+/// line.
 /// </summary>
 public static class Host
 {
@@ -55,6 +56,7 @@ public static class Host
                     Input.QueueKey((KeyCode)Enum.Parse(typeof(KeyCode), w[1], true));
                     PlayerLoop.RunFrame(Frame);
                     return "";
+                case "type": return TypeText(Find(w[1]), string.Join(" ", w.Skip(2)));
                 case "wait":
                     PlayerLoop.Run(Number(w[1]), Frame);
                     return "";
@@ -108,6 +110,16 @@ public static class Host
             return "";
         }
         throw new ActionException("no method " + method + " on " + go.name);
+    }
+
+    /// <summary>Typing into a text field: its text, then its end-of-edit event.</summary>
+    private static string TypeText(GameObject go, string text)
+    {
+        InputField field = go.GetComponent<InputField>() ?? throw new ActionException("no input field on " + go.name);
+        field.text = text;
+        field.onEndEdit.Invoke(text);
+        PlayerLoop.RunFrame(Frame);
+        return "";
     }
 
     private static object Argument(ParameterInfo p, string arg)

@@ -106,7 +106,7 @@ public class AutoShowPanel : MonoSingletonBase<AutoShowPanel>
             return;
         }
 
-        if (MonoSingletonBase<UIManager>.Instance.curUIPanelType != PanelType.HomePanel)
+        if (MonoSingletonBase<UIManager>.Instance.curUIPanelType != PanelType.MainPanel)
         {
             return;
         }

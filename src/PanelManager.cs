@@ -91,19 +91,16 @@ public abstract class PanelManager<T> : MonoSingletonBase<T> where T : MonoBehav
     }
 
     /// <summary>
-    /// Closes the panel on top and shows the one below again.
+    /// Closes the panel on top and shows the one below again; the scene's first panel stays.
     /// </summary>
     public void HidePanel()
     {
-        if (openPanels.Count == 0)
+        if (openPanels.Count < 2)
         {
             return;
         }
         Close();
-        if (openPanels.Count > 0)
-        {
-            panels[curUIPanelType].Show();
-        }
+        panels[curUIPanelType].Show();
     }
 
     private void Close()
