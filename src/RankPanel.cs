@@ -121,6 +121,7 @@ public class RankPanel : BasePanel
         }
         // Seconds until next Monday 00:00. Wednesday 10:00:00 gives 5 * 86400 - 36000 = 396000.
         PlayerData.Instance.ReFreshTime = freshDay * 24 * 60 * 60 - (ts.Hours * 3600 + ts.Minutes * 60 + ts.Seconds);
+        PlayerData.Instance.LoginTS = Util.DateTime2TimeStamp(now);
         timeTxt.text = Util.SecondsToTimeStr(PlayerData.Instance.ReFreshTime);
         // SetTime runs from both Init and Show. Cancelling first keeps a single one-second tick,
         // and the zero delay takes the first second at once.

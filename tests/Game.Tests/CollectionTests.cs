@@ -29,4 +29,115 @@ public class CollectionTests
         Assert.Equal("Girl_2_Show", ShowCarPanel.Instance.aoteManContainer.GetChild(0).name);
         game.AssertNoExceptions();
     }
+
+    [Fact]
+    public void AFurtherSceneIsLockedUntilEnoughRacesAreFinishedBeforeIt()
+    {
+        using var game = new GameSession();
+        game.Do("wait 1", "tap MainPanel ShowCarOnClick", "tap CarSelectPanel SceneOnclick");
+        Assert.Contains("progressText: 0%", game.Do("screen"));
+        game.Do("tap SelectScenePanel RightBtnOnclick");
+        Assert.False(SelectScenePanel.Instance.selectBtn.activeSelf);
+        Assert.True(SelectScenePanel.Instance.maskImage.activeSelf);
+
+        GameSession.Player.SceneFinishCountList[1] = 3;
+        game.Do("tap SelectScenePanel CloseBtnOnclick", "tap MainPanel ShowCarOnClick", "tap CarSelectPanel SceneOnclick",
+            "tap SelectScenePanel RightBtnOnclick");
+        Assert.True(SelectScenePanel.Instance.selectBtn.activeSelf);
+        game.Do("tap SelectScenePanel SelectBtnOnclick", "tap SelectScenePanel CloseBtnOnclick", "tap MainPanel LevelOnClick", "wait 1");
+        Assert.Equal(2, GameSession.Player.GameScene);
+        Assert.Equal(4, GameSession.Player.SceneFinishCountList[2] + 3);
+        game.AssertNoExceptions();
+    }
+
+    [Fact]
+    public void ARandomNameIsGivenASensitiveWordRefusedAndATypedNameKept()
+    {
+        using var game = new GameSession();
+        game.Do("wait 1", "tap MainPanel NameOnClick");
+        string random = GameSession.Player.UserName;
+        Assert.EndsWith("Rider", random);
+
+        game.Do("type nameInputField admin");
+        Assert.Equal(random, GameSession.Player.UserName);
+        Assert.Contains("tipsTxt: That name is not allowed", game.Do("screen"));
+
+        game.Do("type nameInputField Speedy", "tap NamePanel SureOnClick");
+        Assert.Equal("Speedy", GameSession.Player.UserName);
+        Assert.Contains("nameText: Speedy", game.Do("screen"));
+        game.AssertNoExceptions();
+    }
+
+    [Fact]
+    public void AMissionCountsAsThePlayerPlaysAndPaysOnceClaimed()
+    {
+        using var game = new GameSession();
+        game.Do("wait 1");
+        for (int ad = 0; ad < 3; ad++)
+        {
+            game.Do("tap MainPanel GetCoinClick", "wait 0.2", "tap GetCurrencyPanel RewardBtnOnclick", "wait 1.5");
+        }
+        game.Do("tap MainPanel TaskOnClick");
+        string screen = game.Do("screen");
+        Assert.Contains("MissionItem/descTxt: Watch 3 videos\n  missionPage/container/MissionItem/progressTxt: 3/3", screen);
+
+        int jewels = GameSession.Player.Jewel;
+        game.Do("tap MissionItem ItemClick", "tap MissionItem ItemClick");
+        Assert.Equal(jewels + 20, GameSession.Player.Jewel);
+        Assert.True(new PlayerData().GetMissionFinishState(2));
+
+        game.Do("tap MissionPanel AchievementClick");
+        Assert.Contains("achievementPage/container/MissionItem/descTxt: Get the level 5 car", game.Do("screen"));
+        game.AssertNoExceptions();
+    }
+
+    [Fact]
+    public void TheRankListsPlaceThePlayerAmongTheRidersAndKeepTheWeeksWins()
+    {
+        BuildSetting.Instance.IsShowRank = true;
+        try
+        {
+            using var game = new GameSession();
+            game.Do("wait 1");
+            GameSession.Player.UserName = "Speedy";
+            GameSession.Player.RankWinCount = 100;
+            GameSession.Player.SaveData();
+            game.Restart();
+            game.Do("wait 1", "tap MainPanel RankBtnOnckick");
+            string screen = game.Do("screen");
+            Assert.Contains("playerRank: 1\n", screen);
+            Assert.Contains("Speedy", screen);
+
+            game.Do("tap RankPanel DistanceBtnOnclick");
+            Assert.Contains("playerRank: 未入榜", game.Do("screen"));
+            game.AssertNoExceptions();
+        }
+        finally
+        {
+            BuildSetting.Instance.IsShowRank = false;
+        }
+    }
+
+    [Fact]
+    public void SoundVibrationAndSensitivityAreSetAndTheVibrationChoiceKept()
+    {
+        using var game = new GameSession();
+        game.Do("wait 1", "tap MainPanel SettingOnClick",
+            "tap soundToggle set_isOn False", "tap SettingPanel SoundToggleChange False",
+            "tap sensitivitySlider set_value 0.8", "tap SettingPanel SensitivitySliderChange",
+            "tap vibrationToggle set_isOn False", "tap SettingPanel VibrationToggleChange False");
+        Assert.Equal(0f, AudioManager.Instance.SoundVolume);
+        Assert.Equal(0f, AudioManager.Instance.MusicVolume);
+
+        game.Restart();
+        game.Do("wait 1", "tap MainPanel SettingOnClick");
+        string screen = game.Do("screen");
+        Assert.Contains("vibrationToggle: (off)", screen);
+        Assert.Contains("soundToggle: (on)", screen);
+        Assert.Equal(0.8f, GameSession.Player.Sensitivity);
+
+        game.Do("tap SettingPanel QuitGameOnClick");
+        Assert.True(Application.isQuitting);
+        game.AssertNoExceptions();
+    }
 }

@@ -11,7 +11,14 @@ namespace UnityEngine.UI
 
     public class Toggle : Selectable
     {
-        public bool isOn = true;
+        private bool on = true;
+
+        /// <summary>A tap on the toggle sets it (the host: `tap name set_isOn False`).</summary>
+        public bool isOn
+        {
+            get { return on; }
+            set { on = value; }
+        }
     }
 
     public class Slider : Selectable
