@@ -1,4 +1,6 @@
+using System.Globalization;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 /// <summary>Jobs 26–33: choosing the car, rider and scene, the name, missions, ranks, settings, guides, trial car and ticket.</summary>
@@ -138,6 +140,69 @@ public class CollectionTests
 
         game.Do("tap SettingPanel QuitGameOnClick");
         Assert.True(Application.isQuitting);
+        game.AssertNoExceptions();
+    }
+
+    private static string Seat(int i)
+    {
+        Vector2 p = RectTransformUtility.WorldToScreenPoint(null, SeatPanel.Instance.seatItemList[i].transform.position);
+        return p.x.ToString(CultureInfo.InvariantCulture) + " " + p.y.ToString(CultureInfo.InvariantCulture);
+    }
+
+    [Fact]
+    public void TheGuideLeadsToTheFirstRaceThenToBuyingAndMergingCars()
+    {
+        using var game = new GameSession();
+        Assert.Contains("dialogText: Tap to race", game.Do("wait 1", "screen"));
+        game.Do("tap GuidePanel ClickAreaNext", "wait 1");
+        Assert.Equal("GameScene", SceneManager.GetActiveScene().name);
+
+        game.Restart();
+        Assert.Contains("dialogText: Tap to buy a car", game.Do("wait 11", "screen"));
+        game.Do("tap GuidePanel ClickAreaNext");
+        string screen = game.Do("screen");
+        Assert.Contains("tipsTxt: The garage is full", screen);
+        Assert.Contains("dialogText: Drag a car onto the same car", screen);
+
+        game.Do($"drag seatPanel {Seat(0)} {Seat(1)}", "wait 0.5");
+        Assert.Equal(4, GameSession.Player.GuideStep);
+        Assert.DoesNotContain("[GuidePanel]", game.Do("screen"));
+        game.AssertNoExceptions();
+    }
+
+    [Fact]
+    public void TheWaitPanelCoversTheScreenWhileAnAdPlays()
+    {
+        using var game = new GameSession();
+        game.Do("wait 1");
+        MainPanel.Instance.GetCoinClick();
+        Assert.Contains("[WaitPanel]", Host.Screen());
+        game.Do("wait 0.1");
+        Assert.DoesNotContain("[WaitPanel]", game.Do("screen"));
+        Assert.Contains("[GetCurrencyPanel]", game.Do("screen"));
+    }
+
+    [Fact]
+    public void ATrialCarIsOfferedBeforeTheSecondRaceAndATicketStartsTheDistanceRace()
+    {
+        using var game = new GameSession();
+        game.Do("wait 1");
+        GameSession.Player.GameLevel = 1;
+        game.Do("tap MainPanel LevelOnClick");
+        Assert.Contains("[TryPanel]", game.Do("screen"));
+        game.Do("tap TryPanel SelectBtnOnclick", "wait 1");
+        Assert.InRange(GameSession.Player.TryCarId, 40, 50);
+        Assert.Equal("GameScene", SceneManager.GetActiveScene().name);
+
+        game.Restart();
+        game.Do("wait 1", "tap MainPanel DistanceGameOnClick");
+        Assert.Contains("tipsTxt: Play 20 more races to unlock", game.Do("screen"));
+        GameSession.Player.LevelGameCount = 20;
+        GameSession.Player.TicketCount = 0;
+        game.Do("tap MainPanel DistanceGameOnClick", "tap TicketPanel AdOnClick", "wait 1");
+        Assert.Equal("GameScene", SceneManager.GetActiveScene().name);
+        Assert.Equal(1, GameSession.Player.GameMode);
+        Assert.InRange(GameSession.Player.TicketTS, 595, 600);
         game.AssertNoExceptions();
     }
 }
