@@ -1,4 +1,3 @@
-using System.Globalization;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -143,12 +142,6 @@ public class CollectionTests
         game.AssertNoExceptions();
     }
 
-    private static string Seat(int i)
-    {
-        Vector2 p = RectTransformUtility.WorldToScreenPoint(null, SeatPanel.Instance.seatItemList[i].transform.position);
-        return p.x.ToString(CultureInfo.InvariantCulture) + " " + p.y.ToString(CultureInfo.InvariantCulture);
-    }
-
     [Fact]
     public void TheGuideLeadsToTheFirstRaceThenToBuyingAndMergingCars()
     {
@@ -164,7 +157,7 @@ public class CollectionTests
         Assert.Contains("tipsTxt: The garage is full", screen);
         Assert.Contains("dialogText: Drag a car onto the same car", screen);
 
-        game.Do($"drag seatPanel {Seat(0)} {Seat(1)}", "wait 0.5");
+        game.Do(GameSession.Drag(0, 1), "wait 0.5");
         Assert.Equal(4, GameSession.Player.GuideStep);
         Assert.DoesNotContain("[GuidePanel]", game.Do("screen"));
         game.AssertNoExceptions();

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -20,6 +21,18 @@ public sealed class GameSession : IDisposable
     }
 
     public static PlayerData Player => PlayerData.Instance;
+
+    /// <summary>The screen point of a world point, as the drag action takes it.</summary>
+    public static string Point(Vector3 world)
+    {
+        Vector2 p = RectTransformUtility.WorldToScreenPoint(null, world);
+        return p.x.ToString(CultureInfo.InvariantCulture) + " " + p.y.ToString(CultureInfo.InvariantCulture);
+    }
+
+    /// <summary>Dragging a car from seat to seat on the main screen.</summary>
+    public static string Drag(int from, int to) => "drag seatPanel " + Seat(from) + " " + Seat(to);
+
+    public static string Seat(int i) => Point(SeatPanel.Instance.seatItemList[i].transform.position);
 
     /// <summary>Carries out the player's actions, one a line, and gives back what they answered.</summary>
     public string Do(params string[] actions) => string.Concat(actions.Select(Host.Do));

@@ -1,4 +1,3 @@
-using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -8,17 +7,7 @@ public class MainScreenTests
 {
     private static PlayerData Player => GameSession.Player;
 
-    private static string Point(Vector3 world)
-    {
-        Vector2 p = RectTransformUtility.WorldToScreenPoint(null, world);
-        return p.x.ToString(CultureInfo.InvariantCulture) + " " + p.y.ToString(CultureInfo.InvariantCulture);
-    }
-
-    private static string Seat(int i) => Point(SeatPanel.Instance.seatItemList[i].transform.position);
-
-    private static string Drag(int from, int to) => "drag seatPanel " + Seat(from) + " " + Seat(to);
-
-    private static string ToTrash(int from) => "drag seatPanel " + Seat(from) + " " + Point(MainPanel.Instance.btnDelete.transform.position);
+    private static string ToTrash(int from) => "drag seatPanel " + GameSession.Seat(from) + " " + GameSession.Point(MainPanel.Instance.btnDelete.transform.position);
 
     private static int[] Cars => Player.SeatList.Take(SeatPanel.Instance.seatItemList.Count).Select(s => s.carId).ToArray();
 
@@ -66,7 +55,7 @@ public class MainScreenTests
         using var game = new GameSession();
         Play(game, "wait 11");
         Player.Exp = 18;
-        string screen = Play(game, Drag(0, 1), "wait 1", "screen");
+        string screen = Play(game, GameSession.Drag(0, 1), "wait 1", "screen");
         Assert.Equal(new[] { 0, 2, 1, 1, 0 }, Cars);
         Assert.Equal((2, 2, 3), (Player.MaxCarId, Player.PlayerLevel, Player.Exp));
         Assert.Contains("[CarUpgradePanel]", screen);
@@ -90,12 +79,12 @@ public class MainScreenTests
     {
         using var game = new GameSession();
         Play(game, "wait 11");
-        Play(game, Drag(0, 1), "wait 1", "tap CarUpgradePanel CloseOnClick");
+        Play(game, GameSession.Drag(0, 1), "wait 1", "tap CarUpgradePanel CloseOnClick");
         Assert.Equal(new[] { 0, 2, 1, 1 }, Cars);
 
-        Play(game, Drag(1, 0));
+        Play(game, GameSession.Drag(1, 0));
         Assert.Equal(new[] { 2, 0, 1, 1 }, Cars);
-        Play(game, Drag(2, 0));
+        Play(game, GameSession.Drag(2, 0));
         Assert.Equal(new[] { 1, 0, 2, 1 }, Cars);
         decimal coins = Player.Coin;
         string screen = Play(game, ToTrash(3), "screen");
