@@ -11,7 +11,7 @@ using UnityEngine.UI;
 
 /// <summary>
 /// The engine's part of a host: starts the game at StartScene, runs frames at 60 a second of game
-/// time, and carries out the player's actions (taps, drags, holds, keys, typing, waiting), one a
+/// time, and carries out the player's actions (taps, drags, holds, keys, typing, the phone's focus, waiting), one a
 /// line.
 /// </summary>
 public static class Host
@@ -57,6 +57,10 @@ public static class Host
                     PlayerLoop.RunFrame(Frame);
                     return "";
                 case "type": return TypeText(Find(w[1]), string.Join(" ", w.Skip(2)));
+                case "focus":
+                    PlayerLoop.SetFocus(w[1] == "on");
+                    PlayerLoop.RunFrame(Frame);
+                    return "";
                 case "wait":
                     PlayerLoop.Run(Number(w[1]), Frame);
                     return "";

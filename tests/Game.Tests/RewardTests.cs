@@ -28,12 +28,6 @@ public class RewardTests
 
     private static void NextDay() => Player.GetPlayerInfo().lastDailySignTS -= 86400;
 
-    private static string Seat(int i)
-    {
-        Vector2 p = RectTransformUtility.WorldToScreenPoint(null, SeatPanel.Instance.seatItemList[i].transform.position);
-        return FormattableString.Invariant($"{p.x} {p.y}");
-    }
-
     private static string Spin(GameSession game, string action)
     {
         game.Do(action);
@@ -145,6 +139,25 @@ public class RewardTests
     }
 
     [Fact]
+    public void TheLotteryPopsUpOnEveryThirdArrivalAtTheMainScreen()
+    {
+        using var game = Begin(p => { p.GameLevel = 6; p.LevelGameCount = 1; });
+        for (int race = 0; race < 2; race++)
+        {
+            Assert.DoesNotContain("[LotteryPanel]", game.Do("screen"));
+            game.Do("tap MainPanel LevelOnClick", "wait 4");
+            for (int i = 0; i < 20 && SceneManager.GetActiveScene().name == "GameScene"; i++)
+            {
+                game.Do("hold control 5");
+                if (game.Do("screen").Contains("[WinPanel]")) game.Do("tap WinPanel GetAwardOnclick", "wait 3");
+            }
+            Assert.Equal("MainScene", SceneManager.GetActiveScene().name);
+            game.Do("wait 1");
+        }
+        Assert.Contains("[LotteryPanel]", game.Do("screen"));
+    }
+
+    [Fact]
     public void OnlineRewardsCanBeClaimedOnceTheirTimeHasPassed()
     {
         using var game = Begin(p => { p.SeatList[0].carId = 1; p.OnlineTime = 59; });
@@ -183,7 +196,7 @@ public class RewardTests
     public void ANewCarPaysJewelsByVideoAndStartsARace()
     {
         using var game = Begin(p => { p.GameLevel = 6; p.MaxCarId = 7; p.SeatList[0].carId = 7; p.SeatList[1].carId = 7; });
-        game.Do("drag seatPanel " + Seat(0) + " " + Seat(1), "wait 1");
+        game.Do(GameSession.Drag(0, 1), "wait 1");
         Assert.Contains("nameText: lv8 Bike 8", game.Do("screen"));
 
         game.Do("tap CarUpgradePanel VideoOnClick", "wait 1.5");

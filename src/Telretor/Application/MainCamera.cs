@@ -89,6 +89,7 @@ namespace Telretor.Application
 		#region Event Handling 
 		// 监听玩家重置事件
 		protected virtual void OnReset() {
+			CameraReset();
 		}
 
 		protected virtual void OnApplicationLoaded() {
