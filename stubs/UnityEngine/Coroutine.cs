@@ -23,7 +23,7 @@ namespace UnityEngine
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal bool finished;
         internal int resumeFrame;
-        internal float resumeTime = -1f;
+        internal double resumeTime = -1;
         internal bool atEndOfFrame;
         internal Coroutine waitingFor;
 
@@ -39,7 +39,7 @@ namespace UnityEngine
         /// <summary>Runs the routine to its next wait; false once it has ended.</summary>
         internal void Step()
         {
-            resumeTime = -1f;
+            resumeTime = -1;
             atEndOfFrame = false;
             waitingFor = null;
             while (!finished && stack.Count > 0)
@@ -69,7 +69,7 @@ namespace UnityEngine
                         stack.Push(nested);
                         continue;
                     case WaitForSeconds wait:
-                        resumeTime = Time.time + wait.seconds;
+                        resumeTime = Time.timeAsDouble + wait.seconds;
                         return;
                     case WaitForEndOfFrame _:
                         atEndOfFrame = true;

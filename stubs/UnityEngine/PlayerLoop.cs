@@ -36,7 +36,7 @@ namespace UnityEngine
         {
             public MonoBehaviour owner;
             public string method;
-            public float due;
+            public double due;
             public float repeat;
         }
 
@@ -61,7 +61,7 @@ namespace UnityEngine
                 fixedStepped?.Invoke();
                 Time.deltaTime = scaled;
             }
-            Time.time += scaled;
+            Time.timeAsDouble += scaled;
 
             RunStarts();
             foreach (MonoBehaviour mb in Active()) Call(mb, mb.updateCall);
@@ -291,7 +291,7 @@ namespace UnityEngine
         // ---- Invoke -----------------------------------------------------------------------
 
         internal static void AddInvoke(MonoBehaviour owner, string method, float delay, float repeat) =>
-            invocations.Add(new Invocation { owner = owner, method = method, due = Time.time + delay, repeat = repeat });
+            invocations.Add(new Invocation { owner = owner, method = method, due = Time.timeAsDouble + delay, repeat = repeat });
 
         internal static void CancelInvoke(MonoBehaviour owner, string method) =>
             invocations.RemoveAll(i => i.owner == owner && (method == null || i.method == method));
@@ -303,7 +303,7 @@ namespace UnityEngine
         {
             foreach (Invocation inv in invocations.ToArray())
             {
-                if (inv.due > Time.time + 1e-5f || !invocations.Contains(inv)) continue;
+                if (inv.due > Time.timeAsDouble + 1e-5 || !invocations.Contains(inv)) continue;
                 if (inv.repeat > 0f) inv.due += inv.repeat;
                 else invocations.Remove(inv);
                 if (!inv.owner.destroyed) Call(inv.owner, inv.method);
@@ -340,7 +340,7 @@ namespace UnityEngine
                 bool ready = endOfFrame
                     ? co.atEndOfFrame
                     : !co.atEndOfFrame && (co.waitingFor != null ? co.waitingFor.finished
-                        : co.resumeTime >= 0f ? Time.time + 1e-5f >= co.resumeTime
+                        : co.resumeTime >= 0 ? Time.timeAsDouble + 1e-5 >= co.resumeTime
                         : Time.frameCount >= co.resumeFrame);
                 if (ready) co.Step();
             }

@@ -7,7 +7,10 @@ namespace UnityEngine
         public static float deltaTime { get; internal set; }
         public static float unscaledDeltaTime { get; internal set; }
         /// <summary>Scaled seconds since the start, at the beginning of this frame.</summary>
-        public static float time { get; internal set; }
+        public static float time => (float)timeAsDouble;
+
+        /// <summary>The same in double precision, as Unity keeps it, so long runs keep their timing.</summary>
+        internal static double timeAsDouble;
         public static float unscaledTime { get; internal set; }
         public static float fixedTime { get; internal set; }
         public static int frameCount { get; internal set; }

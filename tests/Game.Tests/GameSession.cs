@@ -15,8 +15,12 @@ public sealed class GameSession : IDisposable
 {
     public readonly string DataPath = Path.Combine(Path.GetTempPath(), "game-tests", Path.GetRandomFileName());
 
-    public GameSession()
+    private readonly int seed;
+
+    /// <summary>Starts the game; the random draws follow the seed, so a test plays the same each run.</summary>
+    public GameSession(int seed = 0)
     {
+        this.seed = seed;
         Begin();
     }
 
@@ -66,6 +70,7 @@ public sealed class GameSession : IDisposable
         DOTween.KillAll();
         Time.timeScale = 1f;
         Debug.Exceptions.Clear();
+        UnityEngine.Random.InitState(seed);
         Host.Start(DataPath);
     }
 }

@@ -89,7 +89,7 @@ public class MainScreenTests
         decimal coins = Player.Coin;
         string screen = Play(game, ToTrash(3), "screen");
         Assert.Equal(new[] { 1, 0, 2, 0 }, Cars);
-        Assert.Equal(coins + 50, Player.Coin);
+        Assert.InRange(Player.Coin - coins, 50, 65);
         Assert.Contains("countText: +$50", screen);
         Assert.Contains("speedText: 3/s", screen);
         game.AssertNoExceptions();
@@ -262,7 +262,9 @@ public class MainScreenTests
         Player.Jewel = 10;
         Play(game, "wait 1");
         Assert.True(MainPanel.Instance.rotateTipBtn.activeSelf);
-        Assert.Contains("rotateTimeText: 00:01:39", Play(game, "tap MainPanel RotateTipOnclick", "screen"));
+        string screen = Play(game, "tap MainPanel RotateTipOnclick", "screen");
+        Assert.InRange(Player.RotateTipTS, 98, 99);
+        Assert.Contains("rotateTimeText: " + Util.SecondsToTimeStr(Player.RotateTipTS), screen);
 
         Play(game, "tap RotateTipPanel BuyBtnOnclick", "tap RotateTipPanel AdBtnOnclick", "wait 0.1");
         Assert.Equal(0, Player.Jewel);

@@ -9,17 +9,14 @@ using Xunit;
 using AppEvents = Telretor.Application.Events;
 
 /// <summary>The bike race of GameScene (jobs 34-42), played from the main screen.</summary>
-public class RaceTests : IDisposable
+public class RaceTests
 {
-    /// <summary>Seeded tests leave the random draws unseeded again for the next test.</summary>
-    public void Dispose() => UnityEngine.Random.InitState(Environment.TickCount);
-
     private static Player Rider => PlayerManager.player;
 
     /// <summary>A game at that level with an earning car, the race started by that main-screen button.</summary>
-    private static GameSession Race(int level, string button = "LevelOnClick")
+    private static GameSession Race(int level, string button = "LevelOnClick", int seed = 0)
     {
-        var game = new GameSession();
+        var game = new GameSession(seed);
         GameSession.Player.GameLevel = level;
         GameSession.Player.LevelGameCount = 20;
         GameSession.Player.TicketCount = 1;
@@ -76,8 +73,7 @@ public class RaceTests : IDisposable
     [Fact]
     public void JumpsFlipsLandingsPadsTrampolinesCoinsAndBoxesOnTheTrack()
     {
-        UnityEngine.Random.InitState(1);
-        using GameSession game = Race(4);
+        using GameSession game = Race(4, seed: 1);
         int perfects = 0, boxes = 0, flipped = 0;
         bool pad = false, trampoline = false, perfectSeen = false, boosted = false;
         AppEvents.PlayerLanded += (perfect, flips) => { perfects += perfect && flips > 0 ? 1 : 0; flipped += flips; };
@@ -209,8 +205,7 @@ public class RaceTests : IDisposable
     [Fact]
     public void HudShowsProgressPlaceCrownMissionsAndTaunts()
     {
-        UnityEngine.Random.InitState(5);
-        using GameSession game = Race(6);
+        using GameSession game = Race(6, seed: 5);
         string start = game.Do("screen");
         Assert.Contains("progress/level/place: No.13", start);
         Assert.Contains("progress/level/levelText: 6", start);
