@@ -217,7 +217,7 @@ public class RaceTests
             string screen = game.Do("hold control 0.5", "screen");
             places.Add(screen.Split('\n').FirstOrDefault(l => l.Contains("progress/level/place")));
             Character first = CharactersManager.characters.FirstOrDefault(c => CharactersManager.GetCharacterPlace(c) == 1);
-            crown |= first != null && first.GetComponentInChildren<Crown>().IsShowed();
+            crown |= first?.GetComponentInChildren<Crown>(true)?.IsShowed() == true;
             paid |= screen.Contains("missionsTip/count: +");
             taunt |= screen.Contains("DialogueItem/talkTxt: ");
         }
