@@ -40,6 +40,14 @@ public class UIManager : PanelManager<UIManager>
         SeatPanel.Instance.OnUpdate(Time.deltaTime);
     }
 
+    /// <summary>
+    /// The effects the panels play through GamePSPool are placed after their delay and recycled.
+    /// </summary>
+    private void LateUpdate()
+    {
+        GamePSPool.Instance.LateUpdateFrame(Time.deltaTime);
+    }
+
     private void OnDestroy()
     {
         EventManager.Clear();

@@ -181,6 +181,7 @@ public class RewardTests
         Player.Exp += 20;
         string screen = game.Do("wait 2.5", "screen");
         Assert.Contains("[LevelUpgradePanel]\n  levelText: 2\n  coinText: +360\n  jewelText: +5", screen);
+        Assert.NotNull(GameObject.Find("Canvas/UI/LevelUpgradePanel/UI_Upgrade02"));
         game.Do("tap LevelUpgradePanel GetOnClick", "wait 1.5");
         Assert.Equal((360m, 5), (Player.Coin, Player.Jewel));
         Assert.DoesNotContain("[LevelUpgradePanel]", game.Do("screen"));
