@@ -1,3 +1,4 @@
+using System;
 using Newtonsoft.Json;
 using UnityEngine;
 
@@ -18,7 +19,17 @@ public class Notification : MonoSingletonBase<Notification>
         this.gameObject.name = "Notification";
     }
 
+    /// <summary>
+    /// Going to the background (which a phone does before it closes the game) starts the time
+    /// away and saves the player's progress and settings.
+    /// </summary>
     private void OnApplicationPause(bool paused)
     {
+        if (paused)
+        {
+            PlayerData.Instance.OfflineTS = Util.DateTime2TimeStamp(DateTime.Now);
+            PlayerData.Instance.SaveData();
+            SettingData.Instance.SaveData();
+        }
     }
 }

@@ -1,9 +1,22 @@
+using Newtonsoft.Json;
+
 /// <summary>
-/// The player's settings for this run (nothing saves them).
+/// The player's settings, kept like PlayerData under their own key and read at the first use.
 /// </summary>
-public class SettingData : SingletonBase<SettingData>
+public class SettingData : IJsonData<SettingData>
 {
-    public SettingDataParam settingData = new SettingDataParam();
+    public SettingDataParam settingData;
+
+    public SettingData()
+    {
+        string json = InitData("SettingData", true, false);
+        settingData = JsonConvert.DeserializeObject<SettingDataParam>(json);
+    }
+
+    public void SaveData()
+    {
+        base.SaveData(JsonConvert.SerializeObject(settingData));
+    }
 
     public LanguageType Language
     {

@@ -17,6 +17,7 @@ public class StartSceneManager : MonoBehaviour
         AutoShowPanel.Instance.Init();
 
         AndroidManager.Instance.Init();
+        Notification.Instance.Init();
     }
 
     // Use this for initialization

@@ -87,9 +87,10 @@ namespace UnityEngine
             foreach (MonoBehaviour mb in Active()) Message(mb, "OnApplicationPause", !focus);
         }
 
-        /// <summary>Quits: OnApplicationQuit, then every object is destroyed.</summary>
+        /// <summary>Quits as a phone closes a game: OnApplicationPause(true), OnApplicationQuit, then every object is destroyed.</summary>
         public static void Quit()
         {
+            foreach (MonoBehaviour mb in Active()) Message(mb, "OnApplicationPause", true);
             foreach (MonoBehaviour mb in Active()) Message(mb, "OnApplicationQuit", null);
             DestroyAll(true);
         }

@@ -120,7 +120,7 @@ public class CollectionTests
     }
 
     [Fact]
-    public void SoundVibrationAndSensitivityAreSetAndTheVibrationChoiceKept()
+    public void SoundVibrationAndSensitivityAreSetAndKept()
     {
         using var game = new GameSession();
         game.Do("wait 1", "tap MainPanel SettingOnClick",
@@ -134,7 +134,7 @@ public class CollectionTests
         game.Do("wait 1", "tap MainPanel SettingOnClick");
         string screen = game.Do("screen");
         Assert.Contains("vibrationToggle: (off)", screen);
-        Assert.Contains("soundToggle: (on)", screen);
+        Assert.Contains("soundToggle: (off)", screen);
         Assert.Equal(0.8f, GameSession.Player.Sensitivity);
 
         game.Do("tap SettingPanel QuitGameOnClick");
@@ -189,7 +189,7 @@ public class CollectionTests
 
         game.Restart();
         game.Do("wait 1", "tap MainPanel DistanceGameOnClick");
-        Assert.Contains("tipsTxt: Play 20 more races to unlock", game.Do("screen"));
+        Assert.Contains("tipsTxt: Play 19 more races to unlock", game.Do("screen"));
         GameSession.Player.LevelGameCount = 20;
         GameSession.Player.TicketCount = 0;
         game.Do("tap MainPanel DistanceGameOnClick", "tap TicketPanel AdOnClick", "wait 1");

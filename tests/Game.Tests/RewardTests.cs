@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -12,7 +13,6 @@ public class RewardTests
     private static GameSession Begin(Action<PlayerData> setup)
     {
         var game = new GameSession();
-        game.Do("wait 1");
         Host.Quit();
         var saved = new PlayerData();
         saved.IsFinshGuide = true;
@@ -132,7 +132,8 @@ public class RewardTests
         game.Restart();
         coins = Player.Coin;
         game.Do("wait 1", "tap OfflinePanel GetOnClick", "wait 1.5");
-        Assert.InRange(Player.Coin - coins, 1800, 1810);
+        // The first arrival filled the three empty seats with free cars: four cars earn now.
+        Assert.InRange(Player.Coin - coins, 7200, 7210);
         Assert.DoesNotContain("[OfflinePanel]", game.Do("screen"));
         Assert.Equal(0, Player.Jewel);
         game.AssertNoExceptions();
@@ -221,7 +222,7 @@ public class RewardTests
         game.Do("tap rewardPage GetOnClick", "tap rewardPage GetOnClick");
         Assert.Contains("rewardPage/descText: 5000 coins", game.Do("screen"));
         game.Do("tap rewardPage GetOnClick");
-        Assert.Equal((5000m, 50, 3), (Player.Coin, Player.Jewel, Player.CarBoxNum));
+        Assert.Equal((5000m, 50, 3), (Player.Coin, Player.Jewel, Player.CarBoxNum + Player.SeatList.Count(s => s.boxId == (int)CarBoxType.Car)));
         Assert.DoesNotContain("rewardPage", game.Do("screen"));
 
         game.Restart();

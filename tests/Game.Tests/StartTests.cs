@@ -2,9 +2,11 @@ using System;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 1 and 2: the start, and progress kept across a restart.</summary>
+/// <summary>Jobs 1 and 2: the start, and progress kept across a quit and the time away.</summary>
 public class StartTests
 {
+    private static PlayerData Player => GameSession.Player;
+
     [Fact]
     public void TheGameStartsOnTheMainScreenWithThePlayersNumbers()
     {
@@ -28,27 +30,44 @@ public class StartTests
     }
 
     [Fact]
-    public void ProgressAndTheTimeAwayAreCountedOnTheNextStart()
+    public void WhatThePlayerDidIsKeptAtQuitAndTheTimeAwayIsPaidOnTheNextStart()
     {
         using var game = new GameSession();
-        game.Do("wait 20", "tap MainPanel LevelOnClick", "wait 1");
-        Assert.Equal("GameScene", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
-        decimal coins = GameSession.Player.Coin;
-        int[] cars = GameSession.Player.SeatList.ConvertAll(seat => seat.carId).ToArray();
-        Assert.True(coins > 0);
-        Assert.Contains(1, cars);
+        game.Do("wait 11");
+        game.Do(GameSession.Drag(0, 1), "wait 1", "tap CarUpgradePanel GetOnClick");
+        Player.Jewel = 10;
+        game.Do("tap MainPanel RotateTipOnclick", "tap RotateTipPanel BuyBtnOnclick", "tap RotateTipPanel CloseBtnOnclick",
+            "tap MainPanel SettingOnClick", "tap soundToggle set_isOn False", "tap SettingPanel SoundToggleChange False", "tap SettingPanel CloseOnClick",
+            "tap MainPanel ShowCarOnClick", "wait 0.5", "drag Canvas/UI/CarSelectPanel/carSelectPart/scroll 540 960 840 960", "wait 0.5",
+            "tap CarSelectPanel SelectCarOnClick", "tap MainPanel NameOnClick", "type nameInputField Speedy", "tap NamePanel SureOnClick");
+        var kept = (Player.Exp, Player.Jewel, Player.CurGameCarId, Player.UserName);
+        Assert.Equal((5, 0, 1, "Speedy"), kept);
+        (decimal coins, int rotateTip) = (Player.Coin, Player.RotateTipTS);
+
+        game.Do("quit");
+        game.Restart();
+        Assert.Equal(kept, (Player.Exp, Player.Jewel, Player.CurGameCarId, Player.UserName));
+        Assert.InRange(Player.Coin, coins, coins + 20);
+        Assert.InRange(Player.RotateTipTS, rotateTip - 2, rotateTip);
+        Assert.Contains("soundToggle: (off)", game.Do("wait 1", "tap MainPanel SettingOnClick", "screen"));
 
         Host.Quit();
         var saved = new PlayerData();
-        saved.GameTS -= 600;
+        saved.OfflineTS -= 7200;
+        saved.IsFinshGuide = true;
         saved.SaveData();
         game.Restart();
-        game.Do("wait 1");
+        Assert.Contains("[OfflinePanel]\n  countText: " + CarHelper.Instance.GetOfflineReward(7200).Format(), game.Do("wait 1", "screen"));
 
-        Assert.Equal(cars, GameSession.Player.SeatList.ConvertAll(seat => seat.carId).ToArray());
-        Assert.InRange(GameSession.Player.Coin, coins, coins + 100);
-        Assert.Equal(1, GameSession.Player.GameCount);
-        Assert.InRange(GameSession.Player.OnlineTime, 600, 700);
-        Assert.Contains("coinText: " + Util.Format(GameSession.Player.Coin), game.Do("screen"));
+        Player.GameLevel = 6;
+        game.Do("tap OfflinePanel NormalGetOnClick", "wait 2", "tap MainPanel LevelOnClick", "tap TryPanel CloseBtnOnclick", "wait 4", "hold control 45", "wait 3");
+        Assert.Contains("[WinPanel]", game.Do("screen"));
+        game.Do("tap WinPanel GetAwardOnclick", "wait 2");
+        var won = (Player.GameLevel, Player.Jewel, Player.Coin);
+        game.Do("quit");
+        game.Restart();
+        Assert.Equal((7, won.Jewel), (Player.GameLevel, Player.Jewel));
+        Assert.InRange(Player.Coin, won.Coin, won.Coin + 20);
+        game.AssertNoExceptions();
     }
 }
