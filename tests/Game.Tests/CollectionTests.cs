@@ -24,7 +24,7 @@ public class CollectionTests
 
         GameSession.Player.AdCount = 5;
         game.Do("tap CarSelectPanel CloseClick", "tap MainPanel CharactorOnClick", "wait 0.5", $"drag {RiderScroll} 540 960 -420 960", "wait 0.5",
-            "tap CarSelectPanel BuyCharactorOnclick");
+            "tap CarSelectPanel BuyCharactorOnclick", "wait 0.5");
         Assert.Equal(new[] { 1, 0, 0, 1, 0, 0 }, GameSession.Player.CharactorList);
         Assert.Equal(4, GameSession.Player.CurCharactorId);
         Assert.Equal("Girl_2_Show", ShowCarPanel.Instance.aoteManContainer.GetChild(0).name);
@@ -95,28 +95,21 @@ public class CollectionTests
     [Fact]
     public void TheRankListsPlaceThePlayerAmongTheRidersAndKeepTheWeeksWins()
     {
-        BuildSetting.Instance.IsShowRank = true;
-        try
-        {
-            using var game = new GameSession();
-            game.Do("wait 1");
-            GameSession.Player.UserName = "Speedy";
-            GameSession.Player.RankWinCount = 100;
-            GameSession.Player.SaveData();
-            game.Restart();
-            game.Do("wait 1", "tap MainPanel RankBtnOnckick");
-            string screen = game.Do("screen");
-            Assert.Contains("playerRank: 1\n", screen);
-            Assert.Contains("Speedy", screen);
+        using var game = new GameSession();
+        game.Do("wait 1");
+        GameSession.Player.UserName = "Speedy";
+        GameSession.Player.RankWinCount = 100;
+        game.Restart();
+        string main = game.Do("wait 1", "screen");
+        Assert.True(MainPanel.Instance.rankBtn.activeSelf);
+        string screen = game.Do("tap MainPanel RankBtnOnckick", "screen");
+        Assert.Contains("playerRank: 1\n", screen);
+        Assert.Contains("Speedy", screen);
 
-            game.Do("tap RankPanel DistanceBtnOnclick");
-            Assert.Contains("playerRank: 未入榜", game.Do("screen"));
-            game.AssertNoExceptions();
-        }
-        finally
-        {
-            BuildSetting.Instance.IsShowRank = false;
-        }
+        string distance = game.Do("tap RankPanel DistanceBtnOnclick", "screen");
+        Assert.Contains("playerRank: No entry", distance);
+        Assert.DoesNotMatch(@"\p{IsCJKUnifiedIdeographs}", main + screen + distance);
+        game.AssertNoExceptions();
     }
 
     [Fact]

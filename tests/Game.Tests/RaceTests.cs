@@ -161,14 +161,18 @@ public class RaceTests
     {
         using GameSession game = Race(0);
         Assert.Contains("[GamePlayGuidePanel]", game.Do("screen"));
+        GamePlayGuidePanel guide = GamePlayGuidePanel.Instance;
+        Assert.Equal((true, false), (guide.stepOne.activeSelf, guide.stepTwo.activeSelf));
         game.Do("hold control 2.5");
         for (int i = 0; i < 20 && TutorialManager.tutorialStep == 0; i++) game.Do("hold control 0.5");
         game.Do("wait 1");
         Assert.Equal(0f, Time.timeScale);
         Assert.Equal(1, TutorialManager.tutorialStep);
         Assert.True(CameraManager.camera.GetPositionZ() > 20, "the camera follows the rider");
+        Assert.Equal((false, true, false), (guide.stepOne.activeSelf, guide.stepTwo.activeSelf, guide.stepThree.activeSelf));
         game.Do("tap GamePlayGuidePanel SureBtnOnclick", "hold control 0.3");
         Assert.Equal(2, TutorialManager.tutorialStep);
+        Assert.Equal((false, true), (guide.stepTwo.activeSelf, guide.stepThree.activeSelf));
         for (int i = 0; i < 20 && StatesManager.currentState != StatesManager.State.Finish; i++) game.Do("hold control 2");
         string end = game.Do("wait 3", "screen");
         Assert.Contains("[LosePanel]", end);
@@ -188,7 +192,7 @@ public class RaceTests
             using GameSession guided = Race(2);
             for (int i = 0; i < 60 && StatesManager.currentState != StatesManager.State.Complete; i++) guided.Do("hold control 1");
             string lose = guided.Do("wait 3", "screen");
-            Assert.Contains("btnText: Claim1000", lose);
+            Assert.Contains("btnText: Claim 1000", lose);
             decimal coins = GameSession.Player.Coin;
             guided.Do("tap LosePanel HomeOnclick");
             Assert.Equal(coins + 1000, GameSession.Player.Coin);

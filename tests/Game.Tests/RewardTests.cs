@@ -58,6 +58,7 @@ public class RewardTests
         decimal coins = Player.Coin;
         game.Do("tap SignInPanel GetClick");
         Assert.Equal(coins + 500, Player.Coin);
+        game.AssertNoExceptions();
         game.Restart();
         Assert.Equal(8, Player.GetPlayerInfo().dailySignIndex);
         game.AssertNoExceptions();
@@ -165,7 +166,7 @@ public class RewardTests
         game.Do("tap MainPanel OnlineRewardPanelClick");
         string screen = game.Do("screen");
         Assert.Contains("titleTxt: Online 1 min\n  content/OnlineRewardItem/descTxt: 60 coins\n  content/OnlineRewardItem/btnTxt: Claim\n  content/OnlineRewardItem/icon: [turn_coin]\n  content/OnlineRewardItem/btnImage: [btn_yellow]", screen);
-        Assert.Contains("titleTxt: Online 3 min\n  content/OnlineRewardItem/descTxt: 5 jewels\n  content/OnlineRewardItem/btnTxt: Claim\n  content/OnlineRewardItem/icon: [turn_jewel]\n  content/OnlineRewardItem/btnImage: [btn-grey]", screen);
+        Assert.Contains("titleTxt: Online 3 mins\n  content/OnlineRewardItem/descTxt: 5 jewels\n  content/OnlineRewardItem/btnTxt: Claim\n  content/OnlineRewardItem/icon: [turn_jewel]\n  content/OnlineRewardItem/btnImage: [btn-grey]", screen);
 
         decimal coins = Player.Coin;
         game.Do("tap OnlineRewardItem GetBtnOnclick");
