@@ -53,8 +53,8 @@ public class CarUpgradePanel : BasePanel
         carImage.SetNativeSize();
 
         nameText.text = "lv" + PlayerData.Instance.MaxCarId + " " + LanguageData.Instance.GetText(CarData.Instance.GetName(PlayerData.Instance.MaxCarId.ToString()));
-        // Example: MaxCarId 4 gives 0.05 * 4 * 100 = 20, shown as "20%".
-        float perCoinAdd = 0.05f * PlayerData.Instance.MaxCarId * 100f;
+        // 5 percent per car level: MaxCarId 4 gives 5 * 4 = 20, shown as "20%".
+        float perCoinAdd = 5f * PlayerData.Instance.MaxCarId;
         descText.text = string.Format(LanguageData.Instance.GetText(("CarOperate")), perCoinAdd) + "%";
         string text = LanguageData.Instance.GetText("AddSpeed") + "%";
 

@@ -1,8 +1,9 @@
 using UnityEngine.UI;
 
 /// <summary>
-/// Redeem-code page of the settings. A code can be redeemed once: it is kept in the player's
-/// list of redeemed codes and the reward page then pays each reward in turn.
+/// Redeem-code page of the settings. A code the game knows (ExchangeCodeData) can be redeemed
+/// once: it is kept in the player's list of redeemed codes and the reward page then pays each
+/// reward in turn.
 /// </summary>
 public class ExchangeCodePage : BasePage
 {
@@ -29,6 +30,11 @@ public class ExchangeCodePage : BasePage
         if (code == "")
         {
             TipsPanel.Instance.ShowTips(SingletonBase<LanguageData>.Instance.GetText("CodeEmpty"));
+            return;
+        }
+        if (!SingletonBase<ExchangeCodeData>.Instance.IsCode(code))
+        {
+            TipsPanel.Instance.ShowTips(SingletonBase<LanguageData>.Instance.GetText("CodeUnknown"));
             return;
         }
         if (SingletonBase<PlayerData>.Instance.ExchangeCodeList.Contains(code))

@@ -2,8 +2,8 @@ using Telretor.Managers;
 
 /// <summary>
 /// GameScene's panels, shown over the race; the first is the one MatchPanel opens once the race
-/// engine has started. Leaving the scene drops the race engine's static handlers and pools, so the
-/// next race starts as the first did.
+/// engine has started. Leaving the scene drops the race engine's static handlers, pools and
+/// tweens, so the next race starts as the first did.
 /// </summary>
 public class GameUIManager : PanelManager<GameUIManager>
 {
@@ -30,6 +30,7 @@ public class GameUIManager : PanelManager<GameUIManager>
         Telretor.Events.Clear();
         Telretor.Application.Events.ClearEvent();
         PoolsManager.Clear();
+        DG.Tweening.DOTween.KillAll();
         EventManager.Clear();
         SingletonBase<PlayerData>.Instance.ClearEvent();
     }

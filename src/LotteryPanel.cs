@@ -212,7 +212,7 @@ public class LotteryPanel : BasePanel
     public void VideoOnClick()
     {
         AudioManager.Instance.PlaySound(SoundName.umenucl01);
-        if (!isComplete || SingletonBase<PlayerData>.Instance.LotteryFreeADTimes <= 0)
+        if (!isComplete)
         {
             return;
         }

@@ -64,6 +64,11 @@ public class SeatItem : MonoBehaviour
             levelText.text = seatParam.carId.ToString();
             //获取生产时间
             earnInterval = SingletonBase<CarData>.Instance.GetGoldInterval(seatParam.carId) / 1000f;
+            // A running speed bonus halves it, as EarnCoinSpeedChange does.
+            if (SingletonBase<PlayerData>.Instance.EarnCoinSpeed != 0)
+            {
+                earnInterval /= 2;
+            }
             // A random start spreads out first payouts so seats placed together do not all pay on
             // the same frame.
             m_earnTime = UnityEngine.Random.Range(0f, earnInterval);

@@ -36,6 +36,9 @@ public sealed class GameSession : IDisposable
     /// <summary>Dragging a car from seat to seat on the main screen.</summary>
     public static string Drag(int from, int to) => "drag seatPanel " + Seat(from) + " " + Seat(to);
 
+    /// <summary>Dragging a car from its seat to the trash, which sells it.</summary>
+    public static string ToTrash(int from) => "drag seatPanel " + Seat(from) + " " + Point(MainPanel.Instance.btnDelete.transform.position);
+
     public static string Seat(int i) => Point(SeatPanel.Instance.seatItemList[i].transform.position);
 
     /// <summary>Carries out the player's actions, one a line, and gives back what they answered.</summary>

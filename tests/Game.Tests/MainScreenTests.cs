@@ -7,8 +7,6 @@ public class MainScreenTests
 {
     private static PlayerData Player => GameSession.Player;
 
-    private static string ToTrash(int from) => "drag seatPanel " + GameSession.Seat(from) + " " + GameSession.Point(MainPanel.Instance.btnDelete.transform.position);
-
     private static int[] Cars => Player.SeatList.Take(SeatPanel.Instance.seatItemList.Count).Select(s => s.carId).ToArray();
 
     /// <summary>Plays the actions, each of which must be carried out; gives back the last screen.</summary>
@@ -87,7 +85,7 @@ public class MainScreenTests
         Play(game, GameSession.Drag(2, 0));
         Assert.Equal(new[] { 1, 0, 2, 1 }, Cars);
         decimal coins = Player.Coin;
-        string screen = Play(game, ToTrash(3), "screen");
+        string screen = Play(game, GameSession.ToTrash(3), "screen");
         Assert.Equal(new[] { 1, 0, 2, 0 }, Cars);
         Assert.InRange(Player.Coin - coins, 50, 65);
         Assert.Contains("countText: +$50", screen);
@@ -102,7 +100,7 @@ public class MainScreenTests
         Assert.Contains("tipsTxt: The garage is full", Play(game, "wait 1", "tap MainPanel CarOnClick", "screen"));
 
         Play(game, "wait 11");
-        Play(game, ToTrash(0), "tap MainPanel CarOnClick");
+        Play(game, GameSession.ToTrash(0), "tap MainPanel CarOnClick");
         Assert.Equal(PanelType.GetCoinPanel, UIManager.Instance.curUIPanelType);
 
         Play(game, "tap GetCoinPanel CloseBtnOnclick");
@@ -119,7 +117,7 @@ public class MainScreenTests
     {
         using var game = new GameSession();
         Play(game, "wait 11");
-        Play(game, ToTrash(0), ToTrash(1), ToTrash(2), ToTrash(3), "wait 10");
+        Play(game, GameSession.ToTrash(0), GameSession.ToTrash(1), GameSession.ToTrash(2), GameSession.ToTrash(3), "wait 10");
         Assert.Equal(1, Player.SeatList.Count(s => s.boxId == (int)CarBoxType.Free));
         Play(game, "tap FreeBoxItem OpenOnClick");
         Assert.Equal(new[] { 1, 0, 0, 0 }, Cars.OrderByDescending(c => c));
@@ -140,7 +138,7 @@ public class MainScreenTests
     {
         using var game = new GameSession();
         Play(game, "wait 11");
-        Play(game, ToTrash(0), ToTrash(1), ToTrash(2), ToTrash(3));
+        Play(game, GameSession.ToTrash(0), GameSession.ToTrash(1), GameSession.ToTrash(2), GameSession.ToTrash(3));
         Player.MaxCarId = 7;
         Player.Coin = 1000000;
         int BuyUntilOffered(int tries)
@@ -149,7 +147,7 @@ public class MainScreenTests
             for (; i < tries && UIManager.Instance.curUIPanelType != PanelType.FreeCarLevelUpPanel; i++)
             {
                 int seat = System.Array.FindIndex(Cars, c => c > 0);
-                Play(game, seat >= 0 ? ToTrash(seat) : "wait 0", "tap MainPanel CarOnClick");
+                Play(game, seat >= 0 ? GameSession.ToTrash(seat) : "wait 0", "tap MainPanel CarOnClick");
             }
             return i;
         }
@@ -219,7 +217,7 @@ public class MainScreenTests
     {
         using var game = new GameSession();
         Play(game, "wait 51");
-        Play(game, ToTrash(0), ToTrash(1));
+        Play(game, GameSession.ToTrash(0), GameSession.ToTrash(1));
         Player.Jewel = 19;
         Random.InitState(2);
         Assert.Contains("rewardText: 4 car boxes", Play(game, "tap MainPanel FlyBoxOnClick", "screen"));

@@ -112,6 +112,8 @@ public class RaceTests
             string screen = game.Do("tap RebornPanel RebornAdOnClick", "wait 3", "screen");
             Assert.DoesNotContain("[RebornPanel]", screen);
             Assert.Equal(Character.State.Normal, Rider.GetState());
+            game.Do("hold control 3");
+            Assert.Single(PoolsManager.GetPoolActiveElements<Player>());
             Crash(game);
             Assert.Contains("[DistancePanel]", game.Do("wait 1", "screen"));
             game.AssertNoExceptions();
@@ -132,10 +134,10 @@ public class RaceTests
             int best = GameSession.Player.MaxDistance;
             Assert.True(best > 40);
             Assert.Contains($"moveDistanceText: {best} m", game.Do("screen"));
-            game.Do("wait 2", "tap DistancePanel GetOnclick", "wait 2");
+            Assert.Contains("[MainPanel]", game.Do("wait 2", "tap DistancePanel GetOnclick", "wait 2", "screen"));
+            game.AssertNoExceptions();
             game.Restart();
             Assert.Equal(best, GameSession.Player.MaxDistance);
-            game.AssertNoExceptions();
         }
         BuildSetting.Instance.DistanceGameTpye = TestType.B;
         try

@@ -83,18 +83,22 @@ public class RewardTests
     }
 
     [Fact]
-    public void TheWheelNeedsJewelsOrAFreeSpinAndGivesOneBackEveryEightHours()
+    public void TheWheelNeedsJewelsOrAVideoAndGivesAFreeSpinBackEveryEightHours()
     {
         using var game = Begin(p => { p.PlayerLevel = 4; p.Jewel = 49; p.LotteryFreeADTimes = 0; p.LotteryRecoverTS = Now; });
-        game.Do("tap MainPanel TurnOnClick", "tap LotteryPanel VideoOnClick", "wait 5", "tap LotteryPanel JewelOnClick", "wait 5");
+        game.Do("tap MainPanel TurnOnClick", "tap LotteryPanel JewelOnClick", "wait 5");
         string screen = game.Do("screen");
         Assert.Contains("freeCount: Free spins: 0", screen);
         Assert.Contains("tipsTxt: Not enough jewels", screen);
         Assert.DoesNotContain("lotteryRewardPage", screen);
-        Assert.Equal((49, 0), (Player.Jewel, Player.AdCount));
+        Assert.Equal(49, Player.Jewel);
+
+        screen = Spin(game, "tap LotteryPanel VideoOnClick");
+        Assert.Contains("lotteryRewardPage/descText", screen);
+        Assert.Equal(1, Player.AdCount);
 
         Player.LotteryRecoverTS -= 8 * 3600;
-        game.Do("tap LotteryPanel CloseOnClick", "tap MainPanel TurnOnClick");
+        game.Do("tap lotteryRewardPage GetOnClick", "wait 0.5", "tap LotteryPanel CloseOnClick", "tap MainPanel TurnOnClick");
         Assert.Contains("freeCount: Free spins: 1", game.Do("screen"));
         game.AssertNoExceptions();
     }
@@ -212,11 +216,14 @@ public class RewardTests
     }
 
     [Fact]
-    public void ACodeIsRedeemedOnceAndPaysEachRow()
+    public void AKnownCodeIsRedeemedOnceAndPaysEachRowAndAnUnknownOneIsRefused()
     {
         using var game = Begin(p => { });
         game.Do("tap MainPanel SettingOnClick", "tap SettingPanel ExchangeCodeOnClick", "tap exchangeCodePage SureOnClick");
         Assert.Contains("tipsTxt: Enter a code", game.Do("screen"));
+        string wrong = game.Do("wait 2.1", "type codeInput GIFT2025", "tap exchangeCodePage SureOnClick", "screen");
+        Assert.Contains("tipsTxt: This code is not valid", wrong);
+        Assert.DoesNotContain("rewardPage", wrong);
 
         game.Do("type codeInput GIFT2024", "tap exchangeCodePage SureOnClick");
         Assert.Contains("rewardPage/descText: 3 car boxes", game.Do("screen"));

@@ -103,7 +103,7 @@ public class ShopTests
     }
 
     [Fact]
-    public void DoubleIncomeForJewelsOrAVideoRunsDownAndEnds()
+    public void DoubleIncomeForJewelsOrAVideoCountsForANewCarRunsDownAndEnds()
     {
         using var game = Started();
         P.Jewel = 30;
@@ -112,8 +112,12 @@ public class ShopTests
         Assert.Equal((0, 1f), (P.Jewel, P.EarnCoinSpeed));
         Assert.Contains("speedText: 8/s", game.Do("wait 10", "screen"));
         Assert.InRange(P.EarnCoinSpeedTime, 287, 290);
+        game.Do(GameSession.ToTrash(0), "tap MainPanel CarOnClick");
+        decimal boosted = P.Coin;
+        game.Do("wait 60");
+        Assert.InRange(P.Coin - boosted, 460, 500);
 
-        string screen = game.Do("wait 290", "screen");
+        string screen = game.Do("wait 230", "screen");
         Assert.Contains("earnCoinSpeedText: x2", screen);
         Assert.Contains("speedText: 4/s", screen);
         decimal coins = P.Coin;

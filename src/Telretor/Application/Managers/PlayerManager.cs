@@ -44,8 +44,13 @@ namespace Telretor.Application.Managers
             Events.PlayerCrashed += OnPlayerCrash;
         }
 
+        /// <summary>
+        /// Every manager has initialized (the camera among them): SlowUpdate runs from here on
+        /// DOTween's update, as BotsManager runs its own.
+        /// </summary>
         private static void OnApplicationStarted()
         {
+            DOTween.Sequence().AppendCallback(SlowUpdate).SetLoops(-1);
         }
 
         /// <summary>

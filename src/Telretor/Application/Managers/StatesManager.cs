@@ -21,7 +21,7 @@ namespace Telretor.Application.Managers
             Prepare,
             Gift,
             MenuTutorial,
-            Start = Menu, Load = None, Main = Menu, Page = MenuTutorial, Loading = None, Authorize = None, GarageMenu = MenuTutorial,
+            Start, Load, Main, Page, Loading, Authorize, GarageMenu,
             Exchange
         }
 
