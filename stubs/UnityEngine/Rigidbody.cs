@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine: Rigidbody. A body that isn't kinematic is moved by Physics in each
-// fixed step by its velocity (with gravity) and angular velocity; forces change its velocity.
+// fixed step by its velocity (with gravity) and angular velocity; forces change its velocity, and
+// friction slows it where it lies on a static collider.
 namespace UnityEngine
 {
     public class Rigidbody : Component
@@ -40,14 +41,21 @@ namespace UnityEngine
                 transform.rotation = Quaternion.AngleAxis(angularVelocity.magnitude * dt * Mathf.Rad2Deg, angularVelocity) * transform.rotation;
         }
 
-        /// <summary>Moves a free body out of a static collider and stops its motion into it.</summary>
+        /// <summary>
+        /// Moves a free body out of a static collider and stops its motion into it; friction (Unity's
+        /// default dynamic friction, 0.6) takes from its sliding speed in proportion to the speed stopped.
+        /// </summary>
         internal void PushOut(Vector3 move)
         {
             if (isKinematic || move == Vector3.zero) return;
             transform.position += move;
             Vector3 n = move.normalized;
             float into = Vector3.Dot(velocity, n);
-            if (into < 0f) velocity -= n * into;
+            if (into >= 0f) return;
+            velocity -= n * into;
+            Vector3 slide = velocity - n * Vector3.Dot(velocity, n);
+            float loss = -0.6f * into;
+            velocity -= slide.magnitude <= loss ? slide : slide.normalized * loss;
         }
     }
 }

@@ -107,9 +107,12 @@ public class RaceTests
         }
         using (GameSession game = Race(6, "DistanceGameOnClick"))
         {
-            Crash(game);
-            Assert.Contains("[RebornPanel]", game.Do("wait 1", "screen"));
-            string screen = game.Do("tap RebornPanel RebornAdOnClick", "wait 3", "screen");
+            game.Do("hold control 2.5");
+            float crashed = Rider.GetPositionZ();
+            Assert.Contains("[RebornPanel]", game.Do("key E", "wait 5", "screen"));
+            game.Do("tap RebornPanel RebornAdOnClick", "wait 1.1");
+            Assert.InRange(Rider.GetPositionZ() - crashed, 0, 15);
+            string screen = game.Do("wait 2", "screen");
             Assert.DoesNotContain("[RebornPanel]", screen);
             Assert.Equal(Character.State.Normal, Rider.GetState());
             game.Do("hold control 3");
