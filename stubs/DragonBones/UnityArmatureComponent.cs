@@ -1,5 +1,5 @@
 // Stand-in for DragonBones: UnityArmatureComponent, a skeletal animation on a GameObject. Nothing
-// is drawn; what was asked to play is kept.
+// is drawn or played.
 namespace DragonBones
 {
     public class UnityArmatureComponent : UnityEngine.MonoBehaviour
@@ -10,14 +10,7 @@ namespace DragonBones
 
     public class Animation
     {
-        public string lastAnimationName;
-        /// <summary>How many times it plays (-1: the animation's own count, 0: forever).</summary>
-        public int playTimes;
-
-        public void Play(string animationName, int playTimes = -1)
-        {
-            lastAnimationName = animationName;
-            this.playTimes = playTimes;
-        }
+        /// <summary>Plays the animation that many times (-1: its own count, 0: forever).</summary>
+        public void Play(string animationName, int playTimes = -1) { }
     }
 }

@@ -16,9 +16,6 @@ namespace UnityEngine
 
         internal Box WorldBox() => Box.Of(transform, LocalBox.center, LocalBox.size);
 
-        /// <summary>The world axis-aligned bounds of the box.</summary>
-        public Bounds bounds => WorldBox().Bounds;
-
         /// <summary>The Rigidbody on this object or the nearest parent.</summary>
         public Rigidbody attachedRigidbody => gameObject?.GetComponentInParent<Rigidbody>();
     }

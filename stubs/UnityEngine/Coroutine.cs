@@ -36,7 +36,7 @@ namespace UnityEngine
 
         internal void Stop() { finished = true; }
 
-        /// <summary>Runs the routine to its next wait; false once it has ended.</summary>
+        /// <summary>Runs the routine to its next wait; at its end it is finished.</summary>
         internal void Step()
         {
             resumeTime = -1;

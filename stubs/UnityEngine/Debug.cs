@@ -1,7 +1,6 @@
 // Stand-in for the Unity engine: Debug, the engine's log. What is logged goes to
-// Application.logMessageReceived (the host prints it) and is kept for tests to read.
+// Application.logMessageReceived (the host prints it).
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -16,18 +15,11 @@ namespace UnityEngine
 
     public static class Debug
     {
-        /// <summary>Every exception a script threw and the engine caught, oldest first.</summary>
-        public static readonly List<Exception> Exceptions = new List<Exception>();
-
         public static void Log(object message) => Write(message, LogType.Log, null);
-        public static void LogWarning(object message) => Write(message, LogType.Warning, null);
         public static void LogError(object message) => Write(message, LogType.Error, null);
 
-        public static void LogException(Exception exception)
-        {
-            Exceptions.Add(exception);
+        public static void LogException(Exception exception) =>
             Write(exception.GetType().Name + ": " + exception.Message, LogType.Exception, exception.StackTrace);
-        }
 
         private static void Write(object message, LogType type, string stackTrace) =>
             Application.Log(message == null ? "Null" : message.ToString(), stackTrace ?? "", type);

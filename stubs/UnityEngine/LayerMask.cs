@@ -11,11 +11,6 @@ namespace UnityEngine
             "Character", "CharacterCollider", "Bike", "UICar", "UICharactor"
         };
 
-        public int value;
-
-        public static implicit operator int(LayerMask mask) => mask.value;
-        public static implicit operator LayerMask(int value) => new LayerMask { value = value };
-
         /// <summary>The layer's number, or -1 for a name not in the table.</summary>
         public static int NameToLayer(string layerName) =>
             string.IsNullOrEmpty(layerName) ? -1 : System.Array.IndexOf(names, layerName);

@@ -10,8 +10,6 @@ namespace UnityEngine
         public static float Abs(float f) => System.Math.Abs(f);
         public static float Sign(float f) => f >= 0f ? 1f : -1f;
         public static float Cos(float f) => (float)System.Math.Cos(f);
-        public static float Sin(float f) => (float)System.Math.Sin(f);
-        public static float Atan(float f) => (float)System.Math.Atan(f);
         public static float Atan2(float y, float x) => (float)System.Math.Atan2(y, x);
         public static float Pow(float f, float p) => (float)System.Math.Pow(f, p);
         public static float Ceil(float f) => (float)System.Math.Ceiling(f);
@@ -26,6 +24,5 @@ namespace UnityEngine
         public static float Clamp(float value, float min, float max) => value < min ? min : value > max ? max : value;
         public static int Clamp(int value, int min, int max) => value < min ? min : value > max ? max : value;
         public static float Clamp01(float value) => Clamp(value, 0f, 1f);
-        public static float LerpUnclamped(float a, float b, float t) => a + (b - a) * t;
     }
 }

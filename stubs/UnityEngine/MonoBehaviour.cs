@@ -37,6 +37,5 @@ namespace UnityEngine
 
         public void StopCoroutine(string methodName) => PlayerLoop.StopCoroutines(this, methodName);
         public void StopCoroutine(Coroutine routine) => routine?.Stop();
-        public void StopAllCoroutines() => PlayerLoop.StopCoroutines(this, null);
     }
 }

@@ -4,12 +4,11 @@ namespace UnityEngine
     public class ParticleSystem : Component
     {
         public bool isPlaying { get; private set; }
-        public bool isPaused { get; private set; }
 
         /// <summary>Play, Stop and Pause act on the child systems too, as Unity's default does.</summary>
-        public void Play() { foreach (ParticleSystem p in Tree()) { p.isPlaying = true; p.isPaused = false; } }
-        public void Stop() { foreach (ParticleSystem p in Tree()) { p.isPlaying = false; p.isPaused = false; } }
-        public void Pause() { foreach (ParticleSystem p in Tree()) { p.isPaused = p.isPaused || p.isPlaying; p.isPlaying = false; } }
+        public void Play() { foreach (ParticleSystem p in Tree()) p.isPlaying = true; }
+        public void Stop() { foreach (ParticleSystem p in Tree()) p.isPlaying = false; }
+        public void Pause() { foreach (ParticleSystem p in Tree()) p.isPlaying = false; }
 
         private ParticleSystem[] Tree() => GetComponentsInChildren<ParticleSystem>(true);
     }

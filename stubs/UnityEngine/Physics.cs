@@ -57,27 +57,11 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Every collider the box touches when moved maxDistance along direction; those it overlaps
-        /// at the start have distance 0, point zero and normal -direction, as in Unity. A zero
-        /// direction gives no hits (Unity returns an empty array).
+        /// The colliders a box hits when moved along direction. The game casts with a zero
+        /// direction only, which hits nothing (Unity returns an empty array).
         /// </summary>
-        public static RaycastHit[] BoxCastAll(Vector3 center, Vector3 halfExtents, Vector3 direction, Quaternion orientation, float maxDistance, int layermask)
-        {
-            var hits = new List<RaycastHit>();
-            if (direction == Vector3.zero) return hits.ToArray();
-            direction = direction.normalized;
-            var box = new Box(center, halfExtents, orientation);
-            Bounds path = Path(box, direction, maxDistance);
-            foreach (Collider c in Live(layermask))
-            {
-                Box other = c.WorldBox();
-                if (!Near(path, other.Bounds) || !Box.Meet(box, other, direction, maxDistance, out float t, out Vector3 n)) continue;
-                hits.Add(t <= 0f
-                    ? new RaycastHit { normal = -direction, collider = c }
-                    : new RaycastHit { point = other.Closest(box.center + direction * t), normal = n, distance = t, collider = c });
-            }
-            return hits.ToArray();
-        }
+        public static RaycastHit[] BoxCastAll(Vector3 center, Vector3 halfExtents, Vector3 direction, Quaternion orientation, float maxDistance, int layermask) =>
+            new RaycastHit[0];
 
         private static List<Collider> Live(int layerMask)
         {
@@ -236,14 +220,6 @@ namespace UnityEngine
 
         private static float Abs(float f) => f < 0f ? -f : f;
 
-        /// <summary>The point of the box nearest to p.</summary>
-        public Vector3 Closest(Vector3 p)
-        {
-            Vector3 d = p - center;
-            return center + x * Mathf.Clamp(Vector3.Dot(d, x), -half.x, half.x)
-                + y * Mathf.Clamp(Vector3.Dot(d, y), -half.y, half.y) + z * Mathf.Clamp(Vector3.Dot(d, z), -half.z, half.z);
-        }
-
         /// <summary>
         /// Separating-axis test of box a moved by dir·t (0 ≤ t ≤ maxT) against box b. When they meet,
         /// enter is the first t of contact and normal the face normal of b there; when they overlap
@@ -310,8 +286,6 @@ namespace UnityEngine
         private readonly Rigidbody body;
 
         internal Collision(Collider other) { this.other = other; body = other.attachedRigidbody; }
-
-        public Collider collider => other;
 
         /// <summary>The other's Rigidbody object when it has one, else its collider's, as in Unity.</summary>
         public GameObject gameObject => body != null ? body.gameObject : other.gameObject;

@@ -44,8 +44,6 @@ namespace UnityEngine
         public static void RunFrame(float seconds)
         {
             Time.frameCount++;
-            Time.unscaledDeltaTime = seconds;
-            Time.unscaledTime += seconds;
             float scaled = seconds * Time.timeScale;
             Time.deltaTime = scaled;
             frameStarted?.Invoke();
@@ -56,7 +54,6 @@ namespace UnityEngine
             {
                 fixedTime -= FixedDeltaTime;
                 Time.deltaTime = FixedDeltaTime;
-                Time.fixedTime += FixedDeltaTime;
                 foreach (MonoBehaviour mb in Active()) Call(mb, mb.fixedUpdateCall);
                 fixedStepped?.Invoke();
                 Time.deltaTime = scaled;

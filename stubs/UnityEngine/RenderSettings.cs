@@ -28,7 +28,6 @@ namespace UnityEngine
         public static int globalMaximumLOD = int.MaxValue;
 
         public static void SetGlobalVector(string name, Vector4 value) => vectors[name] = value;
-        public static Vector4 GetGlobalVector(string name) => vectors.TryGetValue(name, out Vector4 v) ? v : default;
     }
 
     public enum FogMode

@@ -21,11 +21,7 @@ namespace UnityEngine
         public Bounds bounds => Box.Of(transform, center, size).Bounds;
 
         /// <summary>The first material, copied for this renderer on first use, as in Unity.</summary>
-        public Material material
-        {
-            get { return Own(0); }
-            set { shared = new[] { value }; }
-        }
+        public Material material => Own(0);
 
         public Material[] materials
         {
@@ -51,7 +47,6 @@ namespace UnityEngine
         }
 
         public void SetPropertyBlock(MaterialPropertyBlock properties) => properties.CopyTo(block);
-        public void GetPropertyBlock(MaterialPropertyBlock dest) => block.CopyTo(dest);
     }
 
     public class MeshRenderer : Renderer { }
@@ -82,9 +77,6 @@ namespace UnityEngine
         public void SetColor(string name, Color value) => values[name] = value;
         public void SetInt(string name, int value) => values[name] = value;
         public void SetTextureOffset(string name, Vector2 value) => values[name + "#offset"] = value;
-        public Color GetColor(string name) => values.TryGetValue(name, out object v) && v is Color c ? c : default;
-        public int GetInt(string name) => values.TryGetValue(name, out object v) && v is int n ? n : 0;
-        public Vector2 GetTextureOffset(string name) => values.TryGetValue(name + "#offset", out object v) ? (Vector2)v : default;
     }
 
     public class MaterialPropertyBlock
@@ -92,11 +84,9 @@ namespace UnityEngine
         private readonly Dictionary<string, Color> colors = new Dictionary<string, Color>();
 
         public void SetColor(string name, Color value) => colors[name] = value;
-        public Color GetColor(string name) => colors.TryGetValue(name, out Color c) ? c : default;
 
         internal void CopyTo(MaterialPropertyBlock dest)
         {
-            if (ReferenceEquals(dest, this)) return;
             dest.colors.Clear();
             foreach (KeyValuePair<string, Color> e in colors) dest.colors[e.Key] = e.Value;
         }

@@ -188,7 +188,7 @@ namespace UnityEngine
                 {
                     Type t = FindType(typeName.GetString(), typeof(ScriptableObject));
                     if (t == null) throw new FormatException("no ScriptableObject class " + typeName.GetString());
-                    ScriptableObject so = ScriptableObject.CreateInstance(t);
+                    var so = (ScriptableObject)Activator.CreateInstance(t, true);
                     so.name = Last(path);
                     if (root.TryGetProperty("fields", out JsonElement soFields)) SetMembers(so, soFields, null, path);
                     return so;

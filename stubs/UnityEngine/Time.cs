@@ -5,14 +5,11 @@ namespace UnityEngine
     {
         /// <summary>Seconds of this frame in scaled time (0.02 inside FixedUpdate).</summary>
         public static float deltaTime { get; internal set; }
-        public static float unscaledDeltaTime { get; internal set; }
         /// <summary>Scaled seconds since the start, at the beginning of this frame.</summary>
         public static float time => (float)timeAsDouble;
 
         /// <summary>The same in double precision, as Unity keeps it, so long runs keep their timing.</summary>
         internal static double timeAsDouble;
-        public static float unscaledTime { get; internal set; }
-        public static float fixedTime { get; internal set; }
         public static int frameCount { get; internal set; }
         public static float timeScale { get; set; } = 1f;
     }

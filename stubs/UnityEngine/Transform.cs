@@ -82,8 +82,6 @@ namespace UnityEngine
             return t;
         }
 
-        public int GetSiblingIndex() => parentTransform == null ? 0 : parentTransform.children.IndexOf(this);
-
         public void SetSiblingIndex(int index)
         {
             if (parentTransform == null) return;
@@ -163,7 +161,6 @@ namespace UnityEngine
             }
         }
         public Vector3 right => rotation * Vector3.right;
-        public Vector3 up => rotation * Vector3.up;
 
         /// <summary>Rotates by Euler angles about this object's own axes.</summary>
         public void Rotate(Vector3 eulers) => localRotation = localRot * Quaternion.Euler(eulers);

@@ -78,6 +78,7 @@ public class CollectionTests
         {
             game.Do("tap MainPanel GetCoinClick", "wait 0.2", "tap GetCurrencyPanel RewardBtnOnclick", "wait 1.5");
         }
+        Assert.Equal(3, new PlayerData().AdCount);
         game.Do("tap MainPanel TaskOnClick");
         string screen = game.Do("screen");
         Assert.Contains("MissionItem/descTxt: Watch 3 videos\n  missionPage/container/MissionItem/progressTxt: 3/3", screen);

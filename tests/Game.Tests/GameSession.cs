@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -16,6 +17,17 @@ public sealed class GameSession : IDisposable
     public readonly string DataPath = Path.Combine(Path.GetTempPath(), "game-tests", Path.GetRandomFileName());
 
     private readonly int seed;
+
+    /// <summary>Every exception the engine logged since the game started, with its stack.</summary>
+    private static readonly List<string> exceptions = new List<string>();
+
+    static GameSession()
+    {
+        Application.logMessageReceived += (text, stack, type) =>
+        {
+            if (type == LogType.Exception) exceptions.Add(text + "\n" + stack);
+        };
+    }
 
     /// <summary>Starts the game; the random draws follow the seed, so a test plays the same each run.</summary>
     public GameSession(int seed = 0)
@@ -53,7 +65,7 @@ public sealed class GameSession : IDisposable
     /// <summary>No script threw since the game started.</summary>
     public void AssertNoExceptions()
     {
-        Assert.True(Debug.Exceptions.Count == 0, string.Join("\n", Debug.Exceptions.Select(e => e.ToString())));
+        Assert.True(exceptions.Count == 0, string.Join("\n", exceptions));
     }
 
     public void Dispose()
@@ -72,7 +84,7 @@ public sealed class GameSession : IDisposable
         }
         DOTween.KillAll();
         Time.timeScale = 1f;
-        Debug.Exceptions.Clear();
+        exceptions.Clear();
         UnityEngine.Random.InitState(seed);
         Host.Start(DataPath);
     }
