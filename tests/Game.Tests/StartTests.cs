@@ -44,7 +44,6 @@ public class StartTests
         Assert.Equal((5, 0, 1, "Speedy"), kept);
         (decimal coins, int rotateTip) = (Player.Coin, Player.RotateTipTS);
 
-        game.Do("quit");
         game.Restart();
         Assert.Equal(kept, (Player.Exp, Player.Jewel, Player.CurGameCarId, Player.UserName));
         Assert.InRange(Player.Coin, coins, coins + 20);
@@ -64,7 +63,6 @@ public class StartTests
         Assert.Contains("[WinPanel]", game.Do("screen"));
         game.Do("tap WinPanel GetAwardOnclick", "wait 2");
         var won = (Player.GameLevel, Player.Jewel, Player.Coin);
-        game.Do("quit");
         game.Restart();
         Assert.Equal((7, won.Jewel), (Player.GameLevel, Player.Jewel));
         Assert.InRange(Player.Coin, won.Coin, won.Coin + 20);
