@@ -609,6 +609,11 @@ namespace Telretor
             PipelineChanged = null;
             #endregion Pipeline
 
+            #region Popup
+            PopupShowed = null;
+            PopupHidden = null;
+            #endregion Popup
+
             #region Present
             PresentBecameAvailable = null;
             PresentReceived = null;
@@ -645,6 +650,11 @@ namespace Telretor
             ServicesConnected = null;
             ServicesDisconnected = null;
             #endregion Services
+
+            #region Screen
+            ScreenShowed = null;
+            ScreenHidden = null;
+            #endregion Screen
 
             #region Share
             ShareSucceed = null;

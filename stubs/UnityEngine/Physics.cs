@@ -57,11 +57,22 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// The colliders a box hits when moved along direction. The game casts with a zero
-        /// direction only, which hits nothing (Unity returns an empty array).
+        /// The colliders a box meets when moved along direction for up to maxDistance; those it
+        /// overlaps at the start come at distance 0. A zero direction casts nothing (Unity returns
+        /// an empty array).
         /// </summary>
-        public static RaycastHit[] BoxCastAll(Vector3 center, Vector3 halfExtents, Vector3 direction, Quaternion orientation, float maxDistance, int layermask) =>
-            new RaycastHit[0];
+        public static RaycastHit[] BoxCastAll(Vector3 center, Vector3 halfExtents, Vector3 direction, Quaternion orientation, float maxDistance, int layermask)
+        {
+            var box = new Box(center, halfExtents, orientation);
+            var hits = new List<RaycastHit>();
+            if (direction == Vector3.zero) return hits.ToArray();
+            foreach (Collider c in Live(layermask))
+            {
+                if (!Box.Meet(box, c.WorldBox(), direction.normalized, maxDistance, out float t, out Vector3 n)) continue;
+                hits.Add(new RaycastHit { point = center + direction.normalized * Mathf.Max(t, 0f), normal = n, distance = Mathf.Max(t, 0f), collider = c });
+            }
+            return hits.ToArray();
+        }
 
         private static List<Collider> Live(int layerMask)
         {

@@ -88,6 +88,10 @@ public class RaceTests
             boosted |= perfects > before && Rider.GetBoostFactor() > 0;
         }
         Assert.True(pad && trampoline && perfectSeen && boosted && boxes > 0 && flipped > 0, $"{pad} {trampoline} {perfectSeen} {boosted} {boxes} {flipped}");
+        // The finish trail runs along the ground under the back wheel.
+        game.Do("wait 1");
+        Vector3 trail = UnityEngine.Object.FindObjectOfType<Trail>().transform.position - Rider.GetComponentInChildren<Bike>().backWheel.transform.position;
+        Assert.InRange(trail.y, -0.25f, -0.15f);
         Assert.DoesNotContain("progress/coin/text: x0", game.Do("screen"));
         game.AssertNoExceptions();
     }
@@ -100,9 +104,16 @@ public class RaceTests
             Crash(game);
             Assert.Equal(Character.State.Crash, Rider.GetState());
             float z = Rider.GetPositionZ();
+            // A box where the rider comes back is cleared before the revive.
+            var crate = new GameObject("box") { layer = LayerMask.NameToLayer("Box") };
+            crate.transform.position = new Vector3(0, 0.5f, z + 3);
+            crate.AddComponent<BoxCollider>();
+            crate.AddComponent<Rigidbody>();
+            crate.AddComponent<Box>();
             game.Do("wait 2", "hold control 1");
             Assert.Equal(Character.State.Normal, Rider.GetState());
             Assert.True(Rider.GetPositionZ() > z, "rides on from the crash");
+            Assert.False(crate.activeSelf);
             game.AssertNoExceptions();
         }
         using (GameSession game = Race(6, "DistanceGameOnClick"))

@@ -1058,6 +1058,18 @@ namespace Telretor.Application
             PrepareState = null;
 
             StateChanged = null;
+            //store
+            StoreBikeForGameSelected = null;
+            StoreBikeSold = null;
+            StoreBikeBought = null;
+            StoreBikeSocialUnlock = null;
+            StoreBikePresetAdded = null;
+            StoreCellViewSelected = null;
+            StoreCellInfoUpdateRequest = null;
+            StoreCellUnlocked = null;
+            StoreShowed = null;
+            StoreUpdateReqest = null;
+            StoreBackButtonClicked = null;
 
             BikeUnlockAnimationStart = null;
             BikeUnlockAnimationSkinShowed = null;

@@ -155,9 +155,9 @@ namespace Telretor.Application
 		// 监听游戏状态变化
 		protected virtual void OnGameState() {
 			if (StatesManager.previousState != StatesManager.State.Prepare) {
-				// Any change to a state other than from Prepare tweens the Z lerp factor from 1 to
-				// 0 over 0.15 s, after which Z follows only through the Max clamp in
-				// UpdatePosition.
+				// Any change to a state other than from Prepare eases the Z lerp factor from 0 to
+				// 0.15 over 1 s (Value takes the time first), so the rig catches up with the
+				// player smoothly.
 				Sequence(
 					Value(1f, 0f, 0.15f, (v) => positionInterpolationFactorZ = v).SetEase(Ease.OutSine)
 				);

@@ -59,6 +59,9 @@ namespace Telretor.Application.Entities
             Events.PlayerLanded -= OnPlayerLanded;
             Events.PlayerPerfectParticlesEnd -= OnPlayerPerfectParticlesEnd;
             Events.PlayerPerfectParticlesStart -= OnPlayerPerfectParticlesStart;
+            character.stateCrash -= OnCharacterCrash;
+            character.stateStop -= OnCharacterStop;
+            character.characterJumped -= OnCharacterJumped;
         }
 
         protected void OnPlayerPerfectParticlesStart()

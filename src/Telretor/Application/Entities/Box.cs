@@ -22,7 +22,7 @@ namespace Telretor.Application.Entities
         {
             SetPosition(defaultPosition);
             SetRotation(defaultRotation);
-            SetKinematic(false);
+            SetKinematic(true);
         }
 
         void OnCollisionEnter(Collision collision)

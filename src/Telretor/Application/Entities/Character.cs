@@ -1409,10 +1409,10 @@ namespace Telretor.Application.Entities
 
         protected virtual void UpdateTrailPosition()
         {
-            float rotationX = Mathf.Abs(transform.localEulerAngles.x);
-            trailPosY = Mathf.Cos(rotationX) * trailPosY;
-            trailPosZ = Mathf.Cos(rotationX) * trailPosZ;
-            trail?.SetPosition(bike.backWheel.transform.position - new Vector3(0, trailPosY, trailPosZ));
+            float rotationX = Mathf.Abs(transform.localEulerAngles.x) * Mathf.Deg2Rad;
+            float posY = Mathf.Cos(rotationX) * trailPosY;
+            float posZ = Mathf.Cos(rotationX) * trailPosZ;
+            trail?.SetPosition(bike.backWheel.transform.position - new Vector3(0, posY, posZ));
         }
 
         protected virtual void UpdateTrail()

@@ -175,8 +175,8 @@ public abstract class Generator
 	    generationItems.Sort(
 		    delegate (GenerationItem object1, GenerationItem object2)
 		    {
-                // Never returns 0, even for equal Z; the order among equal positions is not fixed.
-                return object1.transform.position.z > object2.transform.position.z ? 1 : -1; 
+                // Ascending Z; pieces at the same Z compare equal, so their order is not fixed.
+                return object1.transform.position.z.CompareTo(object2.transform.position.z);
             }
 	    );
     }

@@ -135,8 +135,9 @@ namespace Telretor.Application.Entities
                     OnGrounded();
                 }
 
-                // Snaps to the hit unless rising fast (0.05 or more) while above hit.y plus 0.05;
-                // slow bikes (speed factor under 0.5) always snap.
+                // Snaps to the hit while falling at 0.05 or more (a positive vertical velocity is
+                // downward) or once below hit.y plus 0.05; slow bikes (speed factor under 0.5)
+                // always snap.
                 bool descending = !(character.verticalVelocity < 0.05f) || GetPositionY() < hit.point.y + pointDistance * 0.5f;
                 if (character.GetSpeedFactor() < 0.5f || descending)
                 {

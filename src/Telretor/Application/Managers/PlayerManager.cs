@@ -204,7 +204,7 @@ namespace Telretor.Application.Managers
             {
                 // Boxes in a doubled-size area are destroyed so the new player does not spawn
                 // inside them.
-                var hits = Physics.BoxCastAll(spawnPoint, spawnExtend * 2, Vector3.zero, Quaternion.identity, 0.5f, LayerMask.GetMask("Box"));
+                var hits = Physics.BoxCastAll(spawnPoint, spawnExtend * 2, Vector3.forward, Quaternion.identity, 0.5f, LayerMask.GetMask("Box"));
                 foreach (var hit in hits)
                 {
                     var box = hit.collider.GetComponent<Entities.Box>();

@@ -403,9 +403,10 @@ namespace Telretor.Application.Managers
                     }
 
                     // Step 3 is set 0.2 s later, not at once, so a pointer event in the same
-                    // moment still sees step 2. The interval uses DOTween's default timing, which
-                    // follows the time scale, so a slowed game stretches the delay.
+                    // moment still sees step 2. The interval runs on unscaled time, as the time
+                    // scale falls to 0 just above.
                     var seq = DOTween.Sequence();
+                    seq.SetUpdate(true);
                     seq.AppendInterval(0.2f);
                     seq.OnComplete(() =>
                     {
