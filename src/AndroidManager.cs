@@ -57,6 +57,8 @@ public class AndroidManager : MonoSingletonBase<AndroidManager>
         catch (Exception e)
         {
             Debug.LogError(e.Message);
+            // No ad can be shown, so the stored callback is answered as a failed load.
+            AdsCallBack("LoadFail");
         }
     }
 

@@ -82,7 +82,7 @@ public class BoxItem : MonoBehaviour
             CollectInfoEvent.SendEvent(CollectEventType.AD_Deluxe);
             TipsPanel.Instance.ShowHintTips(2);
         }
-        else
+        else if (isLoadFail)
         {
             TipsPanel.Instance.ShowTips(SingletonBase<LanguageData>.Instance.GetText("Tips14"));
         }

@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 
 /// <summary>
 /// Paired columns: the test type A reads the plain column, any other value reads the "2"-suffixed
@@ -13,12 +14,12 @@ public class CarData : ICSVData<CarData>
 
     public float getSpeed(int id)
     {
-        return float.Parse(GetProperty("speed", id));
+        return float.Parse(GetProperty("speed", id), CultureInfo.InvariantCulture);
     }
 
     public float getControl(int id)
     {
-        return float.Parse(GetProperty("control", id));
+        return float.Parse(GetProperty("control", id), CultureInfo.InvariantCulture);
     }
 
     /// <summary>
@@ -50,7 +51,7 @@ public class CarData : ICSVData<CarData>
     public decimal GetBuyGold(int id)
     {
         string propName = BuildSetting.Instance.CoinCreatTpye == TestType.A ? "buy_gold" : "buy_gold2" ;
-        return decimal.Parse(GetProperty(propName, id));
+        return decimal.Parse(GetProperty(propName, id), CultureInfo.InvariantCulture);
     }
 
     public float GetAddGold(int id)
@@ -81,7 +82,7 @@ public class CarData : ICSVData<CarData>
     public decimal GetOutPutGoldSecond(int id)
     {
         string propName = BuildSetting.Instance.CoinCreatTpye == TestType.A ? "output_gold_second" : "output_gold_second2";
-        return decimal.Parse(GetProperty(propName, id));
+        return decimal.Parse(GetProperty(propName, id), CultureInfo.InvariantCulture);
     }
 
     public int GetMergeExp(int id)
@@ -105,12 +106,12 @@ public class CarData : ICSVData<CarData>
     public decimal GetOutputGold(int id)
     {
         string propName = BuildSetting.Instance.CoinCreatTpye == TestType.A ? "output_gold" : "output_gold2";
-        return decimal.Parse(GetProperty(propName, id));
+        return decimal.Parse(GetProperty(propName, id), CultureInfo.InvariantCulture);
     }
     public decimal GetSellGold(int id)
     {
         string propName = BuildSetting.Instance.CoinCreatTpye == TestType.A ? "sell_gold" : "sell_gold2";
-        return decimal.Parse(GetProperty(propName, id));
+        return decimal.Parse(GetProperty(propName, id), CultureInfo.InvariantCulture);
     }
 
 

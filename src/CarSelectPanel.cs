@@ -165,9 +165,9 @@ public class CarSelectPanel : BasePanel
 
         RectTransform rectTransform = carItemContainer.GetComponent<RectTransform>();
         Vector2 size = rectTransform.sizeDelta;
-        // Width = (n - 1) * 300 + 600; with 10 cars that is 3300, leaving room so the last item
+        // Width = (n - 1) * 300 + 720; with 10 cars that is 3420, leaving room so the last item
         // can also be centred.
-        rectTransform.sizeDelta = new Vector2((rowCount - 1) * itemLen + 2 * itemLen, size.y);
+        rectTransform.sizeDelta = new Vector2((rowCount - 1) * itemLen + 2 * initX, size.y);
     }
 
     public void CarScrollRectDragEnd()
@@ -198,7 +198,7 @@ public class CarSelectPanel : BasePanel
         Vector2 size = carItemContainer.GetComponent<RectTransform>().sizeDelta;
 
         // Normalized scroll target = index * itemLen / (content width - viewport width). With 10
-        // cars: index 9 gives 2700 / (3300 - 720).
+        // cars: index 9 gives 2700 / (3420 - 720) = 1.
         float endValue = Mathf.Abs(targetX) / (size.x - rectWidth);
 
         float curPos = carScrollRect.horizontalNormalizedPosition;

@@ -107,7 +107,10 @@ public class CarUpgradePanel : BasePanel
             }
             else
             {
+                // The panel closes after the award animation, so the click lock stays on until
+                // the next Show clears it.
                 AnimationGetAward(true);
+                return;
             }
         }
         else
@@ -125,8 +128,8 @@ public class CarUpgradePanel : BasePanel
             }
         }
 
-        // This runs after every branch, so it also clears the flag set just before HidePanel on
-        // the second failed load.
+        // This runs after the other branches, so it also clears the flag set just before HidePanel
+        // on the second failed load.
         isClick = false;
     }
 

@@ -228,7 +228,7 @@ public class DistancePanel : BasePanel
         {
             //最高分高的提示
             maxDistanceText.text = string.Format(LanguageData.Instance.GetText("HighestRecord"), 
-                PlayerData.Instance.MaxDistance);
+                maxScore);
             // In type B the last character of the localized text is removed.
             if (BuildSetting.Instance.DistanceGameTpye == TestType.B)
             {
@@ -308,7 +308,7 @@ public class DistancePanel : BasePanel
             int rank = SingletonBase<GameTimeData>.Instance.getRank(rankId);
             DOTween.To(value =>
             {
-                rankText.text = value + "%";
+                rankText.text = (int)value + "%";
             }, 0, rank, 1).SetDelay(2);
             coinNum = 1;
             coinNumText.transform.parent.gameObject.SetActive(false);
@@ -427,8 +427,8 @@ public class DistancePanel : BasePanel
                 {
                     isClick = true;
                     PlayerData.Instance.Jewel += jewelCount ;
-                    // This fallback leaves out the rank multiplier that the plain button applies.
-                    PlayerData.Instance.Coin += coinCount;
+                    // The fallback pays what the plain button pays, rank multiplier included.
+                    PlayerData.Instance.Coin += coinCount * (decimal)coinNum;
                     AnimationGetAward(false);
                 }
             }

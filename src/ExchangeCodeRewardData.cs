@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 
 public class ExchangeCodeRewardData : ICSVData<ExchangeCodeRewardData>
 {
@@ -75,7 +76,7 @@ public class ExchangeCodeRewardData : ICSVData<ExchangeCodeRewardData>
 	{
 
 		// float.Parse throws on an empty Scale cell.
-		return float.Parse(GetProperty("Scale", Id));
+		return float.Parse(GetProperty("Scale", Id), CultureInfo.InvariantCulture);
 	}
 }
 

@@ -57,8 +57,9 @@ public class GamePSPool : MonoBehaviour
     /// <param name="psParam">PS特效参数</param>
     public void PlayPS(ref GamePSParam psParam)
     {
-        // Nothing is placed or played here. For delayTime of zero or more, LateUpdateFrame later
-        // parents, positions, activates and plays the effect, at the earliest on its next call.
+        // Nothing is placed or played here. LateUpdateFrame later parents, positions, activates and
+        // plays the effect, at the earliest on its next call; a negative delayTime (play now)
+        // counts as zero.
         Transform psOtherParent = null;
 
         // 获取目标PS特效
@@ -87,6 +88,10 @@ public class GamePSPool : MonoBehaviour
         // 重置计时器
         psParam.recycleCountTime = 0;
         psParam.delayCountTime = 0;
+        if (psParam.delayTime < 0)
+        {
+            psParam.delayTime = 0;
+        }
 
         // 添加到列表进行帧循环
         PSList.Add(psParam);

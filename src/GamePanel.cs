@@ -332,7 +332,7 @@ public class GamePanel : BasePanel
 
         tip.SetActive(true);
 
-        finger.transform.position = new Vector3(-228, -13, 0f);
+        finger.transform.localPosition = new Vector3(-228, -13, 0f);
 
         // Moves the finger to local x 300 and back forever; HideTip must kill this tween.
         fingerTwn = finger.transform.DOLocalMoveX(300f, 1f).SetLoops(-1, LoopType.Yoyo);

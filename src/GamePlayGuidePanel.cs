@@ -50,6 +50,7 @@ public class GamePlayGuidePanel : BasePanel
     private int perfectGuideStep;
     public int testBGuideStep;
     private Tweener fingerTwn;
+    private Sequence fingerSq;
     private Tweener tipTwn;
     public bool canClose;
     private Sequence testBGuideSequence;
@@ -76,7 +77,7 @@ public class GamePlayGuidePanel : BasePanel
             case 1:
                 stepOne.SetActive(true);
 
-                finger.transform.position = new Vector3(-228, -13, 0f);
+                finger.transform.localPosition = new Vector3(-228, -13, 0f);
                 fingerTwn = finger.transform.DOLocalMoveX(300f, 1f).SetLoops(-1, LoopType.Yoyo);
                 // Unscaled update keeps the finger moving while the game is slowed.
                 fingerTwn.SetUpdate(true);
@@ -85,6 +86,7 @@ public class GamePlayGuidePanel : BasePanel
             case 2:
                 if (stepOne.activeSelf)
                 {
+                    fingerTwn.Kill();
                     stepOne.SetActive(false);
                 }
 
@@ -103,7 +105,7 @@ public class GamePlayGuidePanel : BasePanel
 
                 // Loop of 2 s: the finger scales and drops to y -40 over 1 s with the circle
                 // hidden, the circle shows at 1 s, then a 1 s pause.
-                Sequence fingerSq = DOTween.Sequence();
+                fingerSq = DOTween.Sequence();
                 fingerSq.Append(finger2.transform.DOScale(1f, 1));
                 fingerSq.Join(finger2.transform.DOMoveY(-40, 1f));
                 fingerSq.InsertCallback(0, () => { circle.SetActive(false); });
@@ -118,6 +120,7 @@ public class GamePlayGuidePanel : BasePanel
             case 3:
                 if (stepTwo.activeSelf)
                 {
+                    fingerSq.Kill();
                     stepTwo.SetActive(false);
                 }
 
@@ -160,7 +163,7 @@ public class GamePlayGuidePanel : BasePanel
 
                 #region 跳转
 
-                Sequence fingerSq = DOTween.Sequence();
+                fingerSq = DOTween.Sequence();
                 fingerSq.Append(finger3.transform.DOScale(1f, 1));
                 fingerSq.Join(finger3.transform.DOMoveY(-40, 1f));
                 fingerSq.InsertCallback(0, () => { circle2.SetActive(false); });
@@ -175,6 +178,7 @@ public class GamePlayGuidePanel : BasePanel
             case 2:
                 if (stepFive.activeSelf)
                 {
+                    fingerSq.Kill();
                     stepFive.SetActive(false);
                 }
 
@@ -200,12 +204,11 @@ public class GamePlayGuidePanel : BasePanel
             switch (guideStep)
             {
                 case 1:
-                    // Only step 1's finger tween is killed here; the looping sequences from steps
-                    // 2 and 1 of the perfect guide keep running.
                     fingerTwn.Kill();
                     stepOne.SetActive(false);
                     break;
                 case 2:
+                    fingerSq.Kill();
                     stepTwo.SetActive(false);
                     break;
                 case 3:
@@ -221,6 +224,7 @@ public class GamePlayGuidePanel : BasePanel
             switch (perfectGuideStep)
             {
                 case 1:
+                    fingerSq.Kill();
                     stepFive.SetActive(false);
                     break;
                 case 2:
@@ -377,8 +381,7 @@ public class GamePlayGuidePanel : BasePanel
                 testBGuideFinger.SetActive(true);
                 testBGuideFinger.transform.localPosition = new Vector3(-228, -13, 0f);
                 testBGuideText.text = SingletonBase<LanguageData>.Instance.GetText("TestBGuideTip3");
-                // This world position overrides the local position set two lines above.
-                testBGuideFinger.transform.position = new Vector3(-228, -13, 0f);
+                testBGuideFinger.transform.localPosition = new Vector3(-228, -13, 0f);
                 fingerTwn = testBGuideFinger.transform.DOLocalMoveX(300f, 1f).SetLoops(-1, LoopType.Yoyo);
                 fingerTwn.SetUpdate(true);
                 break;

@@ -11,7 +11,7 @@ public class GridGroupData : ICSVData<GridGroupData>
     /// </summary>
     public int[] GetBlockArr(int id)
     {
-        int count = 0;
+        int count = 15;
         for (int i = 0; i < 15; i++)
         {
             if (GetProperty("block" + (i + 1), id) == "" || GetProperty("block" + (i + 1), id)==null)

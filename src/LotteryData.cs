@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 
 public class LotteryData : ICSVData<LotteryData>
 {
@@ -17,7 +18,7 @@ public class LotteryData : ICSVData<LotteryData>
             item.num = GetRewardNum(idList[i]);
             item.weight = GetWeight(idList[i]);
             // An empty scale cell makes float.Parse throw, which fails the whole construction.
-            item.scale = float.Parse(GetScale(idList[i]));
+            item.scale = float.Parse(GetScale(idList[i]), CultureInfo.InvariantCulture);
             allLottery.Add(item);
         }
     }

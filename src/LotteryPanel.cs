@@ -342,6 +342,8 @@ public class LotteryPanel : BasePanel
 
         if (SingletonBase<PlayerData>.Instance.LotteryFreeADTimes >= maxFreeADTimes)
         {
+            // At the maximum no recovery runs, so the next spin used starts a fresh 8 hours.
+            SingletonBase<PlayerData>.Instance.LotteryRecoverTS = 0;
             return;
         }
         // A timestamp of 0 means no recovery is running. The first spin below the maximum starts
@@ -411,9 +413,10 @@ public class LotteryPanel : BasePanel
         recoverCT--;
         if (recoverCT <= 0)
         {
-            // Adds a spin when the countdown ends. CheckRecover then moves the saved start on and
-            // restarts the countdown.
+            // Adds a spin when the countdown ends and moves the saved start on by that period, so
+            // CheckRecover does not count it again when it restarts the countdown.
             SingletonBase<PlayerData>.Instance.LotteryFreeADTimes++;
+            SingletonBase<PlayerData>.Instance.LotteryRecoverTS += recoverSecond;
             freeCount.SetText(string.Format(SingletonBase<LanguageData>.Instance.GetText("FreeNums"),
                 SingletonBase<PlayerData>.Instance.LotteryFreeADTimes));
             CheckRecover();

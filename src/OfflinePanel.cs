@@ -61,6 +61,9 @@ public class OfflinePanel : BasePanel
     public override void Hide()
     {
         base.Hide();
+        // The button's pulse stops with the panel; Show starts it again.
+        adBtn.DOKill();
+        adBtn.localScale = Vector3.one;
         AdManager.Instance.SendPointType(AdPointType.OfflineEnd);
     }
 

@@ -13,8 +13,8 @@ public class PlayerNameData : ICSVData<PlayerNameData>
         List<string> list = new List<string>();
         for (int i=0;i<count; i++)
         {
-            // The int Random.Range excludes the top bound. With DataRow 50 this draws ids 0 to 48.
-            int nameId = UnityEngine.Random.Range(0, DataRow-1);
+            // The int Random.Range excludes the top bound. With DataRow 50 this draws ids 1 to 50.
+            int nameId = UnityEngine.Random.Range(1, DataRow + 1);
             string name = GetProperty("PlayerName", nameId);
             bool isRepeat = false;
             for (int j=0;j<list.Count;j++ )
@@ -45,7 +45,7 @@ public class PlayerNameData : ICSVData<PlayerNameData>
             nameKey = nameKey + "_en";
         }
 
-        // Draws ids 1 to DataRow-2; with DataRow 100 that is ids 1 to 98.
-        return GetProperty(nameKey, Random.Range(1, DataRow - 1));
+        // Draws ids 1 to DataRow; with DataRow 100 that is ids 1 to 100.
+        return GetProperty(nameKey, Random.Range(1, DataRow + 1));
     }
 }

@@ -151,13 +151,16 @@ public class Progress : Node
             coinText.transform.parent.gameObject.SetActive(SingletonBase<PlayerData>.Instance.GameLevel > 4);
         }
 
-        // Loops -1 with Yoyo pulses the wheel between its scale and 1.5 forever. SetUpdate(true)
-        // uses unscaled time, so it keeps pulsing when the time scale changes.
+        // Loops -1 with Yoyo pulses the wheel between 1 and 1.5 forever; the pulse of an earlier
+        // Show is killed first. SetUpdate(true) uses unscaled time, so it keeps pulsing when the
+        // time scale changes.
+        wheelTran.transform.DOKill();
+        wheelTran.transform.localScale = Vector3.one;
         wheelTran.transform.DOScale(1.5f, 0.4f).SetLoops(-1, LoopType.Yoyo).SetUpdate(true);
 
-        // Resumes a countdown that has already started. A fresh timer (gameTime == allGameTime)
-        // waits for StartGameTime.
-        if (SingletonBase<PlayerData>.Instance.GameMode == 2 && gameTime <allGameTime)
+        // Resumes a countdown that has started and not yet run out. A fresh timer (gameTime ==
+        // allGameTime) waits for StartGameTime.
+        if (SingletonBase<PlayerData>.Instance.GameMode == 2 && gameTime <allGameTime && gameTime > 0)
         {
             CancelInvoke("GameTimeChange");
             InvokeRepeating("GameTimeChange", 0, 1);
@@ -344,6 +347,7 @@ public class Progress : Node
                     iconWin.transform.localScale = new Vector3(0f, 0.8f, 1f);
                     iconWin2.transform.localScale = new Vector3(0f, 0f, 1f);
                     distanceTip.SetActive(true);
+                    iconWin.SetActive(true);
                     iconWin2.SetActive(true);
 
                     // From() fades iconWin2 in from alpha 0 after 0.6 s, matching the scale delay

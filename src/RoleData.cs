@@ -1,3 +1,5 @@
+using System.Globalization;
+
 public class RoleData : ICSVData<RoleData>
 {
     public RoleData()
@@ -20,7 +22,7 @@ public class RoleData : ICSVData<RoleData>
     public decimal GetNum(int id)
     {
         // num is parsed as decimal and throws on an empty cell.
-        return decimal.Parse(GetProperty("num", id));
+        return decimal.Parse(GetProperty("num", id), CultureInfo.InvariantCulture);
     }
     public string GetDesc(int id)
     {

@@ -15,8 +15,11 @@ public class SceneColorData : ICSVData<SceneColorData>
     public Color getColor(int id)
     {
         Color color = Color.blue;
-        // The Color cell is parsed as an HTML color string.
-        ColorUtility.TryParseHtmlString(GetProperty("Color", id), out color);
+        // The Color cell is parsed as an HTML color string; a cell that does not parse keeps blue.
+        if (ColorUtility.TryParseHtmlString(GetProperty("Color", id), out Color parsed))
+        {
+            color = parsed;
+        }
         return color;
     }
 }

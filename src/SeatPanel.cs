@@ -186,7 +186,7 @@ public class SeatPanel : EventTrigger {
 		Vector2 localPoint = GetLocalPoint(eventData.position);
 		eIndex = GetPositionIndex(localPoint);
 		seatItemList[sIndex].SetActive(false);
-		moveCar.gameObject.SetActive(false);
+		uiPool.Despawn(moveCar.transform);
 		MainPanel.Instance.tipGO.SetActive(false);
 		if (eIndex == int.MinValue) {
 			//删除
@@ -209,13 +209,14 @@ public class SeatPanel : EventTrigger {
 	}
 
 	/// <summary>
-	/// Clears a drag left half done when the panel was hidden: restores the source slot and returns
-	/// any drag or merge cars to the pool.
+	/// Clears a drag left half done when the panel was hidden: restores the source slot, returns
+	/// any drag or merge cars to the pool and lets the next drag begin.
 	/// </summary>
 	void fixEndDrag() {
 		if (!isDrag) {
 			return;
 		}
+		isActive = false;
 		if (sIndex >= 0) {
 			seatItemList[sIndex].SetActive(false);
 		}
@@ -376,10 +377,10 @@ public class SeatPanel : EventTrigger {
 	/// </summary>
 	void JudgeDropRichCar() {
 		// Sign-in boxes are used up before ad car boxes. Only as many drop as there are empty
-		// slots, and the rest stays stored for the next call.
+		// slots, and the rest stays stored for the next call; DropSignInfCar takes the dropped
+		// ones off the store before the drop raises this event again.
 		if (SingletonBase<PlayerData>.Instance.SignInCarBoxNum > 0) {
-			int count = DropSignInfCar(SingletonBase<PlayerData>.Instance.SignInCarBoxNum, CarBoxType.Shop);
-			SingletonBase<PlayerData>.Instance.SignInCarBoxNum -= count;
+			DropSignInfCar(SingletonBase<PlayerData>.Instance.SignInCarBoxNum, CarBoxType.Shop);
 		} else if (SingletonBase<PlayerData>.Instance.CarBoxNum > 0) {
 			int count = DropFreeCar(SingletonBase<PlayerData>.Instance.CarBoxNum, CarBoxType.Car, true);
 			SingletonBase<PlayerData>.Instance.CarBoxNum -= count;
@@ -401,6 +402,7 @@ public class SeatPanel : EventTrigger {
 		int emptyCount = SingletonBase<CarHelper>.Instance.GetNoHaveCarsLength();
 		carCount = carCount < emptyCount ? carCount : emptyCount;
 		if (carCount > 0) {
+			SingletonBase<PlayerData>.Instance.SignInCarBoxNum -= carCount;
 			CreateSignInDropCar(carCount, boxType);
 		}
 		return carCount;
@@ -433,9 +435,9 @@ public class SeatPanel : EventTrigger {
 		}
 		MainPanel.Instance.CarOnClick(true);
 		// Merges only the first equal pair found, with the later slot j moved onto the earlier
-		// slot i; boxed slots are skipped.
+		// slot i; boxed slots and the top car (50), which merges no further, are skipped.
 		for (int i = 0; i < seatParamList.Count - 1; i++) {
-			if (seatParamList[i].carId > 0 && seatParamList[i].boxId == 0) {
+			if (seatParamList[i].carId > 0 && seatParamList[i].carId < 50 && seatParamList[i].boxId == 0) {
 				for (int j = i + 1; j < seatParamList.Count; j++) {
 					if (seatParamList[i].carId == seatParamList[j].carId && seatParamList[j].boxId == 0) {
 						// Ends any drag in progress so the auto move does not clash with it.
@@ -484,10 +486,10 @@ public class SeatPanel : EventTrigger {
 		int autoSIndex = -1, autoEIndex = -1;
 		List<int> sList = new List<int>();
 		List<int> eList = new List<int>();
-		// For each slot, only its first later match is kept; the hint then shows the pair with the
-		// highest car id, and ties go to the earliest slot.
+		// For each slot below the top car (50), only its first later match is kept; the hint then
+		// shows the pair with the highest car id, and ties go to the earliest slot.
 		for (int i = 0; i < seatParamList.Count - 1; i++) {
-			if (seatParamList[i].carId > 0 && seatParamList[i].boxId == 0) {
+			if (seatParamList[i].carId > 0 && seatParamList[i].carId < 50 && seatParamList[i].boxId == 0) {
 				for (int j = i + 1; j < seatParamList.Count; j++) {
 					if (seatParamList[i].carId == seatParamList[j].carId && seatParamList[j].boxId == 0) {
 						sList.Add(i);

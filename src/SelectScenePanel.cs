@@ -170,6 +170,7 @@ public class SelectScenePanel : BasePanel
     public void SelectBtnOnclick()
     {
         PlayerData.Instance.GameScene = showSceneId;
+        sceneId = showSceneId;
         selectBtn.SetActive(false);
         useBtn.SetActive(true);
         unlockBtn.SetActive(false);

@@ -2,6 +2,7 @@ using UnityEngine;
 using TMPro;
 using DG.Tweening;
 using UnityEngine.UI;
+using System.Globalization;
 
 public class TipsPanel : BasePanel
 {
@@ -82,7 +83,7 @@ public class TipsPanel : BasePanel
         hintImg.SetNativeSize();
         // float.Parse throws if the scale text is not a number, and the hint would then not finish
         // setting up.
-        float scale = float.Parse(HintData.Instance.Get_scale(id));
+        float scale = float.Parse(HintData.Instance.Get_scale(id), CultureInfo.InvariantCulture);
         hintImg.transform.localScale = new Vector3(scale, scale, scale);
         string langID = HintData.Instance.Get_text(id);
         string langText = LanguageData.Instance.GetText(langID);

@@ -82,6 +82,7 @@ public class TryPanel : BasePanel
         // On GameLevel 1 the trial is granted without an ad.
         if (SingletonBase<PlayerData>.Instance.GameLevel == 1)
         {
+            isClick = true;
             SingletonBase<PlayerData>.Instance.TryCarId = carId;
             SceneManager.LoadScene("GameScene");
             CollectInfoEvent.SendEvent(CollectEventType.CarFreeTrial, "CarId", carId.ToString());
@@ -100,8 +101,8 @@ public class TryPanel : BasePanel
 
     public void CloseBtnOnclick()
     {
-        // Closing first tries the trial path; if that started an ad, isClick is now set and the
-        // close stops here.
+        // Closing first tries the trial path; if that granted the trial or started an ad, isClick
+        // is now set and the close stops here.
         if (BuildSetting.Instance.IsShowAdReward)
         {
             SelectBtnOnclick();

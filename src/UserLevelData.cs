@@ -1,5 +1,6 @@
 using UnityEngine;
 using Newtonsoft.Json;
+using System.Globalization;
 
 /// <summary>
 /// 关卡升级数据
@@ -20,7 +21,7 @@ public class UserLevelData : ICSVData<UserLevelData>
     public decimal GetLevelUpReward(int id)
     {
         // decimal.Parse throws on an empty or non-numeric cell, unlike the int lookups beside it.
-        return decimal.Parse(GetProperty("level_up_reward", id));
+        return decimal.Parse(GetProperty("level_up_reward", id), CultureInfo.InvariantCulture);
     }
     public int GetDiamondReward(int id)
     {

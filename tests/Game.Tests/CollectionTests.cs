@@ -28,6 +28,10 @@ public class CollectionTests
         Assert.Equal(new[] { 1, 0, 0, 1, 0, 0 }, GameSession.Player.CharactorList);
         Assert.Equal(4, GameSession.Player.CurCharactorId);
         Assert.Equal("Girl_2_Show", ShowCarPanel.Instance.aoteManContainer.GetChild(0).name);
+
+        GameSession.Player.MaxCarId = GameSession.Player.CurGameCarId = 50;
+        game.Do("tap CarSelectPanel CloseClick", "tap MainPanel ShowCarOnClick", "wait 0.5");
+        Assert.InRange(CarSelectPanel.Instance.carScrollRect.horizontalNormalizedPosition, 0.999f, 1.001f);
         game.AssertNoExceptions();
     }
 
@@ -45,7 +49,11 @@ public class CollectionTests
         game.Do("tap SelectScenePanel CloseBtnOnclick", "tap MainPanel ShowCarOnClick", "tap CarSelectPanel SceneOnclick",
             "tap SelectScenePanel RightBtnOnclick");
         Assert.True(SelectScenePanel.Instance.selectBtn.activeSelf);
-        game.Do("tap SelectScenePanel SelectBtnOnclick", "tap SelectScenePanel CloseBtnOnclick", "tap MainPanel LevelOnClick", "wait 1");
+        game.Do("tap SelectScenePanel SelectBtnOnclick", "tap SelectScenePanel LeftBtnOnclick");
+        Assert.True(SelectScenePanel.Instance.selectBtn.activeSelf);
+        game.Do("tap SelectScenePanel RightBtnOnclick");
+        Assert.True(SelectScenePanel.Instance.useBtn.activeSelf);
+        game.Do("tap SelectScenePanel CloseBtnOnclick", "tap MainPanel LevelOnClick", "wait 1");
         Assert.Equal(2, GameSession.Player.GameScene);
         Assert.Equal(4, GameSession.Player.SceneFinishCountList[2] + 3);
         game.AssertNoExceptions();

@@ -87,6 +87,7 @@ public class MainScreenTests
         decimal coins = Player.Coin;
         string screen = Play(game, GameSession.ToTrash(3), "screen");
         Assert.Equal(new[] { 1, 0, 2, 0 }, Cars);
+        Assert.Empty(SeatPanel.Instance.GetComponentsInChildren<CarItem>(true));
         Assert.InRange(Player.Coin - coins, 50, 65);
         Assert.Contains("countText: +$50", screen);
         Assert.Contains("speedText: 3/s", screen);
@@ -186,6 +187,11 @@ public class MainScreenTests
         Assert.DoesNotContain("[CarUpgradePanel]", screen);
         Assert.DoesNotContain("[LevelUpgradePanel]", screen);
         Assert.True(Cars.Max() > 1 && Player.PlayerLevel > 1);
+
+        Player.SeatList[0].carId = Player.SeatList[1].carId = 50;
+        Player.SeatList[0].boxId = Player.SeatList[1].boxId = 0;
+        Play(game, "wait 2.5");
+        Assert.Equal(new[] { 50, 50 }, Cars.Take(2));
 
         Player.AutoUpgradeTS = 2;
         Assert.Contains("autoTimeText: Add time", Play(game, "wait 3", "screen"));

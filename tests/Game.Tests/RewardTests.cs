@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Threading;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -38,7 +39,7 @@ public class RewardTests
     [Fact]
     public void SignInPaysTheDaysRewardTriplesItByAdAndStartsAgainAfterDaySeven()
     {
-        using var game = Begin(p => p.GetPlayerInfo().lastDailySignTS = 0);
+        using var game = Begin(p => { p.GetPlayerInfo().lastDailySignTS = 0; p.OfflineTS = Now; p.SeatList.ForEach(s => s.carId = 0); });
         game.Do("tap MainPanel SignOnClick", "wait 2.5", "tap SignInPanel GetClick", "wait 1.5");
         Assert.Contains("coinText: 500", game.Do("screen"));
 
@@ -47,6 +48,11 @@ public class RewardTests
         string screen = game.Do("screen");
         Assert.Contains("jewelText: 30", screen);
         Assert.DoesNotContain("[SignInPanel]", screen);
+
+        NextDay();
+        game.Do("tap MainPanel SignOnClick", "wait 2.5", "tap SignInPanel GetClick", "wait 1.5");
+        Assert.Equal(2, Player.SeatList.Count(s => s.boxId > 0));
+        Assert.Equal(0, Player.SignInCarBoxNum);
 
         Player.GetPlayerInfo().dailySignIndex = 6;
         NextDay();
@@ -100,6 +106,17 @@ public class RewardTests
         Player.LotteryRecoverTS -= 8 * 3600;
         game.Do("tap lotteryRewardPage GetOnClick", "wait 0.5", "tap LotteryPanel CloseOnClick", "tap MainPanel TurnOnClick");
         Assert.Contains("freeCount: Free spins: 1", game.Do("screen"));
+
+        // A countdown that runs out with the wheel open gives one spin for its eight hours; at
+        // three the clock stops until a spin is used.
+        for (int spins = 1; spins <= 2; spins++)
+        {
+            Player.LotteryRecoverTS = Now - 8 * 3600 + 2;
+            game.Do("tap LotteryPanel CloseOnClick", "tap MainPanel TurnOnClick");
+            Thread.Sleep(2500);
+            Assert.Contains($"freeCount: Free spins: {spins + 1}", game.Do("wait 2", "screen"));
+        }
+        Assert.Equal(0, Player.LotteryRecoverTS);
         game.AssertNoExceptions();
     }
 
