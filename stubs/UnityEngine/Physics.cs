@@ -63,13 +63,15 @@ namespace UnityEngine
         /// </summary>
         public static RaycastHit[] BoxCastAll(Vector3 center, Vector3 halfExtents, Vector3 direction, Quaternion orientation, float maxDistance, int layermask)
         {
-            var box = new Box(center, halfExtents, orientation);
             var hits = new List<RaycastHit>();
             if (direction == Vector3.zero) return hits.ToArray();
+            var box = new Box(center, halfExtents, orientation);
+            Vector3 dir = direction.normalized;
             foreach (Collider c in Live(layermask))
             {
-                if (!Box.Meet(box, c.WorldBox(), direction.normalized, maxDistance, out float t, out Vector3 n)) continue;
-                hits.Add(new RaycastHit { point = center + direction.normalized * Mathf.Max(t, 0f), normal = n, distance = Mathf.Max(t, 0f), collider = c });
+                if (!Box.Meet(box, c.WorldBox(), dir, maxDistance, out float t, out Vector3 n)) continue;
+                float distance = Mathf.Max(t, 0f);
+                hits.Add(new RaycastHit { point = center + dir * distance, normal = n, distance = distance, collider = c });
             }
             return hits.ToArray();
         }
