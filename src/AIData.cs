@@ -13,7 +13,7 @@ public class AIData : ICSVData<AIData>
 
     public string GetName(int id)
     {
-        string propName = (int)BuildSetting.Instance.languageType == (int)LanguageType.Chinese ? "Name_CN" : "Name_EN";
+        string propName = BuildSetting.Instance.languageType == LanguageType.Chinese ? "Name_CN" : "Name_EN";
         return GetProperty(propName, id);
     }
 

@@ -51,7 +51,7 @@ public class CarHelper : SingletonBase<CarHelper>
     {
         decimal num = 0;
         // Integer minutes, so leftover seconds are dropped: 150 seconds counts as 2 minutes.
-        int minute = (int)(offlineTime / 60);
+        int minute = offlineTime / 60;
         // 每分钟的金额
         decimal earnMinute = GetCarEarnPerSecond() * 60;
         // 获得表格中的数据

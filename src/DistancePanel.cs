@@ -169,7 +169,7 @@ public class DistancePanel : BasePanel
     {
 
         // languageType 0 uses the larger font size.
-        maxDistanceText.fontSize = (int)BuildSetting.Instance.languageType == 0 ? 40 : 35;
+        maxDistanceText.fontSize = BuildSetting.Instance.languageType == LanguageType.Chinese ? 40 : 35;
         int distance = GamePanel.Instance.progress.distance;
         int maxScore = PlayerData.Instance.MaxDistance;
         // In type B runs, the score and best score are the run's coin count and the stored coin
