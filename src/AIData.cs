@@ -21,9 +21,9 @@ public class AIData : ICSVData<AIData>
     {
         // BaseCount holds "min|max". Random.Range on ints excludes the top, so +1 makes both
         // bounds inclusive: "100|200" yields 100 to 200.
-        string[] arr = GetProperty("BaseCount", id).Split('|');
+        string[] bounds = GetProperty("BaseCount", id).Split('|');
 
-        return Random.Range(int.Parse(arr[0]), int.Parse(arr[1]) + 1);
+        return Random.Range(int.Parse(bounds[0]), int.Parse(bounds[1]) + 1);
     }
 
     public int GetAddCount(int id)

@@ -18,7 +18,7 @@ public class AdIconShow : MonoBehaviour
             return;
         }
 
-        Vector3 v3 = btnTex.transform.localPosition;
+        Vector3 authoredPosition = btnTex.transform.localPosition;
         // With the ad icon hidden, the label moves to its parent's origin; otherwise it keeps its
         // authored position.
         if (!BuildSetting.Instance.IsShowAdIcon)
@@ -27,7 +27,7 @@ public class AdIconShow : MonoBehaviour
         }
         else
         {
-            btnTex.transform.localPosition = v3;
+            btnTex.transform.localPosition = authoredPosition;
         }
     }
 }

@@ -65,12 +65,12 @@ public class AotemanData : ICSVData<AotemanData>
 
         // UnlockLevel is compared as text against the player's level. Only an exact match counts,
         // so "05" never matches level 5.
-        int _level = SingletonBase<PlayerData>.Instance.PlayerLevel;
+        int playerLevel = SingletonBase<PlayerData>.Instance.PlayerLevel;
         for (int i = 0; i < DataRow; i++)
         {
             // Row ids are 1-based, so loop index i stands for id i+1, and the first matching row
             // wins.
-            if (_level.ToString() == GetUnlockLevel(i + 1))
+            if (playerLevel.ToString() == GetUnlockLevel(i + 1))
             {
 
                 return i + 1;

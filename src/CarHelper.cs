@@ -49,7 +49,7 @@ public class CarHelper : SingletonBase<CarHelper>
     /// <returns></returns>
     public decimal GetOfflineReward(int offlineTime)
     {
-        decimal num = 0;
+        decimal totalReward = 0;
         // Integer minutes, so leftover seconds are dropped: 150 seconds counts as 2 minutes.
         int minute = offlineTime / 60;
         // 每分钟的金额
@@ -81,10 +81,10 @@ public class CarHelper : SingletonBase<CarHelper>
                 time = (minute - beforeTime);
             }
             decimal offlineCoin = earnMinute * (decimal) time * (decimal)multiple;
-            num += offlineCoin;
+            totalReward += offlineCoin;
         }
 
-        return num;
+        return totalReward;
     }
 
     /// <summary>
@@ -140,11 +140,11 @@ public class CarHelper : SingletonBase<CarHelper>
 
         // 获得随机值
         int random = UnityEngine.Random.Range(0,weightSum);
-        int tempNum = 0;
+        int runningWeight = 0;
         for (int i = 0; i < weightList.Count; i++)
         {
-            tempNum += weightList[i];
-            if (random < tempNum)
+            runningWeight += weightList[i];
+            if (random < runningWeight)
             {
                 return levelList[i];
             }

@@ -284,10 +284,10 @@ public class CarSelectPanel : BasePanel
             item.gameObject.SetActive(true);
             item.localPosition = new Vector3(initX + (i - 1) * charactorLen, 0, 0);
 
-            CarSelectCharactorItem carItem = item.GetComponent<CarSelectCharactorItem>();
-            carItem.SetData(i);
+            CarSelectCharactorItem charactorItem = item.GetComponent<CarSelectCharactorItem>();
+            charactorItem.SetData(i);
 
-            charactorItemList.Add(carItem);
+            charactorItemList.Add(charactorItem);
         }
 
         RectTransform rectTransform = charactorItemContainer.GetComponent<RectTransform>();
@@ -371,11 +371,11 @@ public class CarSelectPanel : BasePanel
                 btnText.transform.localPosition = new Vector3(0, 3, 0);
                 btnText.text = LanguageData.Instance.GetText("Lock");
 
-                int curBuyCount = SingletonBase<PlayerData>.Instance.AdCount;
+                int curAdCount = SingletonBase<PlayerData>.Instance.AdCount;
 
-                unlockTxt.text = LanguageData.Instance.GetText(RoleData.Instance.GetDesc(curSelectCharactorId)) + "(" + curBuyCount + "/" + (int)RoleData.Instance.GetNum(curSelectCharactorId) + ")";
+                unlockTxt.text = LanguageData.Instance.GetText(RoleData.Instance.GetDesc(curSelectCharactorId)) + "(" + curAdCount + "/" + (int)RoleData.Instance.GetNum(curSelectCharactorId) + ")";
 
-                if (curBuyCount < (int)RoleData.Instance.GetNum(curSelectCharactorId))
+                if (curAdCount < (int)RoleData.Instance.GetNum(curSelectCharactorId))
                 {
                     charactorBuyBtn.GetComponent<Button>().interactable = false;
                 }

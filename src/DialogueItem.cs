@@ -23,9 +23,9 @@ public class DialogueItem : MonoBehaviour
     m_uiCamera = GameObject.Find("UICamera").GetComponent<Camera>();
     this.isRight = isRight;
     target = character;
-    var x = isRight ? 1 : -1;
+    var scaleX = isRight ? 1 : -1;
     // A negative x scale mirrors the background so it faces the other side.
-    bgImage.localScale = new Vector3(x, 1, 1);
+    bgImage.localScale = new Vector3(scaleX, 1, 1);
     talkTxt.text = GetTalkTxt(talkType);
     transform.parent = GamePanel.Instance.transform;
   }
