@@ -23,8 +23,7 @@ public class CarSelectCarItem : MonoBehaviour
         carId = id;
         string icon = CarData.Instance.GetIcon(id);
 
-        Sprite sprite = AtlasManager.Instance.GetSprite(AtlasType.CarAtlas, icon);
-        carImg.sprite = sprite;
+        carImg.sprite = AtlasManager.Instance.GetSprite(AtlasType.CarAtlas, icon);
         carImg.SetNativeSize();
         // The level label is the car id itself, so id 3 shows "lv3".
         lvTxt.text = "lv" + carId;

@@ -226,8 +226,7 @@ public class CarSelectPanel : BasePanel
         carSpeedTxt.text = string.Format(text, curShowCarId * 2);
 
         string name = SingletonBase<CarData>.Instance.GetName(curShowCarId.ToString());
-        string showName = SingletonBase<LanguageData>.Instance.GetText(name);
-        carNameTxt.text = showName;
+        carNameTxt.text = SingletonBase<LanguageData>.Instance.GetText(name);
 
         curCarId = SingletonBase<PlayerData>.Instance.CurGameCarId;
 
