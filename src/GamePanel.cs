@@ -263,10 +263,7 @@ public class GamePanel : BasePanel
         while (curLeftTime > 0)
         {
             AudioManager.Instance.PlaySound(SoundName.Start01);
-            var leftTime = curLeftTime;
-            var str = "reborn_" + leftTime;
-            var sprite = MonoSingletonBase<AtlasManager>.Instance.GetSprite(AtlasType.UIAtlas, str);
-            numberImg.sprite = sprite;
+            numberImg.sprite = MonoSingletonBase<AtlasManager>.Instance.GetSprite(AtlasType.UIAtlas, "reborn_" + curLeftTime);
             numberImg.SetNativeSize();
 
             Sequence showSeq = DOTween.Sequence();
@@ -350,7 +347,7 @@ public class GamePanel : BasePanel
     public void ShowRotateTip(float z)
     {
         // Mode 1 never shows the rotate tip.
-        if (SingletonBase<PlayerData>.Instance.GameMode == 1)
+        if (SingletonBase<PlayerData>.Instance.GameMode == GameMode.EndLessMode)
         {
             return;
         }
@@ -375,7 +372,7 @@ public class GamePanel : BasePanel
         else
         {
             // In the non-A variant the final guide step belongs to levels 3 and 4.
-            if (SingletonBase<PlayerData>.Instance.GameLevel == 3 || SingletonBase<PlayerData>.Instance.GameLevel == 4)
+            if (SingletonBase<PlayerData>.Instance.GameLevel == (int)GuideMainLine.FilpGuide || SingletonBase<PlayerData>.Instance.GameLevel == (int)GuideMainLine.PerfectGuide)
             {
                 TutorialManager.ShowLastGuide(z);
             }
