@@ -38,15 +38,15 @@ public class GameMissionsData : ICSVData<GameMissionsData>
         for (int i = 0; i < 3; i++)
         {
             var rdmValue = UnityEngine.Random.Range(1, 7);
-            bool flag = false;
+            bool isDuplicate = false;
             for(int j=0;j< list.Count; j++)
             {
                 if(rdmValue == list[j])
                 {
-                    flag = true;
+                    isDuplicate = true;
                 }
             }
-            if(flag)
+            if(isDuplicate)
             {
                 // A duplicate redraws the same slot. Six candidates guarantee that three distinct
                 // values are reached.

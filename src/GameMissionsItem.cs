@@ -32,7 +32,7 @@ public class GameMissionsItem : MonoBehaviour
     completeNum = 0;
     countText.color = Color.white;
     countText.text = string.Format("0/{0}", needNum);
-    if (SingletonBase<GameMissionsData>.Instance.GetType(missionsId) == 1)
+    if (SingletonBase<GameMissionsData>.Instance.GetType(missionsId) == (int)GameMissionsType.Rank)
     {
       // Type 1 missions hide the count label.
       countText.gameObject.SetActive(false);
@@ -52,7 +52,7 @@ public class GameMissionsItem : MonoBehaviour
     // Type 1 takes the reported count as a whole value and finishes when it is at most needNum.
     // Other types add counts up and finish at needNum or more. For example, with need 5, reports
     // of 2 and then 3 finish it.
-    if (missionType == 1)
+    if (missionType == (int)GameMissionsType.Rank)
     {
       completeNum = count;
       if (completeNum <= needNum)
