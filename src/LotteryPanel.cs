@@ -120,21 +120,21 @@ public class LotteryPanel : BasePanel
         int ran = UnityEngine.Random.Range(0, allWeight);
         int curWeight = 0;
         int allLotteryCount = allLottery.Count;
-        int curValid = 0;
+        int pickedIndex = 0;
 
         for (int i = 0; i < allLotteryCount; i++)
         {
             curWeight += allLottery[i].weight;
             if (ran < curWeight)
             {
-                curValid = i;
+                pickedIndex = i;
                 break;
             }
         }
 
-        Debug.Log("获得奖励：" + allLottery[curValid].id);
+        Debug.Log("获得奖励：" + allLottery[pickedIndex].id);
 
-        awardIndex = curValid;
+        awardIndex = pickedIndex;
 
         StartTurnplate();
     }
@@ -358,8 +358,7 @@ public class LotteryPanel : BasePanel
             lastRecoverTime = Util.TimeStamp2DateTime(SingletonBase<PlayerData>.Instance.LotteryRecoverTS);
         }
 
-        var ts = DateTime.Now - lastRecoverTime;
-        int totalSecond = (int)ts.TotalSeconds;
+        int totalSecond = (int)(DateTime.Now - lastRecoverTime).TotalSeconds;
 
         // One spin back for each full 8 hours. After 20 hours, 2 spins come back and 4 hours are
         // left over.
@@ -370,7 +369,7 @@ public class LotteryPanel : BasePanel
         if (SingletonBase<PlayerData>.Instance.LotteryFreeADTimes >= maxFreeADTimes)
         {
             // Caps the count at the maximum, 3.
-            SingletonBase<PlayerData>.Instance.LotteryFreeADTimes = 3;
+            SingletonBase<PlayerData>.Instance.LotteryFreeADTimes = maxFreeADTimes;
         }
         if (SingletonBase<PlayerData>.Instance.LotteryFreeADTimes < 0)
         {
