@@ -60,25 +60,25 @@ public class GamePSPool : MonoBehaviour
         // Nothing is placed or played here. LateUpdateFrame later parents, positions, activates and
         // plays the effect, at the earliest on its next call; a negative delayTime (play now)
         // counts as zero.
-        Transform psOtherParent = null;
+        Transform psTrans = null;
 
         // 获取目标PS特效
-        psOtherParent = gamePSPool.Spawn(psParam.psName);
+        psTrans = gamePSPool.Spawn(psParam.psName);
 
         // A failed spawn is logged and the parameter is left out of PSList, so nothing will place,
         // play or recycle it.
-        if (psOtherParent == null)
+        if (psTrans == null)
         {
             Debug.LogError("No this PS : " + psParam.psName);
             return;
         }
 
-        psParam.psTrans = psOtherParent;
+        psParam.psTrans = psTrans;
 
         // 如果有粒子特效，则获取一次
-        psParam.ps = psOtherParent.GetComponent<ParticleSystem>();
+        psParam.ps = psTrans.GetComponent<ParticleSystem>();
 
-        psParam.anim = psOtherParent.GetComponent<Animator>();
+        psParam.anim = psTrans.GetComponent<Animator>();
         if (psParam.anim != null)
         {
             // 修改动画速度
@@ -229,10 +229,10 @@ public class GamePSPool : MonoBehaviour
                     // 如果存在拖尾特效，则进行清除
                     if (PSList[i].needClearTrail)
                     {
-                        Util.DoForAllChild(PSList[i].psTrans, obj =>
+                        Util.DoForAllChild(PSList[i].psTrans, child =>
                         {
                             TrailRenderer trail = null;
-                            if ((trail = obj.GetComponent<TrailRenderer>()) != null)
+                            if ((trail = child.GetComponent<TrailRenderer>()) != null)
                             {
                                 trail.Clear();
                             }

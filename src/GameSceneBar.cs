@@ -88,13 +88,13 @@ public class GameSceneBar : MonoBehaviour
         float haveCount = 1;
 
         // 对应解锁次数
-        int tempCoinValue = SingletonBase<SceneData>.Instance.GetUnlockCount(showSceneId);
+        int requiredCount = SingletonBase<SceneData>.Instance.GetUnlockCount(showSceneId);
         // 对应当前玩家所有场景的完成次数
         int tempFinishCount = SingletonBase<PlayerData>.Instance.SceneFinishCountList[showSceneId - 1];
-        bgMask.SetActive(tempCoinValue > tempFinishCount);
-        fontImage.gameObject.SetActive(tempCoinValue <= tempFinishCount);
+        bgMask.SetActive(requiredCount > tempFinishCount);
+        fontImage.gameObject.SetActive(requiredCount <= tempFinishCount);
         // 如果玩家大于或等于场景解锁值
-        if (tempFinishCount >= tempCoinValue)
+        if (tempFinishCount >= requiredCount)
         {
             // Browsing to a scene that is already unlocked also makes it the current game scene.
             SingletonBase<PlayerData>.Instance.GameScene = showSceneId;
@@ -144,20 +144,20 @@ public class GameSceneBar : MonoBehaviour
     {
         for (int i = 0; i < SingletonBase<PlayerData>.Instance.SceneFinishCountList.Count; i++)
         {
-            int tempCoinValue = SingletonBase<SceneData>.Instance.GetUnlockCount(i + 1);
+            int requiredCount = SingletonBase<SceneData>.Instance.GetUnlockCount(i + 1);
             int tempFinishCount = SingletonBase<PlayerData>.Instance.SceneFinishCountList[i];
             // The first pass only records the unlock flags, so no unlock event fires for scenes
             // already open.
             if (SingletonBase<PlayerData>.Instance.sceneUnlockList.Count <
                 SingletonBase<PlayerData>.Instance.SceneFinishCountList.Count)
             {
-                SingletonBase<PlayerData>.Instance.sceneUnlockList.Add(tempFinishCount >= tempCoinValue);
+                SingletonBase<PlayerData>.Instance.sceneUnlockList.Add(tempFinishCount >= requiredCount);
             }
             else
             {
                 // A changed flag selects that scene and reports it, but the stored flag is never
                 // updated here.
-                if (SingletonBase<PlayerData>.Instance.sceneUnlockList[i] != (tempFinishCount >= tempCoinValue))
+                if (SingletonBase<PlayerData>.Instance.sceneUnlockList[i] != (tempFinishCount >= requiredCount))
                 {
                     SingletonBase<PlayerData>.Instance.GameScene = i + 1;
                     CollectEventType type = CollectEventType.Unlock_Forest;

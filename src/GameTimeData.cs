@@ -52,12 +52,12 @@ public class GameTimeData : ICSVData<GameTimeData>
     /// <summary>
     /// Follows the same rule against the Coin column.
     /// </summary>
-    public int getIdByCoin(int dis)
+    public int getIdByCoin(int coin)
     {
 
         for (int i = 1; i < 24; i++)
         {
-            if (dis < GetPropertyToInt("Coin", i))
+            if (coin < GetPropertyToInt("Coin", i))
             {
                 return i - 1;
             }

@@ -127,17 +127,17 @@ public class InfoBar : MonoBehaviour
         float randomRange = 50f;
         for (int i = 0; i < count; i++)
         {
-            Transform jewelTran = pool.Spawn("CoinIcon");
-            jewelTran.SetParent(transform);
+            Transform coinTran = pool.Spawn("CoinIcon");
+            coinTran.SetParent(transform);
             Vector3 tranPos = pos + new Vector3(UnityEngine.Random.Range(-randomRange, randomRange), UnityEngine.Random.Range(-randomRange, randomRange), 0);
-            jewelTran.position = tranPos;
-            jewelTran.localScale = Vector3.zero;
+            coinTran.position = tranPos;
+            coinTran.localScale = Vector3.zero;
             Sequence s = DOTween.Sequence();
-            s.Append(jewelTran.DOScale(1.0f, UnityEngine.Random.Range(0.2f, 0.5f)));
-            s.Append(jewelTran.DOMove(coinTransfrom.position, 0.4f));
+            s.Append(coinTran.DOScale(1.0f, UnityEngine.Random.Range(0.2f, 0.5f)));
+            s.Append(coinTran.DOMove(coinTransfrom.position, 0.4f));
             s.OnComplete(() => {
-                pool.Despawn(jewelTran);
-                jewelTran.SetParent(pool.transform);
+                pool.Despawn(coinTran);
+                coinTran.SetParent(pool.transform);
             });
 
         }

@@ -34,19 +34,18 @@ public class LevelPage : BasePage
             }
             itemList.Clear();
         }
-        List<RankPlayerInfo> list = new List<RankPlayerInfo>();
-        list = RankPanel.Instance.levelList;
+        List<RankPlayerInfo> list = RankPanel.Instance.levelList;
 
         // levelList must hold at least 10 entries. Otherwise list[i] throws.
         for (int i = 0; i < 10; i++)
         {
-            Transform itemGo = uiPool.Spawn("MainRankItem");
-            itemGo.SetParent(container);
-            itemGo.localScale = Vector3.one;
-            itemGo.gameObject.SetActive(true);
-            MainRankItem itemTemp = itemGo.GetComponent<MainRankItem>();
-            itemTemp.Init(i + 1, list[i]);
-            itemList.Add(itemTemp);
+            Transform itemTran = uiPool.Spawn("MainRankItem");
+            itemTran.SetParent(container);
+            itemTran.localScale = Vector3.one;
+            itemTran.gameObject.SetActive(true);
+            MainRankItem item = itemTran.GetComponent<MainRankItem>();
+            item.Init(i + 1, list[i]);
+            itemList.Add(item);
         }
         RectTransform trans = container.GetComponent<RectTransform>();
         // Each row is 80 units, so 10 rows give an 800-unit content height.

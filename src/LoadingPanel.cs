@@ -20,31 +20,31 @@ public class LoadingPanel : MonoBehaviour
     private void Start()
     {
         descText.SetActive(BuildSetting.Instance.IsShowCopyright);
-        int value = SingletonBase<PlayerData>.Instance.MaxCarId;
-        int index = 1;
+        int maxCarId = SingletonBase<PlayerData>.Instance.MaxCarId;
+        int carId = 1;
         // A car and tip are picked only once while showCarID is 0; later loads reuse them so the
         // screen stays the same.
         if (SingletonBase<PlayerData>.Instance.showCarID == 0)
         {
-            if (value >= 50)
+            if (maxCarId >= 50)
             {
                 // Range's upper bound is exclusive, so ids are 1..50. Below 50 owned, only cars
                 // above MaxCarId are shown, e.g. MaxCarId 12 gives 13..50.
-                index = UnityEngine.Random.Range(1, 51);
+                carId = UnityEngine.Random.Range(1, 51);
             }
             else
             {
-                index = UnityEngine.Random.Range(value + 1, 51);
+                carId = UnityEngine.Random.Range(maxCarId + 1, 51);
             }
-            SingletonBase<PlayerData>.Instance.showCarID = index;
+            SingletonBase<PlayerData>.Instance.showCarID = carId;
             // Tip ids run 1..12.
             SingletonBase<PlayerData>.Instance.showTipID = UnityEngine.Random.Range(1, 13);
         }
         else
         {
-            index = SingletonBase<PlayerData>.Instance.showCarID;
+            carId = SingletonBase<PlayerData>.Instance.showCarID;
         }
-        carImage.sprite = MonoSingletonBase<AtlasManager>.Instance.GetSprite(AtlasType.CarAtlas, index.ToString());
+        carImage.sprite = MonoSingletonBase<AtlasManager>.Instance.GetSprite(AtlasType.CarAtlas, carId.ToString());
         tipText.text = SingletonBase<TipData>.Instance.GetText(SingletonBase<PlayerData>.Instance.showTipID);
         carImage.SetNativeSize();
         progressImage.fillAmount = 0;
