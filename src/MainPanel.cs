@@ -197,17 +197,17 @@ public class MainPanel : BasePanel {
 		// every countdown, so time spent away still counts. Example: RotateTipTS 300 and 120 s
 		// away gives 180. If 500 s passed, it clamps to 0.
 		if (SingletonBase<PlayerData>.Instance.GameTS != 0L) {
-			int num = (int) (Util.DateTime2TimeStamp(DateTime.Now) - SingletonBase<PlayerData>.Instance.GameTS);
-			int rotateTipTS = SingletonBase<PlayerData>.Instance.RotateTipTS - num;
+			int secondsAway = (int) (Util.DateTime2TimeStamp(DateTime.Now) - SingletonBase<PlayerData>.Instance.GameTS);
+			int rotateTipTS = SingletonBase<PlayerData>.Instance.RotateTipTS - secondsAway;
 			SingletonBase<PlayerData>.Instance.RotateTipTS = rotateTipTS > 0 ? rotateTipTS : 0;
-			int autoUpgradeTS = SingletonBase<PlayerData>.Instance.AutoUpgradeTS - num;
+			int autoUpgradeTS = SingletonBase<PlayerData>.Instance.AutoUpgradeTS - secondsAway;
 			SingletonBase<PlayerData>.Instance.AutoUpgradeTS = autoUpgradeTS > 0 ? autoUpgradeTS : 0;
 			// Online time grows by the time away, not just by the time the panel runs.
-			SingletonBase<PlayerData>.Instance.OnlineTime += num;
+			SingletonBase<PlayerData>.Instance.OnlineTime += secondsAway;
 			// The entry-ticket cooldown only catches up when GameMode is 0.
 			if (SingletonBase<PlayerData>.Instance.GameMode == 0) {
-				int tickTS = SingletonBase<PlayerData>.Instance.TicketTS - num;
-				SingletonBase<PlayerData>.Instance.TicketTS = tickTS > 0 ? tickTS : 0;
+				int ticketTS = SingletonBase<PlayerData>.Instance.TicketTS - secondsAway;
+				SingletonBase<PlayerData>.Instance.TicketTS = ticketTS > 0 ? ticketTS : 0;
 			}
 			// Reset to 0 so the same gap is not taken off again on a later Init.
 			SingletonBase<PlayerData>.Instance.GameTS = 0L;
@@ -281,8 +281,8 @@ public class MainPanel : BasePanel {
 	/// </summary>
 	private void SetRotateTipTime() {
 		if (SingletonBase<PlayerData>.Instance.OfflineTS != 0L) {
-			int num = (int) (Util.DateTime2TimeStamp(DateTime.Now) - SingletonBase<PlayerData>.Instance.OfflineTS);
-			int rotateTipTS = SingletonBase<PlayerData>.Instance.RotateTipTS - num;
+			int secondsAway = (int) (Util.DateTime2TimeStamp(DateTime.Now) - SingletonBase<PlayerData>.Instance.OfflineTS);
+			int rotateTipTS = SingletonBase<PlayerData>.Instance.RotateTipTS - secondsAway;
 			SingletonBase<PlayerData>.Instance.RotateTipTS = rotateTipTS > 0 ? rotateTipTS : 0;
 		}
 		base.CancelInvoke("RecoverRotateTipTime");
@@ -319,8 +319,8 @@ public class MainPanel : BasePanel {
 
 	private void SetAutoTime() {
 		if (SingletonBase<PlayerData>.Instance.OfflineTS != 0L) {
-			int num = (int) (Util.DateTime2TimeStamp(DateTime.Now) - SingletonBase<PlayerData>.Instance.OfflineTS);
-			int autoUpgradeTS = SingletonBase<PlayerData>.Instance.AutoUpgradeTS - num;
+			int secondsAway = (int) (Util.DateTime2TimeStamp(DateTime.Now) - SingletonBase<PlayerData>.Instance.OfflineTS);
+			int autoUpgradeTS = SingletonBase<PlayerData>.Instance.AutoUpgradeTS - secondsAway;
 			SingletonBase<PlayerData>.Instance.AutoUpgradeTS = autoUpgradeTS > 0 ? autoUpgradeTS : 0;
 		}
 		base.CancelInvoke("RecoverAutoTime");
@@ -377,8 +377,8 @@ public class MainPanel : BasePanel {
 				}
 			}
 			if (BuildSetting.Instance.DistanceGameTpye == TestType.A) {
-				string text = SingletonBase<LanguageData>.Instance.GetText("Dis");
-				this.distanceTxt.text = string.Format(text, SingletonBase<PlayerData>.Instance.MaxDistance.ToString());
+				string distanceFormat = SingletonBase<LanguageData>.Instance.GetText("Dis");
+				this.distanceTxt.text = string.Format(distanceFormat, SingletonBase<PlayerData>.Instance.MaxDistance.ToString());
 				this.distanceBtnLockTrans.gameObject.SetActive(false);
 				this.distanceBtnUnLockTrans.gameObject.SetActive(true);
 				this.distanceBtnLockTrans2.gameObject.SetActive(false);
@@ -393,10 +393,10 @@ public class MainPanel : BasePanel {
 		} else {
 			if (BuildSetting.Instance.DistanceGameTpye == TestType.A) {
 				// Matches still needed. Example: LevelGameCount 14 shows 6.
-				int num = 20 - SingletonBase<PlayerData>.Instance.LevelGameCount;
-				string text2 = string.Empty;
-				text2 = ((BuildSetting.Instance.languageType != LanguageType.Chinese) ? "Match N more unlocks" : "再匹配N次解锁");
-				this.distanceDescText.text = text2.Replace("N", num.ToString());
+				int matchesLeft = 20 - SingletonBase<PlayerData>.Instance.LevelGameCount;
+				string unlockText = string.Empty;
+				unlockText = ((BuildSetting.Instance.languageType != LanguageType.Chinese) ? "Match N more unlocks" : "再匹配N次解锁");
+				this.distanceDescText.text = unlockText.Replace("N", matchesLeft.ToString());
 				this.distanceBtnLockTrans.gameObject.SetActive(true);
 				this.distanceBtnUnLockTrans.gameObject.SetActive(false);
 				this.distanceBtnLockTrans2.gameObject.SetActive(false);
@@ -420,11 +420,11 @@ public class MainPanel : BasePanel {
 			return;
 		}
 		if (SingletonBase<PlayerData>.Instance.OfflineTS != 0L) {
-			int num = (int) (Util.DateTime2TimeStamp(DateTime.Now) - SingletonBase<PlayerData>.Instance.OfflineTS);
-			int tickTS = SingletonBase<PlayerData>.Instance.TicketTS - num;
-			SingletonBase<PlayerData>.Instance.TicketTS = ((tickTS > 0) ? tickTS : 0);
+			int secondsAway = (int) (Util.DateTime2TimeStamp(DateTime.Now) - SingletonBase<PlayerData>.Instance.OfflineTS);
+			int ticketTS = SingletonBase<PlayerData>.Instance.TicketTS - secondsAway;
+			SingletonBase<PlayerData>.Instance.TicketTS = ((ticketTS > 0) ? ticketTS : 0);
 			// This tests the unclamped value, so an overdue cooldown grants the ticket.
-			if (tickTS > 0) {
+			if (ticketTS > 0) {
 				base.CancelInvoke("RecoverDistanceTicketTime");
 				base.InvokeRepeating("RecoverDistanceTicketTime", 0f, 1f);
 			} else {
@@ -591,8 +591,8 @@ public class MainPanel : BasePanel {
 	}
 
 	private void SpeedChange() {
-		string text = SingletonBase<LanguageData>.Instance.GetText("speedDesc");
-		this.speedText.text = Util.Format(SingletonBase<CarHelper>.Instance.GetCarEarnSpeed()) + text;
+		string speedDesc = SingletonBase<LanguageData>.Instance.GetText("speedDesc");
+		this.speedText.text = Util.Format(SingletonBase<CarHelper>.Instance.GetCarEarnSpeed()) + speedDesc;
 	}
 
 	private void CoinChange(decimal coin) {
@@ -629,15 +629,15 @@ public class MainPanel : BasePanel {
 	private void EarnCoinPercentChange(float percent) {
 		this.EarnCoinPercent = percent * 100f;
 		EventManager.Trigger("EarnCoinSpeed");
-		string text = SingletonBase<LanguageData>.Instance.GetText("BonusNums") + "%";
-		this.allSpeedTxt.text = string.Format(text, this.EarnCoinPercent + this.earnCoinSpeed - 100f);
+		string bonusFormat = SingletonBase<LanguageData>.Instance.GetText("BonusNums") + "%";
+		this.allSpeedTxt.text = string.Format(bonusFormat, this.EarnCoinPercent + this.earnCoinSpeed - 100f);
 	}
 
 	private void EarnCoinSpeedChange(float speed) {
 		this.earnCoinSpeed = speed * 100f;
 		EventManager.Trigger("EarnCoinSpeed");
-		string text = SingletonBase<LanguageData>.Instance.GetText("BonusNums") + "%";
-		this.allSpeedTxt.text = string.Format(text, this.EarnCoinPercent + this.earnCoinSpeed - 100f);
+		string bonusFormat = SingletonBase<LanguageData>.Instance.GetText("BonusNums") + "%";
+		this.allSpeedTxt.text = string.Format(bonusFormat, this.EarnCoinPercent + this.earnCoinSpeed - 100f);
 	}
 
 	private void EarnCoinSpeedTimeChange(float second) {
@@ -708,19 +708,19 @@ public class MainPanel : BasePanel {
 	/// </summary>
 	private int GetMostCostEffectiveCar() {
 		int unLockBuyGoldLevel = SingletonBase<CarData>.Instance.GetUnLockBuyGoldLevel(SingletonBase<PlayerData>.Instance.MaxCarId);
-		int num = Mathf.Max(unLockBuyGoldLevel - 4, 1);
-		int result = num;
+		int firstCarId = Mathf.Max(unLockBuyGoldLevel - 4, 1);
+		int result = firstCarId;
 		// The search starts at long.MaxValue, so the first car checked always becomes the first
 		// choice.
-		decimal minCostEffectiveness = new decimal(9223372036854775807L);
-		for (int i = num; i <= unLockBuyGoldLevel; i++) {
+		decimal minCostEffectiveness = new decimal(long.MaxValue);
+		for (int i = firstCarId; i <= unLockBuyGoldLevel; i++) {
 			decimal shopPrice = this.GetShopPrice(i);
 			decimal carEarn = SingletonBase<CarHelper>.Instance.GetCarEarn(i);
 			// GetCarEarn must not be zero. Dividing a decimal by zero throws.
-			decimal num2 = shopPrice / carEarn;
+			decimal costEffectiveness = shopPrice / carEarn;
 			// The strict < keeps the lower id when two cars tie.
-			if (num2 < minCostEffectiveness) {
-				minCostEffectiveness = num2;
+			if (costEffectiveness < minCostEffectiveness) {
+				minCostEffectiveness = costEffectiveness;
 				result = i;
 			}
 		}
@@ -745,14 +745,14 @@ public class MainPanel : BasePanel {
 		// At game level 5 the player must first set a name. An empty name or the fixed default
 		// name opens NamePanel.
 		if (SingletonBase<PlayerData>.Instance.GameLevel == 5) {
-			bool flag = false;
+			bool needsName = false;
 			if (SingletonBase<PlayerData>.Instance.UserName == "") {
-				flag = true;
+				needsName = true;
 			}
 			if (SingletonBase<PlayerData>.Instance.UserName == "骑手") {
-				flag = true;
+				needsName = true;
 			}
-			if (flag) {
+			if (needsName) {
 				NamePanel.Instance.SetState(true);
 				MonoSingletonBase<UIManager>.Instance.ShowPanel(PanelType.NamePanel);
 				return;
@@ -784,9 +784,9 @@ public class MainPanel : BasePanel {
 
 	public void DistanceGameOnClick() {
 		if (SingletonBase<PlayerData>.Instance.LevelGameCount < 20) {
-			string text = SingletonBase<LanguageData>.Instance.GetText("endlessCondition");
-			int num = 20 - SingletonBase<PlayerData>.Instance.LevelGameCount;
-			TipsPanel.Instance.ShowTips(string.Format(text, num));
+			string conditionFormat = SingletonBase<LanguageData>.Instance.GetText("endlessCondition");
+			int matchesLeft = 20 - SingletonBase<PlayerData>.Instance.LevelGameCount;
+			TipsPanel.Instance.ShowTips(string.Format(conditionFormat, matchesLeft));
 		} else if (SingletonBase<PlayerData>.Instance.TicketCount <= 0) {
 			if (BuildSetting.Instance.ADShowType == TestType.A) {
 				MonoSingletonBase<UIManager>.Instance.ShowPanel(PanelType.TicketPanel);
@@ -892,10 +892,10 @@ public class MainPanel : BasePanel {
 
 	private void FlyBoxVideoCallback(bool result, bool isLoadFail) {
 		if (result) {
-			// The int Range leaves out its maximum, so num is 0 or 1: each reward has an even
+			// The int Range leaves out its maximum, so rewardRoll is 0 or 1: each reward has an even
 			// chance.
-			int num = UnityEngine.Random.Range(0, 2);
-			if (num == 0) {
+			int rewardRoll = UnityEngine.Random.Range(0, 2);
+			if (rewardRoll == 0) {
 				// The percent is set, not added. Only the time adds up, by 60 s per reward.
 				SingletonBase<PlayerData>.Instance.TurnEarnCoinPercent = 4f;
 				SingletonBase<PlayerData>.Instance.TurnEarnCoinPercentTime += 60f;
@@ -910,7 +910,7 @@ public class MainPanel : BasePanel {
 				"BuyType",
 				BuyType.Video.ToString(),
 				"Reward",
-				(num == 0) ? "5speed" : "4cars"
+				(rewardRoll == 0) ? "5speed" : "4cars"
 			});
 			AudioManager.Instance.PlaySound(SoundName.GetAward);
 			CollectInfoEvent.SendEvent(CollectEventType.AD_AirDrop, new string[0]);
