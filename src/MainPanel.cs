@@ -205,7 +205,7 @@ public class MainPanel : BasePanel {
 			// Online time grows by the time away, not just by the time the panel runs.
 			SingletonBase<PlayerData>.Instance.OnlineTime += secondsAway;
 			// The entry-ticket cooldown only catches up when GameMode is 0.
-			if (SingletonBase<PlayerData>.Instance.GameMode == 0) {
+			if (SingletonBase<PlayerData>.Instance.GameMode == GameMode.LevelMode) {
 				int ticketTS = SingletonBase<PlayerData>.Instance.TicketTS - secondsAway;
 				SingletonBase<PlayerData>.Instance.TicketTS = ticketTS > 0 ? ticketTS : 0;
 			}
@@ -741,7 +741,7 @@ public class MainPanel : BasePanel {
 	/// </summary>
 	public void LevelOnClick(bool canTry = true) {
 		AudioManager.Instance.PlaySound(SoundName.umenucl01);
-		SingletonBase<PlayerData>.Instance.GameMode = 0;
+		SingletonBase<PlayerData>.Instance.GameMode = GameMode.LevelMode;
 		// At game level 5 the player must first set a name. An empty name or the fixed default
 		// name opens NamePanel.
 		if (SingletonBase<PlayerData>.Instance.GameLevel == 5) {
@@ -798,7 +798,7 @@ public class MainPanel : BasePanel {
 			SingletonBase<PlayerData>.Instance.TryCarId = 0;
 			AudioManager.Instance.PlaySound(SoundName.umenucl01);
 			if (BuildSetting.Instance.DistanceGameTpye == TestType.A) {
-				SingletonBase<PlayerData>.Instance.GameMode = 1;
+				SingletonBase<PlayerData>.Instance.GameMode = GameMode.EndLessMode;
 			} else {
 				SingletonBase<PlayerData>.Instance.GameMode = 2;
 			}

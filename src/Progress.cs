@@ -105,14 +105,14 @@ public class Progress : Node
         SetCoinCount();
 
         uiPool = PoolManager.Pools["UIPool"];
-        levelGamePart.SetActive(SingletonBase<PlayerData>.Instance.GameMode == 0);
-        DistanceGamePart.SetActive(SingletonBase<PlayerData>.Instance.GameMode != 0);
+        levelGamePart.SetActive(SingletonBase<PlayerData>.Instance.GameMode == GameMode.LevelMode);
+        DistanceGamePart.SetActive(SingletonBase<PlayerData>.Instance.GameMode != GameMode.LevelMode);
         maxDistance = SingletonBase<PlayerData>.Instance.MaxDistance;
         maxDistanceText.SetText(string.Format(SingletonBase<LanguageData>.Instance.GetText("Dis"), maxDistance));
         distance = 0;
         isShowMaxTip = false;
         distanceTip.SetActive(false);
-        if (SingletonBase<PlayerData>.Instance.GameMode == 1)
+        if (SingletonBase<PlayerData>.Instance.GameMode == GameMode.EndLessMode)
         {
             maxDistancePart.SetActive(true);
             // Hides the best-distance panel 8 seconds into the run. UpdateDistance shows it again
@@ -399,12 +399,12 @@ public class Progress : Node
         // InvokeRepeating drives its countdown.
         if (StatesManager.currentState == StatesManager.State.Game)
         {
-            if (SingletonBase<PlayerData>.Instance.GameMode == 0)
+            if (SingletonBase<PlayerData>.Instance.GameMode == GameMode.LevelMode)
             {
                 UpdateProgress();
                 UpdatePlace();
             }
-            else if (SingletonBase<PlayerData>.Instance.GameMode == 1)
+            else if (SingletonBase<PlayerData>.Instance.GameMode == GameMode.EndLessMode)
             {
                 UpdateDistance();
             }
