@@ -43,9 +43,9 @@ public class RankPanel : BasePanel
         if (BuildSetting.Instance.IsShowRank == false)
             return;
         Instance = this;
-        levelBtnTxt.fontSize = (int)BuildSetting.Instance.languageType == 0 ? 36 : 25;
-        DistanceBtnTxt.fontSize = (int)BuildSetting.Instance.languageType == 0 ? 36 : 25;
-        timeDescTxt.fontSize = (int)BuildSetting.Instance.languageType == 0 ? 28 : 20;
+        levelBtnTxt.fontSize = BuildSetting.Instance.languageType == LanguageType.Chinese ? 36 : 25;
+        DistanceBtnTxt.fontSize = BuildSetting.Instance.languageType == LanguageType.Chinese ? 36 : 25;
+        timeDescTxt.fontSize = BuildSetting.Instance.languageType == LanguageType.Chinese ? 28 : 20;
         SetTime();
         GetRankList();
         levelContent.Init();
@@ -164,7 +164,7 @@ public class RankPanel : BasePanel
         }
         showIndex = 1;
         CountTxt.text = LanguageData.Instance.GetText("ChampionTimes");
-        CountTxt.fontSize = (int)BuildSetting.Instance.languageType == 0 ? 28 : 17;
+        CountTxt.fontSize = BuildSetting.Instance.languageType == LanguageType.Chinese ? 28 : 17;
         levelBtnImage.sprite = AtlasManager.Instance.GetSprite(AtlasType.UIAtlas, "btn_left1");
         DistanceBtnImage.sprite = AtlasManager.Instance.GetSprite(AtlasType.UIAtlas, "btn_right1");
         playerCount.text = PlayerData.Instance.RankWinCount.ToString();
@@ -181,8 +181,8 @@ public class RankPanel : BasePanel
         }
         else if (rankId > 15)
         {
-            playerRank.text = (int)BuildSetting.Instance.languageType == 0 ? "未入榜" : "No entry";
-            playerRank.fontSize = (int)BuildSetting.Instance.languageType == 0 ? 28 : 25;
+            playerRank.text = BuildSetting.Instance.languageType == LanguageType.Chinese ? "未入榜" : "No entry";
+            playerRank.fontSize = BuildSetting.Instance.languageType == LanguageType.Chinese ? 28 : 25;
         }
         else
         {
@@ -203,7 +203,7 @@ public class RankPanel : BasePanel
         }
         showIndex = 2;
         CountTxt.text = LanguageData.Instance.GetText("Distance");
-        CountTxt.fontSize = (int)BuildSetting.Instance.languageType == 0 ? 28 : 25;
+        CountTxt.fontSize = BuildSetting.Instance.languageType == LanguageType.Chinese ? 28 : 25;
         levelBtnImage.sprite = AtlasManager.Instance.GetSprite(AtlasType.UIAtlas, "btn_right1");
         DistanceBtnImage.sprite = AtlasManager.Instance.GetSprite(AtlasType.UIAtlas, "btn_left1");
         playerCount.text = PlayerData.Instance.RankMaxDistance.ToString();
@@ -219,8 +219,8 @@ public class RankPanel : BasePanel
         }
         else if (rankId > 15)
         {
-            playerRank.text = (int)BuildSetting.Instance.languageType == 0 ? "未入榜" : "No entry";
-            playerRank.fontSize = (int)BuildSetting.Instance.languageType == 0 ? 28 : 25;
+            playerRank.text = BuildSetting.Instance.languageType == LanguageType.Chinese ? "未入榜" : "No entry";
+            playerRank.fontSize = BuildSetting.Instance.languageType == LanguageType.Chinese ? 28 : 25;
         }
         else
         {

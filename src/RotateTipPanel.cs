@@ -23,7 +23,7 @@ public class RotateTipPanel : BasePanel
     {
         base.Show();
         rotateTimeText.text = Util.SecondsToTimeStr(PlayerData.Instance.RotateTipTS);
-        timeDescText.fontSize = (int)BuildSetting.Instance.languageType == 0 ? 28 : 20;
+        timeDescText.fontSize = BuildSetting.Instance.languageType == LanguageType.Chinese ? 28 : 20;
         // The handler is attached only while the panel is shown, and Hide removes it. Each Show
         // must pair with one Hide, or the text updates twice per change.
         PlayerData.Instance.RotateTipTSChange += RotateTipTSChange;
