@@ -63,15 +63,15 @@ public class RankPanel : BasePanel
     /// </summary>
     void SetTime()
     {
-        // endTime is today's midnight, so ts below is the time elapsed since midnight: at 14:30:05
-        // it is 14h 30m 5s.
+        // sinceMidnight below is the time elapsed since today's midnight: at 14:30:05 it is 14h 30m
+        // 5s.
         DateTime now = DateTime.Now;
-        DateTime endTime = Convert.ToDateTime(now.ToString("yyyy-MM-dd") + " 00:00:00");
-        DateTime startTime;
-        startTime = DateTime.Now;
-        TimeSpan startT = new TimeSpan(endTime.Ticks);
-        TimeSpan nowT = new TimeSpan(startTime.Ticks);
-        TimeSpan ts = startT.Subtract(nowT).Duration();
+        DateTime midnight = Convert.ToDateTime(now.ToString("yyyy-MM-dd") + " 00:00:00");
+        DateTime current;
+        current = DateTime.Now;
+        TimeSpan midnightSpan = new TimeSpan(midnight.Ticks);
+        TimeSpan currentSpan = new TimeSpan(current.Ticks);
+        TimeSpan sinceMidnight = midnightSpan.Subtract(currentSpan).Duration();
 
         // 获取上次登录时间
         DateTime loginTs = Util.TimeStamp2DateTime(PlayerData.Instance.LoginTS);
@@ -96,31 +96,31 @@ public class RankPanel : BasePanel
             {
                 // Adds the whole 24-hour spans since the last login: 23:00 yesterday to 08:00
                 // today adds 0. The string round trips drop fractions of a second.
-                DateTime nextDay = Convert.ToDateTime(loginTs.ToString());
-                TimeSpan startTime1 = new TimeSpan(nextDay.Ticks);
+                DateTime loginTime = Convert.ToDateTime(loginTs.ToString());
+                TimeSpan loginSpan = new TimeSpan(loginTime.Ticks);
                 nowTs = DateTime.Now;
                 nowTs = Convert.ToDateTime(nowTs.ToString());
-                TimeSpan nowTime = new TimeSpan(nowTs.Ticks);
-                TimeSpan tss = startTime1.Subtract(nowTime).Duration();
-                PlayerData.Instance.RankDay = PlayerData.Instance.RankDay + tss.Days;
+                TimeSpan nowSpan = new TimeSpan(nowTs.Ticks);
+                TimeSpan sinceLogin = loginSpan.Subtract(nowSpan).Duration();
+                PlayerData.Instance.RankDay = PlayerData.Instance.RankDay + sinceLogin.Days;
             }
         }
         // 计算刷新倒计时
         now = DateTime.Now;
         // Sunday is 0, so freshDay counts the days up to next Monday midnight, today included:
         // Sunday 1, Monday 7, Saturday 2.
-        int week = (int)now.DayOfWeek;
+        int dayOfWeek = (int)now.DayOfWeek;
         int freshDay;
-        if (week < 1)
+        if (dayOfWeek < 1)
         {
             freshDay = 1;
         }
         else
         {
-            freshDay = 8 - week;
+            freshDay = 8 - dayOfWeek;
         }
         // Seconds until next Monday 00:00. Wednesday 10:00:00 gives 5 * 86400 - 36000 = 396000.
-        PlayerData.Instance.ReFreshTime = freshDay * 24 * 60 * 60 - (ts.Hours * 3600 + ts.Minutes * 60 + ts.Seconds);
+        PlayerData.Instance.ReFreshTime = freshDay * 24 * 60 * 60 - (sinceMidnight.Hours * 3600 + sinceMidnight.Minutes * 60 + sinceMidnight.Seconds);
         PlayerData.Instance.LoginTS = Util.DateTime2TimeStamp(now);
         timeTxt.text = Util.SecondsToTimeStr(PlayerData.Instance.ReFreshTime);
         // SetTime runs from both Init and Show. Cancelling first keeps a single one-second tick,
