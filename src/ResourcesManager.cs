@@ -57,22 +57,22 @@ public class ResourcesManager : MonoSingletonBase<ResourcesManager>
     /// </summary>
     public GameObject Load(string path, string name)
     {
-        GameObject res = Resources.Load<GameObject>(path);
-        if(res == null)
+        GameObject prefab = Resources.Load<GameObject>(path);
+        if(prefab == null)
         {
             Debug.LogError(path + " load fail");
             return null;
         }
 
-        GameObject obj = GameObject.Instantiate(res);
-        obj.name = name;
+        GameObject clone = GameObject.Instantiate(prefab);
+        clone.name = name;
 
-        return obj;
+        return clone;
     }
 
-    public void RecycleCar(GameObject g)
+    public void RecycleCar(GameObject car)
     {
-        Destroy(g);
+        Destroy(car);
     }
 
     /// <summary>
@@ -81,21 +81,21 @@ public class ResourcesManager : MonoSingletonBase<ResourcesManager>
     /// </summary>
     public GameObject LoadCar(string name)
     {
-        int k = name.GetHashCode();
-        GameObject obj = null;
-        if(!carDict.TryGetValue(k,out obj))
+        int key = name.GetHashCode();
+        GameObject prefab = null;
+        if(!carDict.TryGetValue(key,out prefab))
         {
-            obj = Resources.Load<GameObject>(carPath + name);
-            carDict[k] = obj;
+            prefab = Resources.Load<GameObject>(carPath + name);
+            carDict[key] = prefab;
         }
 
-        if (obj == null)
+        if (prefab == null)
         {
             Debug.LogError("车不存在:" + name);
             return null;
         }
 
-        return GameObject.Instantiate(obj);
+        return GameObject.Instantiate(prefab);
     }
 
     /// <summary>
@@ -103,38 +103,38 @@ public class ResourcesManager : MonoSingletonBase<ResourcesManager>
     /// </summary>
     public Texture LoadRoadTexture(string name)
     {
-        int k = name.GetHashCode();
-        Texture td = null;
-        if (!roadTextureDict.TryGetValue(k,out td))
+        int key = name.GetHashCode();
+        Texture texture = null;
+        if (!roadTextureDict.TryGetValue(key,out texture))
         {
-            td = Resources.Load<Texture>(roadTexturePath + name);
-            roadTextureDict[k] = td;
+            texture = Resources.Load<Texture>(roadTexturePath + name);
+            roadTextureDict[key] = texture;
         }
 
-        if (td == null)
+        if (texture == null)
         {
             Debug.LogError("贴图不存在:" + name);
             return null;
         }
-        return td;
+        return texture;
     }
 
     public GameObject LoadRoad(string name)
     {
-        int k = name.GetHashCode();
-        GameObject  g = null;
-        if(!roadDict.TryGetValue(k,out g))
+        int key = name.GetHashCode();
+        GameObject  prefab = null;
+        if(!roadDict.TryGetValue(key,out prefab))
         {
-            g = Resources.Load<GameObject>(roadPath + name);
-            roadDict[k] = g;
+            prefab = Resources.Load<GameObject>(roadPath + name);
+            roadDict[key] = prefab;
         }
  
-        if(g == null)
+        if(prefab == null)
         {
             Debug.LogError("路块不存在:" + name);
             return null;
         }
-        return  GameObject.Instantiate(g);
+        return  GameObject.Instantiate(prefab);
     }
 
     private IEnumerator LoadAllRoadTexture(System.Action LoadCallBack)
@@ -149,14 +149,14 @@ public class ResourcesManager : MonoSingletonBase<ResourcesManager>
 
             if (!roadTextureDict.ContainsKey(key))
             {
-                var request_sync = Resources.Load<Texture>(roadTexturePath + assetName);
-                if (request_sync == null)
+                var texture = Resources.Load<Texture>(roadTexturePath + assetName);
+                if (texture == null)
                 {
                     Debug.LogError("路段贴图丢失：" + assetName);
                     // A missing asset is skipped without caching and without a wait.
                     continue;
                 }
-                roadTextureDict.Add(key, request_sync);
+                roadTextureDict.Add(key, texture);
                 // Waits only after a real load, spreading synchronous loads across frames; cached
                 // names cost no delay.
                 yield return new WaitForSeconds(0.05f);
@@ -185,13 +185,13 @@ public class ResourcesManager : MonoSingletonBase<ResourcesManager>
 
             if (!roadDict.ContainsKey(key))
             {
-                var request_sync = Resources.Load<GameObject>(roadPath + assetName);
-                if (request_sync == null)
+                var prefab = Resources.Load<GameObject>(roadPath + assetName);
+                if (prefab == null)
                 {
                     Debug.LogError("路段丢失：" + assetName);
                     continue;
                 }
-                roadDict.Add(key, request_sync);
+                roadDict.Add(key, prefab);
                 yield return new WaitForSeconds(0.05f);
             }
         }
@@ -212,13 +212,13 @@ public class ResourcesManager : MonoSingletonBase<ResourcesManager>
 
             if (!carDict.ContainsKey(key))
             {
-                var request_sync = Resources.Load<GameObject>(carPath + assetName);
-                if (request_sync == null)
+                var prefab = Resources.Load<GameObject>(carPath + assetName);
+                if (prefab == null)
                 {
                     Debug.LogError("路段丢失：" + assetName);
                     continue;
                 }
-                carDict.Add(key, request_sync);
+                carDict.Add(key, prefab);
                 yield return new WaitForSeconds(0.05f);
             }
         }
