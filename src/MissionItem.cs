@@ -52,17 +52,16 @@ public class MissionItem : MonoBehaviour
             gameObject.SetActive(BuildSetting.Instance.IsShowAdIcon);
         }
         string missionName = SingletonBase<MissionData>.Instance.Get_task_name(id);
-        string missionNameText = SingletonBase<LanguageData>.Instance.GetText(missionName);
-        nameTxt.text = missionNameText;
+        nameTxt.text = SingletonBase<LanguageData>.Instance.GetText(missionName);
         nameTxt.fontSize = BuildSetting.Instance.languageType == LanguageType.English ? 22 : 30;
 
         int[] missionNumbers = SingletonBase<MissionData>.Instance.Get_complete_condition(id);
         // Element 1 is the target count. The description gets element 1 as its first argument and
         // element 0 as its second.
         int missionCount = missionNumbers[1];
-        int missionTotalCount = missionNumbers[0];
+        int carId = missionNumbers[0];
         string taskDescTxt = SingletonBase<LanguageData>.Instance.GetText(SingletonBase<MissionData>.Instance.Get_task_desc(id));
-        descTxt.text = string.Format(taskDescTxt, missionCount, missionTotalCount);
+        descTxt.text = string.Format(taskDescTxt, missionCount, carId);
         descTxt.fontSize = BuildSetting.Instance.languageType == LanguageType.English ? 18 : 20;
         if(BuildSetting.Instance.languageType == LanguageType.English && isMission)
         {
@@ -75,8 +74,7 @@ public class MissionItem : MonoBehaviour
             descTxt.wordSpacing = 0;
         }
         string missionIconName = SingletonBase<MissionData>.Instance.Get_mission_icon(id);
-        Sprite sp = MonoSingletonBase<AtlasManager>.Instance.GetSprite(AtlasType.UIAtlas, missionIconName);
-        iconImg.sprite = sp;
+        iconImg.sprite = MonoSingletonBase<AtlasManager>.Instance.GetSprite(AtlasType.UIAtlas, missionIconName);
         iconImg.SetNativeSize();
 
         int missionFinishCount = SingletonBase<PlayerData>.Instance.GetMissionFinishCount(id);
@@ -117,10 +115,10 @@ public class MissionItem : MonoBehaviour
         }
 
         int[] taskAward = SingletonBase<MissionData>.Instance.Get_comm_award(id);
-        int coinType = taskAward[0];
+        int awardType = taskAward[0];
         string awardCount = Util.Format(taskAward[1]);
         // Award type 1 is coins. Any other value is paid as jewels.
-        bool isCoin = coinType == 1;
+        bool isCoin = awardType == 1;
 
         coinTransform.gameObject.SetActive(isCoin);
         jewelTransform.gameObject.SetActive(!isCoin);
@@ -151,9 +149,9 @@ public class MissionItem : MonoBehaviour
         // The claimed flag is stored before the reward is added, and both are saved together.
         SingletonBase<PlayerData>.Instance.SetMissionFinishState(id, true);
         int[] taskAward = SingletonBase<MissionData>.Instance.Get_comm_award(id);
-        int coinType = taskAward[0];
+        int awardType = taskAward[0];
         int awardCount = taskAward[1];
-        if (coinType == 1)
+        if (awardType == 1)
         {
             SingletonBase<PlayerData>.Instance.Coin += awardCount;
             // Without an InfoBar the reward is still paid. Only the animation is skipped.
