@@ -430,26 +430,26 @@ public class Progress : Node
     {
 
         int eachCount = 8;
-        float randomSign = 50f;
+        float scatterRange = 50f;
         for (int i = 0; i < eachCount; i++)
         {
-            Transform jewelTran = uiPool.Spawn("CoinIcon");
-            jewelTran.SetParent(transform);
-            Vector3 finalPos = pos + new Vector3(UnityEngine.Random.Range(-randomSign, randomSign),
-                UnityEngine.Random.Range(-randomSign, randomSign), 0);
+            Transform coinTran = uiPool.Spawn("CoinIcon");
+            coinTran.SetParent(transform);
+            Vector3 finalPos = pos + new Vector3(UnityEngine.Random.Range(-scatterRange, scatterRange),
+                UnityEngine.Random.Range(-scatterRange, scatterRange), 0);
 
-            jewelTran.position = finalPos;
-            jewelTran.localScale = Vector3.zero;
+            coinTran.position = finalPos;
+            coinTran.localScale = Vector3.zero;
 
             Sequence tweenSeq = DOTween.Sequence();
-            tweenSeq.Append(jewelTran.DOScale(1f, UnityEngine.Random.Range(0.2f, 0.5f)));
-            tweenSeq.Append(jewelTran.DOMove(coinIcon.position, 0.4f));
+            tweenSeq.Append(coinTran.DOScale(1f, UnityEngine.Random.Range(0.2f, 0.5f)));
+            tweenSeq.Append(coinTran.DOMove(coinIcon.position, 0.4f));
             tweenSeq.OnComplete(() =>
             {
-                uiPool.Despawn(jewelTran);
+                uiPool.Despawn(coinTran);
                 // Puts the despawned icon back under the pool object, so it no longer hangs under
                 // this HUD.
-                jewelTran.SetParent(uiPool.transform);
+                coinTran.SetParent(uiPool.transform);
             });
         }
 
