@@ -178,9 +178,9 @@ public class CardItem : MonoBehaviour,IComparable
     public int CompareTo(object obj)
     {
         // Sorting assumes every element is a CardItem; any other object throws.
-        CardItem value = (CardItem)obj;
+        CardItem other = (CardItem)obj;
         int a = this.priority + this.index;
-        int b = value.priority + value.index;
+        int b = other.priority + other.index;
         return a.CompareTo(b);
     }
 
@@ -205,9 +205,9 @@ public class CarPanel : BasePage
         itemContainer.sizeDelta = new Vector2(600, dataCount * 125);
         for (int i = 1; i <= dataCount; i++)
         {
-            Transform temp = uiPool.Spawn("ShopItem", itemContainer);
-            temp.localScale = Vector3.one;
-            ShopItem shopItem = temp.GetComponent<ShopItem>();
+            Transform itemTransform = uiPool.Spawn("ShopItem", itemContainer);
+            itemTransform.localScale = Vector3.one;
+            ShopItem shopItem = itemTransform.GetComponent<ShopItem>();
 
             shopItem.Init(i);
         }
@@ -250,9 +250,9 @@ public class PropPanel : BasePage
         itemContainer.sizeDelta = new Vector2(600, dataCount * 130);
         for (int i = 1; i <= dataCount; i++)
         {
-            Transform temp = uiPool.Spawn("CardItem", itemContainer);
-            temp.localScale = Vector3.one;
-            CardItem cardItem = temp.GetComponent<CardItem>();
+            Transform itemTransform = uiPool.Spawn("CardItem", itemContainer);
+            itemTransform.localScale = Vector3.one;
+            CardItem cardItem = itemTransform.GetComponent<CardItem>();
 
             cardItem.Init(i);
 
