@@ -180,11 +180,11 @@ public class OfflinePanel : BasePanel
     }
     void AnimationGetAward(bool isAdd = false)
     {
-        InfoBar resTemp = GetComponentInChildren<InfoBar>();
-        if (resTemp != null)
+        InfoBar infoBar = GetComponentInChildren<InfoBar>();
+        if (infoBar != null)
         {
             Vector3 startpos = isAdd ? adBtn.position : sureBtn.position;
-            resTemp.PlayGetCoinAnimation(startpos, isAdd);
+            infoBar.PlayGetCoinAnimation(startpos, isAdd);
         }
         Sequence sequence = DOTween.Sequence();
         // Hiding waits one second so the coin animation can play over the panel.

@@ -135,16 +135,16 @@ public class OnlineRewardItem : MonoBehaviour
 
     void AnimationGetAward(bool isCoin = false)
     {
-        InfoBar resTemp = OnlineRewardPanel.Instance.GetComponentInChildren<InfoBar>();
-        if (resTemp != null)
+        InfoBar infoBar = OnlineRewardPanel.Instance.GetComponentInChildren<InfoBar>();
+        if (infoBar != null)
         {
             if (isCoin)
             {
-                resTemp.PlayGetCoinAnimation(btnTxt.transform.position, true);
+                infoBar.PlayGetCoinAnimation(btnTxt.transform.position, true);
             }
             else
             {
-                resTemp.PlayGetJewelAnimation(btnTxt.transform.position, true);
+                infoBar.PlayGetJewelAnimation(btnTxt.transform.position, true);
             }
         }     
         AudioManager.Instance.PlaySound(SoundName.GetAward);
