@@ -61,11 +61,11 @@ public class MissionPanel : BasePanel
     private void ShowContent(ContentType contentType)
     {
         this.contentType = contentType;
-        string btn1SpriteName = contentType == ContentType.Mission ? "btn_left" : "btn_right";
-        string btn2SpriteName = contentType == ContentType.Achievement ? "btn_left" : "btn_right";
-        btnMissionImage.sprite = AtlasManager.Instance.GetSprite(AtlasType.UIAtlas, btn1SpriteName);
+        string missionSpriteName = contentType == ContentType.Mission ? "btn_left" : "btn_right";
+        string achievementSpriteName = contentType == ContentType.Achievement ? "btn_left" : "btn_right";
+        btnMissionImage.sprite = AtlasManager.Instance.GetSprite(AtlasType.UIAtlas, missionSpriteName);
         btnMissionImage.transform.GetComponentInChildren<TextMeshProUGUI>().color = contentType == ContentType.Mission ? new Color(0.0627451f, 0.2117647f, 0.3921569f) : Color.white;
-        btnAchievementImage.sprite = AtlasManager.Instance.GetSprite(AtlasType.UIAtlas, btn2SpriteName);
+        btnAchievementImage.sprite = AtlasManager.Instance.GetSprite(AtlasType.UIAtlas, achievementSpriteName);
         btnAchievementImage.transform.GetComponentInChildren<TextMeshProUGUI>().color = contentType == ContentType.Achievement ? new Color(0.0627451f, 0.2117647f, 0.3921569f) : Color.white;
         // Any type other than Mission, including None, shows the achievement page.
         if (contentType == ContentType.Mission)

@@ -19,8 +19,8 @@ public abstract class MonoSingletonBase<T> : MonoBehaviour where T : MonoBehavio
                 instance = FindObjectOfType<T>();
                 if (instance == null)
                 {
-                    var obj = new GameObject("(Singleton)" + typeof(T));
-                    instance = obj.AddComponent<T>();
+                    var singletonObject = new GameObject("(Singleton)" + typeof(T));
+                    instance = singletonObject.AddComponent<T>();
                 }
             }
             return instance;
