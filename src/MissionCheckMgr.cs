@@ -101,8 +101,7 @@ public class MissionCheckMgr : MonoSingletonBase<MissionCheckMgr>
         {
             return;
         }
-        MissionType type = (MissionType)missionType;
-        CheckMission(type);
+        CheckMission((MissionType)missionType);
     }
 
     /// <summary>

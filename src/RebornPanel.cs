@@ -70,8 +70,7 @@ public class RebornPanel : BasePanel
                 int index = (int)Mathf.Ceil(curLeftTime);
                 index = Mathf.Clamp(index, 1, 3);
                 string spriteName = "reborn_" + index;
-                Sprite sp = AtlasManager.Instance.GetSprite(AtlasType.UIAtlas, spriteName);
-                downTimeTextImg.sprite = sp;
+                downTimeTextImg.sprite = AtlasManager.Instance.GetSprite(AtlasType.UIAtlas, spriteName);
             }
 
             if (curLeftTime <= 0)

@@ -33,8 +33,7 @@ public class RedPointMgr : MonoBehaviour
         Instance = this;
         redpointCount = 0;
         RectTransform rect = GetComponent<RectTransform>();
-        bool isIphonX = Util.IsIphoneXDevice();
-        if (isIphonX)
+        if (Util.IsIphoneXDevice())
         {
             rect.position = new Vector3(0, -90, 0);
         }
