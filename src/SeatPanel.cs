@@ -248,16 +248,16 @@ public class SeatPanel : EventTrigger {
 	/// 普通相同车合并
 	/// </summary>
 	void UpgradeCar(bool showUpgrade = true) {
-		Transform carTran = uiPool.Spawn("CarItem", transform);
-		carTran.localScale = Vector3.one;
-		carTran.SetAsLastSibling();
-		leftCar = carTran.GetComponent<CarItem>();
+		Transform leftTran = uiPool.Spawn("CarItem", transform);
+		leftTran.localScale = Vector3.one;
+		leftTran.SetAsLastSibling();
+		leftCar = leftTran.GetComponent<CarItem>();
 		leftCar.Init(seatParamList[eIndex]);
 		leftCar.MoveLeft(positionList[eIndex]);
-		Transform carTran2 = uiPool.Spawn("CarItem", transform);
-		carTran2.localScale = Vector3.one;
-		carTran2.SetAsLastSibling();
-		rightCar = carTran2.GetComponent<CarItem>();
+		Transform rightTran = uiPool.Spawn("CarItem", transform);
+		rightTran.localScale = Vector3.one;
+		rightTran.SetAsLastSibling();
+		rightCar = rightTran.GetComponent<CarItem>();
 		rightCar.Init(seatParamList[eIndex]);
 		rightCar.MoveRight(positionList[eIndex]);
 
@@ -267,7 +267,7 @@ public class SeatPanel : EventTrigger {
 		seatParamList[sIndex].carId = 0;
 		seatParamList[eIndex].carId += 1;
 
-		UpgradeCarImmediately(eIndex, carTran, carTran2, showUpgrade);
+		UpgradeCarImmediately(eIndex, leftTran, rightTran, showUpgrade);
 
 		seatItemList[sIndex].ChangeCarId(false);
 		// These events see the new id straight away, before the merge animation ends.
@@ -368,8 +368,8 @@ public class SeatPanel : EventTrigger {
 	/// </summary>
 	void JudgeDropFreeCar() {
 		//离线时间戳
-		int time = Mathf.RoundToInt((float)((int)(Util.DateTime2TimeStamp(DateTime.Now) - SingletonBase<PlayerData>.Instance.OfflineTS) / 20));
-		DropFreeCar(time, CarBoxType.Free);
+		int carCount = Mathf.RoundToInt((float)((int)(Util.DateTime2TimeStamp(DateTime.Now) - SingletonBase<PlayerData>.Instance.OfflineTS) / 20));
+		DropFreeCar(carCount, CarBoxType.Free);
 	}
 
 	/// <summary>
@@ -605,10 +605,10 @@ public class SeatPanel : EventTrigger {
 				itemName = "RichBoxItem";
 				break;
 		}
-		Transform carTran = uiPool.Spawn(itemName, seatItemList[seatIndex].transform);
-		carTran.localScale = Vector3.one;
-		carTran.localPosition = Vector3.zero;
-		BoxItem box = carTran.GetComponent<BoxItem>();
+		Transform boxTran = uiPool.Spawn(itemName, seatItemList[seatIndex].transform);
+		boxTran.localScale = Vector3.one;
+		boxTran.localPosition = Vector3.zero;
+		BoxItem box = boxTran.GetComponent<BoxItem>();
 
 		// A Rich box sets no car on its slot; only boxId marks the slot as taken.
 		if (boxType != CarBoxType.Rich) {
