@@ -148,10 +148,10 @@ public class SeatItem : MonoBehaviour
         {
 	        return;
         }
-        Transform obj = uiPool.Spawn("EarnItem", this.transform);
-        obj.localScale = Vector3.one;
-        obj.localPosition = Vector3.zero;
-        obj.GetComponent<EarnItem>().Init(outputCoin);
+        Transform earnTran = uiPool.Spawn("EarnItem", this.transform);
+        earnTran.localScale = Vector3.one;
+        earnTran.localPosition = Vector3.zero;
+        earnTran.GetComponent<EarnItem>().Init(outputCoin);
     }
 
     public void SetActive(bool active)
