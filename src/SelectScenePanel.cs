@@ -121,13 +121,13 @@ public class SelectScenePanel : BasePanel
         sceneImage.SetNativeSize();
         if (showSceneId < sceneCount)
         {
-            float curUnlockCount2 = SceneData.Instance.GetUnlockCount(showSceneId + 1);
-            float curFinishCount2 = PlayerData.Instance.SceneFinishCountList[showSceneId];
-            if (curFinishCount2 < curUnlockCount2)
+            float curUnlockCount = SceneData.Instance.GetUnlockCount(showSceneId + 1);
+            float curFinishCount = PlayerData.Instance.SceneFinishCountList[showSceneId];
+            if (curFinishCount < curUnlockCount)
             {
                 progressObj.SetActive(true);
-                progress.fillAmount = curFinishCount2 / curUnlockCount2;
-                progressText.text = (int)((curFinishCount2 / curUnlockCount2) * 100) + "%";
+                progress.fillAmount = curFinishCount / curUnlockCount;
+                progressText.text = (int)((curFinishCount / curUnlockCount) * 100) + "%";
                 string desc = SceneData.Instance.GetUnlocking(showSceneId + 1);
                 descText.text = LanguageData.Instance.GetText(desc);
             }
