@@ -141,7 +141,7 @@ public class ShopItem : MonoBehaviour
 
         // Price grows geometrically per purchase then gets the discount; e.g. base 100, factor
         // 1.1, 2 buys, 0.2 discount gives 100 × 1.21 × 0.8 = 96.8.
-        return (decimal)(buyCoin * (decimal)Mathf.Pow(addCoinPercent, buyCount) * (decimal)(1 - PlayerData.Instance.BuyCarDiscount));
+        return buyCoin * (decimal)Mathf.Pow(addCoinPercent, buyCount) * (decimal)(1 - PlayerData.Instance.BuyCarDiscount);
     }
 
     public void BuyOnClick()
