@@ -174,21 +174,17 @@ public class ShowCarPanel : MonoBehaviour
 
         string carName = SingletonBase<CarData>.Instance.GetName(this.carId.ToString());
         carTran = itemPool.Spawn(carName, carContainer);
-        GameObject carObj = carTran.gameObject;
-        carObj.SetActive(true);
+        carTran.gameObject.SetActive(true);
 
         // The pooled prefab is the in-game bike. Its wheel, part and bike scripts are switched off
         // and its Rigidbody and BoxCollider removed, so it stays a static display model.
         Bike bike = carTran.transform.GetComponent<Bike>();
         bike.backWheel.GetComponent<Wheel>().enabled = false;
-        var bikePart1 = bike.backWheel.GetComponent<BikePart>();
-        bikePart1.enabled = false;
+        bike.backWheel.GetComponent<BikePart>().enabled = false;
         bike.frontWheel.GetComponent<Wheel>().enabled = false;
-        var bikePart2 = bike.frontWheel.GetComponent<BikePart>();
-        bikePart2.enabled = false;
+        bike.frontWheel.GetComponent<BikePart>().enabled = false;
         bike.enabled = false;
-        var bikeTran = carTran.GetComponent<BikePart>();
-        bikeTran.enabled = false;
+        carTran.GetComponent<BikePart>().enabled = false;
 
         carTran.localPosition = Vector3.zero;
         carTran.localScale = Vector3.one;
