@@ -29,8 +29,7 @@ public class SettingPanel : BasePanel
 
         // Any stored volume of 1 or more counts as on; the value is then normalized to exactly 0
         // or 1.
-        bool isOnMusic = (settingData.musicVol >= 1f);
-        soundToggle.isOn = isOnMusic;
+        soundToggle.isOn = settingData.musicVol >= 1f;
 
         if (soundToggle.isOn)
         {

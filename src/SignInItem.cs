@@ -47,16 +47,14 @@ public class SignInItem : MonoBehaviour
                 iconImg.transform.localScale = Vector3.one;
                 break;
             case 3://角色
-                string characterInfo = LanguageData.Instance.GetText("SecretMan");
-                countTxt.text = characterInfo;
+                countTxt.text = LanguageData.Instance.GetText("SecretMan");
                 countTxt.fontSize = BuildSetting.Instance.languageType == LanguageType.English ? 18 : 26;
                 iconImg.transform.localScale = new Vector3(0.9f,0.9f,0.9f);
                 break;
         }
   
         string spriteName = DailySignData.Instance.GetAwardIconName(itemId);
-        Sprite sprite = AtlasManager.Instance.GetSprite(AtlasType.UIAtlas, spriteName);
-        iconImg.sprite = sprite;
+        iconImg.sprite = AtlasManager.Instance.GetSprite(AtlasType.UIAtlas, spriteName);
         iconImg.SetNativeSize();
         maskText.fontSize = BuildSetting.Instance.languageType == LanguageType.English ? 14 : 10;
     }

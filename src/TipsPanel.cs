@@ -78,16 +78,14 @@ public class TipsPanel : BasePanel
         // stay hidden.
         hintTransform.localScale=Vector3.one;
         string icon = HintData.Instance.Get_icon(id);
-        Sprite sprite =AtlasManager.Instance.GetSprite(AtlasType.UIAtlas,icon);
-        hintImg.sprite = sprite;
+        hintImg.sprite = AtlasManager.Instance.GetSprite(AtlasType.UIAtlas,icon);
         hintImg.SetNativeSize();
         // float.Parse throws if the scale text is not a number, and the hint would then not finish
         // setting up.
         float scale = float.Parse(HintData.Instance.Get_scale(id), CultureInfo.InvariantCulture);
         hintImg.transform.localScale = new Vector3(scale, scale, scale);
         string langID = HintData.Instance.Get_text(id);
-        string langText = LanguageData.Instance.GetText(langID);
-        hintText.text = langText;
+        hintText.text = LanguageData.Instance.GetText(langID);
         hintText.fontSize = BuildSetting.Instance.languageType ==  LanguageType.English ? 60 : 40;
 
         // The delays of 0.1 to 0.5 seconds stagger the text, the icon and then the three lines as
