@@ -211,7 +211,7 @@ public class WinPanel : BasePanel
         // Base gem reward is the gems collected plus 2, plus 3 more with perk 5; e.g. 4 gems gives
         // 6, or 9 with the perk.
         rewardCount = rewardCount + 2;
-        if (SingletonBase<PlayerData>.Instance.CharactorList[5] == 1)
+        if (SingletonBase<PlayerData>.Instance.CharactorList[(int)ActorType.Jewel] == 1)
         {
             rewardCount = rewardCount + 3;
         }
@@ -225,7 +225,7 @@ public class WinPanel : BasePanel
             coinCount = coinCount * 1.2m;
         }
 
-        if (SingletonBase<PlayerData>.Instance.CharactorList[3] == 1)
+        if (SingletonBase<PlayerData>.Instance.CharactorList[(int)ActorType.Coin] == 1)
         {
             coinCount = coinCount * 1.5m;
         }
@@ -258,7 +258,7 @@ public class WinPanel : BasePanel
             rewardCoinCount = rewardCoinCount * 1.2m;
         }
 
-        if (SingletonBase<PlayerData>.Instance.CharactorList[3] == 1)
+        if (SingletonBase<PlayerData>.Instance.CharactorList[(int)ActorType.Coin] == 1)
         {
             rewardCoinCount = rewardCoinCount * 1.5m;
         }
