@@ -283,16 +283,16 @@ public class WinPanel : BasePanel
             });
 
         getBtnTransform.gameObject.SetActive(false);
-        // The get button appears after 2 s even though the method is named ShowAdBtn; ShowAnim's
-        // tween also activates it when its slide starts.
-        Invoke(nameof(ShowAdBtn), 2f);
+        // The get button appears after 2 s; ShowAnim's tween also activates it when its slide
+        // starts.
+        Invoke(nameof(ShowGetBtn), 2f);
         if (BuildSetting.Instance.DistanceGameTpye == TestType.B)
         {
             MissionCheckMgr.Instance.CheckDisctanceMission(MissionType.DistanceGameKill, Progress.killCount);
         }
     }
 
-    void ShowAdBtn()
+    void ShowGetBtn()
     {
         getBtnTransform.gameObject.SetActive(true);
     }
