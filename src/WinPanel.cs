@@ -75,23 +75,23 @@ public class WinPanel : BasePanel
         float showTime = 0.3f;
         // From() runs the fade from 0 up to the image's current alpha.
         iconWin2.GetComponent<Image>().DOFade(0, 0.35f).From().SetDelay(showTime);
-        var mySeq1 = DOTween.Sequence();
-        mySeq1.Append(iconWin.transform.DOScale(new Vector3(1.2f, 1.1f, 1), 0.36f).SetEase(Ease.InOutCirc));
-        mySeq1.Append(iconWin.transform.DOScale(new Vector3(0.9f, 0.95f, 1), 0.15f).SetEase(Ease.InOutCirc));
-        mySeq1.Append(iconWin.transform.DOScale(new Vector3(1, 1, 1), 0.1f).SetEase(Ease.OutSine));
-        mySeq1.SetDelay(showTime).OnStart(() => { iconWin.gameObject.SetActive(true); });
+        var iconWinSeq = DOTween.Sequence();
+        iconWinSeq.Append(iconWin.transform.DOScale(new Vector3(1.2f, 1.1f, 1), 0.36f).SetEase(Ease.InOutCirc));
+        iconWinSeq.Append(iconWin.transform.DOScale(new Vector3(0.9f, 0.95f, 1), 0.15f).SetEase(Ease.InOutCirc));
+        iconWinSeq.Append(iconWin.transform.DOScale(new Vector3(1, 1, 1), 0.1f).SetEase(Ease.OutSine));
+        iconWinSeq.SetDelay(showTime).OnStart(() => { iconWin.gameObject.SetActive(true); });
         showTime = showTime + 0.42f;
-        var mySeq2 = DOTween.Sequence();
-        mySeq2.Append(iconWin2.transform.DOLocalMoveY(460, 0.38f).SetEase(Ease.InOutQuart));
-        mySeq2.Append(iconWin2.transform.DOLocalMoveY(480, 0.18f).SetEase(Ease.OutQuad));
-        mySeq2.SetDelay(showTime).OnStart(() => { iconWin2.gameObject.SetActive(true); });
-        var mySeq3 = DOTween.Sequence();
-        mySeq3.Append(iconWin2.transform.DOScale(new Vector3(0.7f, 0.7f, 1), 0.4f).SetEase(Ease.InQuad));
-        mySeq3.Append(iconWin2.transform.DOScale(new Vector3(1f, 1f, 1), 0.13f).SetEase(Ease.OutQuad));
-        mySeq3.SetDelay(showTime);
-        var mySeq4 = DOTween.Sequence();
-        mySeq4.AppendInterval(1f);
-        mySeq4.OnComplete(() => { caidaiEff.SetActive(true); });
+        var iconWin2MoveSeq = DOTween.Sequence();
+        iconWin2MoveSeq.Append(iconWin2.transform.DOLocalMoveY(460, 0.38f).SetEase(Ease.InOutQuart));
+        iconWin2MoveSeq.Append(iconWin2.transform.DOLocalMoveY(480, 0.18f).SetEase(Ease.OutQuad));
+        iconWin2MoveSeq.SetDelay(showTime).OnStart(() => { iconWin2.gameObject.SetActive(true); });
+        var iconWin2ScaleSeq = DOTween.Sequence();
+        iconWin2ScaleSeq.Append(iconWin2.transform.DOScale(new Vector3(0.7f, 0.7f, 1), 0.4f).SetEase(Ease.InQuad));
+        iconWin2ScaleSeq.Append(iconWin2.transform.DOScale(new Vector3(1f, 1f, 1), 0.13f).SetEase(Ease.OutQuad));
+        iconWin2ScaleSeq.SetDelay(showTime);
+        var caidaiSeq = DOTween.Sequence();
+        caidaiSeq.AppendInterval(1f);
+        caidaiSeq.OnComplete(() => { caidaiEff.SetActive(true); });
         //小星星ui写法
         for (int i = 0; i < 3; i++)
         {
@@ -107,13 +107,13 @@ public class WinPanel : BasePanel
             {
                 Transform starTrans = star.GetChild(i);
                 starTrans.GetComponent<Image>().color = Color.white;
-                float myFloat = 0;
-                DOTween.To(() => myFloat, x => myFloat = x, 1, 0.55f).SetDelay(showTime + 0.1f)
+                float maskOffset = 0;
+                DOTween.To(() => maskOffset, x => maskOffset = x, 1, 0.55f).SetDelay(showTime + 0.1f)
                     .OnStart(() => { starTrans.Find("SaoGuang").gameObject.SetActive(true); })
                     .OnUpdate(() =>
                     {
                         starTrans.Find("SaoGuang").GetComponent<Renderer>().material
-                            .SetTextureOffset("_MaskTex", new Vector2(0, myFloat));
+                            .SetTextureOffset("_MaskTex", new Vector2(0, maskOffset));
                     });
                 starTrans.GetComponent<Image>().DOFade(0, 0.2f).From().SetDelay(showTime);
                 // Reads the current height when the tween is built, so the star rises 18 units
@@ -121,16 +121,16 @@ public class WinPanel : BasePanel
                 starTrans.DOLocalMoveY(starTrans.transform.localPosition.y - 18, 0.2f).From().SetDelay(showTime);
                 // Captured so the pop returns to the star's own scale rather than to 1.
                 var scaleTarget = starTrans.transform.localScale;
-                var s1 = DOTween.Sequence();
-                s1.Append(starTrans.transform.DOScale(new Vector3(scaleTarget.x + 0.16f, scaleTarget.y + 0.16f, 1), 0.17f)
+                var starPopSeq = DOTween.Sequence();
+                starPopSeq.Append(starTrans.transform.DOScale(new Vector3(scaleTarget.x + 0.16f, scaleTarget.y + 0.16f, 1), 0.17f)
                     .SetEase(Ease.OutSine));
-                s1.Append(starTrans.transform.DOScale(new Vector3(scaleTarget.x, scaleTarget.y, 1), 0.12f)
+                starPopSeq.Append(starTrans.transform.DOScale(new Vector3(scaleTarget.x, scaleTarget.y, 1), 0.12f)
                     .SetEase(Ease.InSine));
-                s1.Append(starTrans.transform.DOLocalRotate(new Vector3(0, 0, 8), 0.05f));
-                s1.Append(starTrans.transform.DOLocalRotate(new Vector3(0, 0, -16), 0.1f));
-                s1.Append(starTrans.transform.DOLocalRotate(new Vector3(0, 0, 8), 0.1f));
-                s1.Append(starTrans.transform.DOLocalRotate(new Vector3(0, 0, 0), 0.05f));
-                s1.SetDelay(showTime);
+                starPopSeq.Append(starTrans.transform.DOLocalRotate(new Vector3(0, 0, 8), 0.05f));
+                starPopSeq.Append(starTrans.transform.DOLocalRotate(new Vector3(0, 0, -16), 0.1f));
+                starPopSeq.Append(starTrans.transform.DOLocalRotate(new Vector3(0, 0, 8), 0.1f));
+                starPopSeq.Append(starTrans.transform.DOLocalRotate(new Vector3(0, 0, 0), 0.05f));
+                starPopSeq.SetDelay(showTime);
             }
             else
             {
@@ -144,8 +144,8 @@ public class WinPanel : BasePanel
         }
 
         showTime = showTime + 0.5f;
-        var mySeq5 = DOTween.Sequence();
-        mySeq5.AppendInterval(showTime).OnComplete(() =>
+        var rankSeq = DOTween.Sequence();
+        rankSeq.AppendInterval(showTime).OnComplete(() =>
         {
             rankItemContainer.gameObject.SetActive(true);
             rankAnimation();
@@ -180,11 +180,11 @@ public class WinPanel : BasePanel
                 if (i + 1 <= finishMissionCount)
                 {
                     Transform starTrans = star.GetChild(i);
-                    float myFloat = 0;
-                    DOTween.To(() => myFloat, x => myFloat = x, 1, 0.55f).OnUpdate(() =>
+                    float maskOffset = 0;
+                    DOTween.To(() => maskOffset, x => maskOffset = x, 1, 0.55f).OnUpdate(() =>
                     {
                         starTrans.Find("SaoGuang").GetComponent<Renderer>().material
-                            .SetTextureOffset("_MaskTex", new Vector2(0, myFloat));
+                            .SetTextureOffset("_MaskTex", new Vector2(0, maskOffset));
                     });
                 }
             }
