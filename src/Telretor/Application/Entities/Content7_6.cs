@@ -4,5 +4,5 @@ namespace Telretor.Application.Entities
 /// <summary>
 /// Empty subclass; generators create pooled items by this exact type.
 /// </summary>
-public class Conten7_6 : Content { }
+public class Content7_6 : Content { }
 }
