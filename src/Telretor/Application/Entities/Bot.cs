@@ -214,7 +214,7 @@ namespace Telretor.Application.Entities
         {
             textParent.StopTweens();
             textParent.Sequence(
-                ((Node)textParent).Scale(0.2f, 1, 1, 1).SetEase(Ease.OutBack));
+                textParent.Scale(0.2f, 1, 1, 1).SetEase(Ease.OutBack));
         }
 
         private void HidePlaceLabel()
@@ -250,7 +250,7 @@ namespace Telretor.Application.Entities
                 positionLerpX = 0.075f;
                 StopTween("push");
 
-                Sequence(Value(0.5f, positionLerpX, 0.04f, (v) => { positionLerpX = v; }).SetEase(Ease.OutQuad), Name("push"));
+                Sequence(Value(0.5f, positionLerpX, basePositionLerpX, (v) => { positionLerpX = v; }).SetEase(Ease.OutQuad), Name("push"));
 
                 // The forward force magnitude is held to 1..1.7 with its sign kept.
                 forwForce = Mathf.Clamp(Mathf.Abs(forwForce), 1, 1.7f) * Mathf.Sign(forwForce);
