@@ -563,7 +563,7 @@ namespace Telretor.Application.Entities
             gravityCurrent = gravityMax / 2;
             Sequence(Value(1, gravityCurrent, gravityMax, (v) => gravityCurrent = v));
             StopTween(zModificationTweenName);
-            Sequence(Value(1.5, speedModificationZ, 0.85f, (v) => speedModificationZ = (float)v), Name(zModificationTweenName));
+            Sequence(Value(1.5, speedModificationZ, 0.85f, (v) => speedModificationZ = v), Name(zModificationTweenName));
         }
 
         protected virtual void OnFirstGroundTouching()
@@ -584,7 +584,7 @@ namespace Telretor.Application.Entities
         public virtual void ShowCrown()
         {
             // The crown is never shown in game modes 1 and 2.
-            if (PlayerData.Instance.GameMode == 1)
+            if (PlayerData.Instance.GameMode == GameMode.EndLessMode)
             {
                 return;
             }
