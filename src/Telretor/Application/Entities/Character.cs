@@ -831,14 +831,14 @@ namespace Telretor.Application.Entities
                 if (!(this is Player))
                 {
                     //出现说话
-                    previousPlace = currentPlace;
-                    // currentPlace is true while this bot is ahead of the player in z. A taunt
+                    wasAheadOfPlayer = isAheadOfPlayer;
+                    // isAheadOfPlayer is true while this bot is ahead of the player in z. A taunt
                     // fires only on the frame the bot falls from ahead to behind. The bubble side
                     // follows which side of the player the bot is on in x.
-                    currentPlace = this.transform.position.z > PlayerManager.player.transform.position.z;
-                    if (previousPlace != currentPlace)
+                    isAheadOfPlayer = this.transform.position.z > PlayerManager.player.transform.position.z;
+                    if (wasAheadOfPlayer != isAheadOfPlayer)
                     {
-                        if (currentPlace == false)
+                        if (isAheadOfPlayer == false)
                         {
                             if ((transform.position - PlayerManager.player.transform.position).x > 0)
                             {
@@ -1126,9 +1126,9 @@ namespace Telretor.Application.Entities
                     this.rearPoint.SetPositionZ(this.rearPoint.GetPositionZ() + horizontalOffset);
 
                     // On a slope the points also follow the bike's forward y at 70% of the speed.
-                    var horizontalVelocity = this.GetSpeed() * this.transform.forward.y * 0.7f * Time.timeScale;
-                    this.frontPoint.SetPositionY(this.frontPoint.GetPositionY() + horizontalVelocity);
-                    this.rearPoint.SetPositionY(this.rearPoint.GetPositionY() + horizontalVelocity);
+                    var slopeDelta = this.GetSpeed() * this.transform.forward.y * 0.7f * Time.timeScale;
+                    this.frontPoint.SetPositionY(this.frontPoint.GetPositionY() + slopeDelta);
+                    this.rearPoint.SetPositionY(this.rearPoint.GetPositionY() + slopeDelta);
 
                     if (this.verticalVelocity > 0)
                     {
@@ -1158,13 +1158,13 @@ namespace Telretor.Application.Entities
                 case State.Normal:
                 case State.Finish:
                 case State.Stop:
-                    var position1 = this.frontPoint.transform.position;
-                    var position2 = this.rearPoint.transform.position;
+                    var frontPosition = this.frontPoint.transform.position;
+                    var rearPosition = this.rearPoint.transform.position;
 
                     // The rider sits at the midpoint of the two points. For example, point heights
                     // 2 and 4 give a height of 3.
-                    this.SetPositionY(((position1.y + position2.y) * 0.5f) + verticalOffset);
-                    this.SetPositionZ(((position1.z + position2.z) * 0.5f) + horizontalOffset);
+                    this.SetPositionY(((frontPosition.y + rearPosition.y) * 0.5f) + verticalOffset);
+                    this.SetPositionZ(((frontPosition.z + rearPosition.z) * 0.5f) + horizontalOffset);
                     break;
 
                 default:
@@ -1192,15 +1192,15 @@ namespace Telretor.Application.Entities
                 case State.Normal:
                 case State.Finish:
                 case State.Stop:
-                    var position1 = this.frontPoint.transform.position;
-                    var position2 = this.rearPoint.transform.position;
-                    var vector = (position1 - position2);
+                    var frontPosition = this.frontPoint.transform.position;
+                    var rearPosition = this.rearPoint.transform.position;
+                    var rearToFront = (frontPosition - rearPosition);
 
                     if (this.IsPointsGrounded())
                     {
                         // Grounded pitch follows the slope between the points. The lerp factor
                         // grows from 0.1 when standing to 0.5 at full regular speed.
-                        this.LerpRotationX(Mathf.Atan2(vector.z, vector.y) * Mathf.Rad2Deg - rotationInterpolationFactorZ, 0.1f + 0.4f * this.GetSpeedFactor());
+                        this.LerpRotationX(Mathf.Atan2(rearToFront.z, rearToFront.y) * Mathf.Rad2Deg - rotationInterpolationFactorZ, 0.1f + 0.4f * this.GetSpeedFactor());
                     }
                     else
                     {
@@ -1565,7 +1565,7 @@ namespace Telretor.Application.Entities
             });
         }
 
-        bool previousPlace = false;
-        bool currentPlace = false;
+        bool wasAheadOfPlayer = false;
+        bool isAheadOfPlayer = false;
     }
 }
