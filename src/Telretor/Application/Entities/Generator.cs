@@ -32,7 +32,7 @@ public abstract class Generator
 
     public Generator()
     {
-        // Subscribing here means every instance listens for its whole lifetime; nothing shown ever
+        // Subscribing here means every instance listens for its whole lifetime; nothing ever
         // unsubscribes.
         Subscribe();
     }
