@@ -202,15 +202,15 @@ namespace Telretor.Application.Entities
             }
 
             float blinkTime = 0.1f;
-            float startColor = 255;
+            float fullAlpha = 255;
             // Six fade-out/fade-in blinks; each starts two blink lengths after the last, and the
             // blink length grows by 0.01 s each time (0.1, 0.11, ... 0.15).
             for (int i = 1; i <= 6; i++)
             {
                 Sequence(
                     Delay((i - 1) * blinkTime * 2),
-                    Value(blinkTime, startColor, 0, (float v) => { SetRiderColor(new Color32(197, 197, 197, (byte)v)); }),
-                    Value(blinkTime, 0, startColor, (float v) => { SetRiderColor(new Color32(197, 197, 197, (byte)v)); })
+                    Value(blinkTime, fullAlpha, 0, (float v) => { SetRiderColor(new Color32(197, 197, 197, (byte)v)); }),
+                    Value(blinkTime, 0, fullAlpha, (float v) => { SetRiderColor(new Color32(197, 197, 197, (byte)v)); })
                 );
 
                 blinkTime += 0.01f;
