@@ -282,10 +282,9 @@ namespace Telretor.Application
 		}
 
 		public void SetFarClipPlane(DevicesQualityLevel level) {
-			int levelIndex = (int)level;
 			// The quality level's integer value indexes farClipPlaneArr, so the array needs an
 			// entry for every level.
-			component.GetComponent<UnityEngine.Camera>().farClipPlane = Telretor.Application.Managers.SettingsManager.application.farClipPlaneArr[levelIndex];
+			component.GetComponent<UnityEngine.Camera>().farClipPlane = Telretor.Application.Managers.SettingsManager.application.farClipPlaneArr[(int)level];
 		}
 	}
 }
