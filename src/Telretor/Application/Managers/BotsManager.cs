@@ -205,7 +205,7 @@ namespace Telretor.Application.Managers
 
         private static void SpawnBotsBehind()
         {
-            if (SingletonBase<PlayerData>.Instance.GameMode == 1)
+            if (SingletonBase<PlayerData>.Instance.GameMode == GameMode.EndLessMode)
             {
                 return;
             }
@@ -245,7 +245,7 @@ namespace Telretor.Application.Managers
                 return;
             }
 
-            if (SingletonBase<PlayerData>.Instance.GameMode == 1)
+            if (SingletonBase<PlayerData>.Instance.GameMode == GameMode.EndLessMode)
             {
                 float distance = SettingsManager.application.botMaxGenerationDistance;
                 Vector3 cameraPosition = CameraManager.camera.GetPosition();

@@ -86,7 +86,7 @@ namespace Telretor.Application.Managers
         /// </summary>
         public static int GetCharacterPlace(Character character)
         {
-            if (SingletonBase<PlayerData>.Instance.GameMode == 1)
+            if (SingletonBase<PlayerData>.Instance.GameMode == GameMode.EndLessMode)
             {
                 return characters.IndexOf(character) + 1;
             }

@@ -140,7 +140,7 @@ namespace Telretor.Application.Managers
         };
 
             // The finish-line generator is only added in mode 0; the other modes have no finish.
-            if (SingletonBase<PlayerData>.Instance.GameMode == 0)
+            if (SingletonBase<PlayerData>.Instance.GameMode == GameMode.LevelMode)
             {
                 generators.Add(new GeneratorFinish());
             }

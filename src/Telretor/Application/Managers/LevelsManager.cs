@@ -29,7 +29,7 @@ namespace Telretor.Application.Managers
                 // Under guide type A, only level 0 is the tutorial; the perfect-rotate guide shows
                 // once, at level 1 in mode 0, until the player data flag is set.
                 isTutorial = SingletonBase<PlayerData>.Instance.GameLevel == 0;
-                if(SingletonBase<PlayerData>.Instance.GameLevel == 1 && SingletonBase<PlayerData>.Instance.GameMode == 0 && !SingletonBase<PlayerData>.Instance.IsPerfectRotateGuide)
+                if(SingletonBase<PlayerData>.Instance.GameLevel == 1 && SingletonBase<PlayerData>.Instance.GameMode == GameMode.LevelMode && !SingletonBase<PlayerData>.Instance.IsPerfectRotateGuide)
                 {
                     isPerfectGuide = true;
                 } else {
@@ -37,7 +37,7 @@ namespace Telretor.Application.Managers
                 }
                 
             } else {
-                isTutorial = SingletonBase<PlayerData>.Instance.GameLevel <= 4 && SingletonBase<PlayerData>.Instance.GameMode == 0;
+                isTutorial = SingletonBase<PlayerData>.Instance.GameLevel <= 4 && SingletonBase<PlayerData>.Instance.GameMode == GameMode.LevelMode;
             }
             
         }
@@ -115,7 +115,7 @@ namespace Telretor.Application.Managers
 
         public static float GetLevelLength()
         {
-            if (SingletonBase<PlayerData>.Instance.GameMode == 1 || SingletonBase<PlayerData>.Instance.GameMode == 2)
+            if (SingletonBase<PlayerData>.Instance.GameMode == GameMode.EndLessMode || SingletonBase<PlayerData>.Instance.GameMode == 2)
             {
                 return float.MaxValue;
             }

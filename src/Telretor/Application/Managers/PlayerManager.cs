@@ -121,7 +121,7 @@ namespace Telretor.Application.Managers
                     {
                         // In GameMode 1 the player chooses via panels; other modes revive
                         // automatically after the 1 s delay.
-                        if (SingletonBase<PlayerData>.Instance.GameMode == 1)
+                        if (SingletonBase<PlayerData>.Instance.GameMode == GameMode.EndLessMode)
                         {
                             rebornCount++;
                             if (SingletonBase<PlayerData>.Instance.distanceReborn)
