@@ -17,9 +17,9 @@ namespace Telretor.Application.Managers
         {
             // The as-cast leaves a field null when the key holds another type, so readers must
             // expect null.
-            application = ((object)Telretor.Platform.Settings.GetSettings()["settings.application"] as ApplicationSettings);
-            generation = ((object)Telretor.Platform.Settings.GetSettings()["settings.generation"] as GenerationSettings);
-            trialcolor = ((object)Telretor.Platform.Settings.GetSettings()["settings.trialcolor"] as TrialColorSettings);
+            application = (Telretor.Platform.Settings.GetSettings()["settings.application"] as ApplicationSettings);
+            generation = (Telretor.Platform.Settings.GetSettings()["settings.generation"] as GenerationSettings);
+            trialcolor = (Telretor.Platform.Settings.GetSettings()["settings.trialcolor"] as TrialColorSettings);
         }
     }
 }

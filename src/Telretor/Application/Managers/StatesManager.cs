@@ -56,26 +56,22 @@ namespace Telretor.Application.Managers
             {
                 if (LevelsManager.isTutorial)
                 {
-                    State state = State.MenuTutorial;
-                    ChangeState(state);
+                    ChangeState(State.MenuTutorial);
                 }
                 else
                 {
-                    State state = State.Menu;
-                    ChangeState(state);
+                    ChangeState(State.Menu);
                 }
             }
             else
             {
                 if (SingletonBase<PlayerData>.Instance.GameLevel <= 4)
                 {
-                    State state = State.MenuTutorial;
-                    ChangeState(state);
+                    ChangeState(State.MenuTutorial);
                 }
                 else
                 {
-                    State state = State.Menu;
-                    ChangeState(state);
+                    ChangeState(State.Menu);
                 }
             }
         }

@@ -13,7 +13,7 @@ namespace Telretor.Application.Managers
 
         public static void Initialize()
         {
-            if (SingletonBase<PlayerData>.Instance.GameScene != 4)
+            if (SingletonBase<PlayerData>.Instance.GameScene != (int)SceneType.Beach)
                 return;
             Subscribe();
             train = Telretor.Managers.PrefabsManager.Instantiate<Train>("Beach/Train");
