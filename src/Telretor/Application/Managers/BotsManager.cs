@@ -26,7 +26,7 @@ namespace Telretor.Application.Managers
         private static int deletedBotCount;
 
         private static List<int> skins = new List<int>(10);
-        private static int lastSkins;
+        private static int lastSkin;
 
         private static int randomBotCount = 0;
 
@@ -166,10 +166,10 @@ namespace Telretor.Application.Managers
         {
             // After a win the starting bots begin 20 units further ahead: 3 bots sit at 25, 30 and
             // 35 instead of 5, 10 and 15.
-            float result = LevelsManager.currentLevelSucceed ? 20 : 0;
+            float startOffset = LevelsManager.currentLevelSucceed ? 20 : 0;
             for (int i = 0; i < startBotCount; i++)
             {
-                SpawnBotAt(result + (5 * (i + 1)));
+                SpawnBotAt(startOffset + (5 * (i + 1)));
                 spawnedBotCount++;
             }
 
@@ -334,16 +334,16 @@ namespace Telretor.Application.Managers
                 }
 
                 skins.Shuffle();
-                if (skins[0] == lastSkins)
+                if (skins[0] == lastSkin)
                 {
                     skins.RemoveAt(0);
                 }
             }
 
-            lastSkins = skins[0];
+            lastSkin = skins[0];
             skins.RemoveAt(0);
 
-            return Resources.Load(string.Format("Textures/Bots/ColorBot.{0}", lastSkins)) as Texture;
+            return Resources.Load(string.Format("Textures/Bots/ColorBot.{0}", lastSkin)) as Texture;
         }
 
         private static void SlowUpdate()

@@ -57,13 +57,13 @@ namespace Telretor.Application.Managers
         /// </summary>
         private static void UpdateSceneFog()
         {
-            SceneType s = (SceneType)(SingletonBase<PlayerData>.Instance.GameScene);
+            SceneType sceneType = (SceneType)(SingletonBase<PlayerData>.Instance.GameScene);
             if (SingletonBase<PlayerData>.Instance.GameMode == 2)
             {
-                s = SceneType.West;
+                sceneType = SceneType.West;
             }
 
-            SceneEnvironmentSetting sceneEnvironmentSetting = SettingsManager.application.sceneEnvironmentList[(int)s - 1];
+            SceneEnvironmentSetting sceneEnvironmentSetting = SettingsManager.application.sceneEnvironmentList[(int)sceneType - 1];
             RenderSettings.skybox = sceneEnvironmentSetting.skybox;
             EffectsManager.SetSceneFogColor(sceneEnvironmentSetting.fogColor);
             EffectsManager.SetSceneFogMode(sceneEnvironmentSetting.fogMode);

@@ -175,10 +175,10 @@ namespace Telretor.Application.Managers
             if (LevelsManager.currentLevelSucceed)
             {
                 List<Road> roads = PoolsManager.GetPoolsActiveElements<Road>().ToList();
-                roads.Sort((object1, object2) => (object1.transform.position.z > object2.transform.position.z) ? 1 : -1);
+                roads.Sort((road1, road2) => (road1.transform.position.z > road2.transform.position.z) ? 1 : -1);
 
-                var positionZ = roads[0].GetPositionZ();
-                generationStartZOffset = (PlayerManager.player.GetPositionZ() - positionZ) + generationStartZ;
+                var rearRoadZ = roads[0].GetPositionZ();
+                generationStartZOffset = (PlayerManager.player.GetPositionZ() - rearRoadZ) + generationStartZ;
             } else
             {
                 generationStartZOffset = 0;

@@ -232,11 +232,11 @@ namespace Telretor.Application.Managers
         {
             var cameraPos = Telretor.Managers.CameraManager.camera.GetPosition();
             var players = Telretor.Managers.PoolsManager.GetPoolActiveElements<Entities.Player>();
-            foreach (var component in players)
+            foreach (var activePlayer in players)
             {
-                if (component.GetPositionZ() + 20 < cameraPos.z && player != component)
+                if (activePlayer.GetPositionZ() + 20 < cameraPos.z && player != activePlayer)
                 {
-                    component.Destroy();
+                    activePlayer.Destroy();
                 }
             }
         }

@@ -72,8 +72,8 @@ namespace Telretor.Application.Managers
                     break;
             }
 
-            int random1 = UnityEngine.Random.Range(1, 4);
-            switch (random1)
+            int speedUpType = UnityEngine.Random.Range(1, 4);
+            switch (speedUpType)
             {
                 case 1:
                     speedUpSound = SoundName.SpeedUp;
@@ -343,9 +343,9 @@ namespace Telretor.Application.Managers
                 }
                 // A new cheer starts only when the last one has finished, so repeated falls never
                 // overlap cheers.
-                if(!AudioManager.Instance.IsPlayingSound(old))
+                if(!AudioManager.Instance.IsPlayingSound(lastFallCheer))
                 {
-                    old = curSoundName;
+                    lastFallCheer = curSoundName;
                     AudioManager.Instance.PlaySound(curSoundName);
                     soundId = UnityEngine.Random.Range(1, 4);
                 }
@@ -355,7 +355,7 @@ namespace Telretor.Application.Managers
         /// <summary>
         /// Last fall cheer played; its default enum value is checked before any cheer has run.
         /// </summary>
-        static SoundName old;
+        static SoundName lastFallCheer;
         public static void OnBotCollidedWithPlayer(bool crash)
         {
 
@@ -413,7 +413,6 @@ namespace Telretor.Application.Managers
 
         public static void OnPlayerPerfectParticlesEnd()
         {
-            var gameState = StatesManager.currentState;
             StopBoostTexture();
         }
 

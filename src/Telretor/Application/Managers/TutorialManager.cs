@@ -553,11 +553,11 @@ namespace Telretor.Application.Managers
 
 
         /// <summary>
-        /// Tweens Time.timeScale from its current value to endTime over the given duration.
+        /// Tweens Time.timeScale from its current value to endScale over the given duration.
         /// SetUpdate(true) runs the tween on unscaled time, so it still finishes when the target is
         /// 0. Killing the previous tween first keeps two ramps from fighting.
         /// </summary>
-        public static void StartTimeScale(float duration, float endTime)
+        public static void StartTimeScale(float duration, float endScale)
         {
             DOTween.Kill(timeScaleTweenName, false);
             DOTween.To(
@@ -567,21 +567,21 @@ namespace Telretor.Application.Managers
                     Time.timeScale = currentTimeScale;
                 },
                 Time.timeScale,
-                endTime,
+                endScale,
                 duration
             ).SetUpdate(true).SetId(timeScaleTweenName);
         }
 
         /// <summary>
-        /// Called with a value x. Only values strictly between 5 and the limit trigger the final
+        /// Called with an angle. Only values strictly between 5 and the limit trigger the final
         /// hint: 30 for the tutorial, 9 for the perfect guide, and 30 or 10 in the B flow. Each
         /// window fires once because it advances the step.
         /// </summary>
-        public static void ShowLastGuide(float x)
+        public static void ShowLastGuide(float angle)
         {
             if (BuildSetting.Instance.GameGuideType == TestType.A)
             {
-                if (LevelsManager.isTutorial && tutorialStep == 2 && x > 5f && x < 30f)
+                if (LevelsManager.isTutorial && tutorialStep == 2 && angle > 5f && angle < 30f)
                 {
                     tutorialStep = 3;
                     StartFlipHint();
@@ -593,7 +593,7 @@ namespace Telretor.Application.Managers
                     }
                 }
 
-                if (LevelsManager.isPerfectGuide && perfectGuideStep == 2 && x > 5f && x < 9f)
+                if (LevelsManager.isPerfectGuide && perfectGuideStep == 2 && angle > 5f && angle < 9f)
                 {
                     perfectGuideStep = 3;
                     StartFlipHint();
@@ -612,8 +612,8 @@ namespace Telretor.Application.Managers
                 {
                     // The FilpGuide level uses the window (5, 30) and the PerfectGuide level uses
                     // (5, 10).
-                    int disTance = SingletonBase<PlayerData>.Instance.GameLevel == (int)GuideMainLine.FilpGuide ? 30 : 10;
-                    if (x > 5f && x < disTance)
+                    int maxAngle = SingletonBase<PlayerData>.Instance.GameLevel == (int)GuideMainLine.FilpGuide ? 30 : 10;
+                    if (angle > 5f && angle < maxAngle)
                     {
                         tutorialStep = 4;
                         GamePlayGuidePanel.Instance.CloseBGuide(1);
