@@ -40,7 +40,7 @@ namespace Telretor.Application.Managers
             Events.FinishRestartButtonClicked += OnFinishRestartButtonClicked;
 
             Events.BikeUnlockAnimationSkinShowed += OnBikeUnlockAnimationSkinShowed;
-            Events.BikeUnlockAnimationBlackSkinChanged += OnOnBikeUnlockAnimationBlackSkinChanged;
+            Events.BikeUnlockAnimationBlackSkinChanged += OnBikeUnlockAnimationBlackSkinChanged;
             Events.BikeUnlockAnimationEnd += OnBikeUnlockAnimationEnd;
 
             Events.MissionsState += OnMission;
@@ -135,7 +135,7 @@ namespace Telretor.Application.Managers
         {
             Vibration.Vibrate(Vibration.Style.Medium);
         }
-        private static void OnOnBikeUnlockAnimationBlackSkinChanged()
+        private static void OnBikeUnlockAnimationBlackSkinChanged()
         {
             Vibration.Vibrate(Vibration.Style.Medium);
 
