@@ -40,21 +40,21 @@ namespace Telretor.Managers
             return GetPool<T>().Create() as T;
         }
 
-        public static Node CreateElement(Type t)
+        public static Node CreateElement(Type type)
         {
-            return GetPool(t).Create();
+            return GetPool(type).Create();
         }
 
         public static Pool GetPool<T>() where T : Node
         {
             // A type with no pool throws KeyNotFoundException; there is no fallback to a base
             // type.
-            return (Pool) poolsByTypes[typeof(T)];
+            return poolsByTypes[typeof(T)];
         }
 
-        public static Pool GetPool(Type T)
+        public static Pool GetPool(Type type)
         {
-            return (Pool) poolsByTypes[T];
+            return poolsByTypes[type];
         }
 
         /**
