@@ -73,10 +73,10 @@ namespace Telretor.Managers
 
         #endregion
 
-        public static T Instantiate<T>(T references) where T : Node
+        public static T Instantiate<T>(T reference) where T : Node
         {
             // Unity appends "(Clone)" to copies; it is stripped so the name matches the prefab's.
-            var output = Object.Instantiate(references);
+            var output = Object.Instantiate(reference);
 
             output.SetName(output.GetName().Replace("(Clone)", ""));
             output.Subscribe();
