@@ -19,8 +19,8 @@ public class AutoPanel : BasePanel
     public override void Init()
     {
         base.Init();
-        timeDescText.fontSize = BuildSetting.Instance.languageType == LanguageType.ChinaSimple ? 30 : 20;
-        tip1Text.fontSize = BuildSetting.Instance.languageType == LanguageType.ChinaSimple ? 32 : 20;
+        timeDescText.fontSize = BuildSetting.Instance.languageType == LanguageType.Chinese ? 30 : 20;
+        tip1Text.fontSize = BuildSetting.Instance.languageType == LanguageType.Chinese ? 32 : 20;
         videoIcon.SetActive(BuildSetting.Instance.IsShowBtnAdIcon);
         btnText.transform.localPosition = BuildSetting.Instance.IsShowBtnAdIcon ? new Vector3(21, 3, 0) : new Vector3(0, 3, 0);
     }

@@ -106,9 +106,9 @@ public class CarSelectPanel : BasePanel
         // Also updates the global red point for this panel in RedPointMgr.
         CheskRedPoint();
 
-        carControlTxt.fontSize = BuildSetting.Instance.languageType == LanguageType.ChinaSimple ? 35 : 30;
-        carSpeedTxt.fontSize  = BuildSetting.Instance.languageType == LanguageType.ChinaSimple ? 35 : 30;
-        carTipTxt.fontSize  = BuildSetting.Instance.languageType == LanguageType.ChinaSimple ? 35 : 25;
+        carControlTxt.fontSize = BuildSetting.Instance.languageType == LanguageType.Chinese ? 35 : 30;
+        carSpeedTxt.fontSize  = BuildSetting.Instance.languageType == LanguageType.Chinese ? 35 : 30;
+        carTipTxt.fontSize  = BuildSetting.Instance.languageType == LanguageType.Chinese ? 35 : 25;
     }
 
     public override void Show()

@@ -1,14 +1,8 @@
 /// <summary>
-/// ToString() names the language's LanguageData column, and Chinese must be 0. The other names
-/// share a value with Chinese or English; the first name declared for a value is its ToString().
+/// ToString() names the language's LanguageData column, and Chinese must be 0.
 /// </summary>
 public enum LanguageType
 {
     Chinese,
-    English,
-    ChinaSimple = Chinese,
-    ChineseSimplified = Chinese,
-    CN = Chinese,
-    ch = Chinese,
-    EN = English
+    English
 }

@@ -48,7 +48,7 @@ public class LoadingPanel : MonoBehaviour
         tipText.text = SingletonBase<TipData>.Instance.GetText(SingletonBase<PlayerData>.Instance.showTipID);
         carImage.SetNativeSize();
         progressImage.fillAmount = 0;
-        string logoSprite = BuildSetting.Instance.languageType == LanguageType.ChineseSimplified ? "logo" : "logo2";
+        string logoSprite = BuildSetting.Instance.languageType == LanguageType.Chinese ? "logo" : "logo2";
         logo.sprite = MonoSingletonBase<AtlasManager>.Instance.GetSprite(AtlasType.UIAtlas, logoSprite);
         logo.SetNativeSize();
     }

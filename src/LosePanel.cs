@@ -168,7 +168,7 @@ public class LosePanel : BasePanel
 
 
         // The CN text has no space before the number.
-        if (BuildSetting.Instance.languageType == LanguageType.CN)
+        if (BuildSetting.Instance.languageType == LanguageType.Chinese)
         {
             btnText.text = SingletonBase<LanguageData>.Instance.GetText("GetReward1") + reward;
         }
@@ -184,7 +184,7 @@ public class LosePanel : BasePanel
         coinIcon.SetActive(gamelevel <= 2);
         jewelIcon.SetActive(gamelevel > 2);
 
-        jewelIcon.transform.localPosition = BuildSetting.Instance.languageType == LanguageType.CN ? new Vector3(58, -3, 0) : new Vector3(84, -3, 0);
+        jewelIcon.transform.localPosition = BuildSetting.Instance.languageType == LanguageType.Chinese ? new Vector3(58, -3, 0) : new Vector3(84, -3, 0);
     }
 
     /// <summary>

@@ -19,7 +19,7 @@ public class RankItem : MonoBehaviour
         this.transform.localPosition = new Vector3(this.transform.localPosition.x, 18 - 64 * (rank - 1), 0);
         rankText.text = rank.ToString();
         // Names are cut to 5 characters for Chinese and 10 otherwise, with "..." appended.
-        int nameCount = BuildSetting.Instance.languageType == LanguageType.ch ? 5 : 10;
+        int nameCount = BuildSetting.Instance.languageType == LanguageType.Chinese ? 5 : 10;
         nameText.text = name.Length > nameCount ? name.Substring(0, nameCount) + "..." : name;
         // Other racers get a random count from 1 to 4, since the int max is excluded.
         killText.text = Random.Range(1,5).ToString();

@@ -16,7 +16,7 @@ public class TicketPanel : BasePanel
     {
         base.Init();
         // Chinese button text uses size 40, other languages 35.
-        btnText.fontSize = BuildSetting.Instance.languageType == LanguageType.ch ? 40 : 35;
+        btnText.fontSize = BuildSetting.Instance.languageType == LanguageType.Chinese ? 40 : 35;
         // A builds use the endlessTitle key, others RewardRace.
         string titleStr = BuildSetting.Instance.DistanceGameTpye == TestType.A ? "endlessTitle" : "RewardRace";
         titleText.text = SingletonBase<LanguageData>.Instance.GetText(titleStr);

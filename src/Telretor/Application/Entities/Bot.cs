@@ -63,7 +63,7 @@ namespace Telretor.Application.Entities
             aiName = SingletonBase<PlayerNameData>.Instance.getRandomName();
             // English names are cut to 5 characters and other languages to 10, plus "...", so a
             // 12-letter name in English shows 5 letters and "...".
-            int length = BuildSetting.Instance.languageType == LanguageType.EN ? 5 : 10;
+            int length = BuildSetting.Instance.languageType == LanguageType.English ? 5 : 10;
             aiName = aiName.Length > length ? aiName.Substring(0, length) + "..." : aiName;
             textPlace.SetText(aiName);
             textPlace.transform.GetComponent<MeshRenderer>().material.SetColor("_Color", new Color(220.0f / 255.0f, 220.0f / 255.0f, 220.0f / 255.0f));
