@@ -890,9 +890,9 @@ namespace Telretor.Application.Entities
         {
         }
 
-        protected virtual void OnCollisionWithMisc(Node obj)
+        protected virtual void OnCollisionWithMisc(Node misc)
         {
-            Rigidbody rigidbody = obj.GetComponent<Rigidbody>();
+            Rigidbody rigidbody = misc.GetComponent<Rigidbody>();
             
             if (rigidbody != null)
             {

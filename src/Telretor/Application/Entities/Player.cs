@@ -489,11 +489,11 @@ namespace Telretor.Application.Entities
             AudioManager.Instance.PlaySound(SoundName.Merge);
         }
 
-        protected override void OnCollisionWithMisc(Node obj)
+        protected override void OnCollisionWithMisc(Node misc)
         {
-            base.OnCollisionWithMisc(obj);
+            base.OnCollisionWithMisc(misc);
 
-            if (LayerMask.LayerToName(obj.gameObject.layer) == "Box")
+            if (LayerMask.LayerToName(misc.gameObject.layer) == "Box")
             {
                 Events.OnPlayerCollidedWithBox();
             }
