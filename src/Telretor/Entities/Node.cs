@@ -170,7 +170,7 @@ namespace Telretor.Entities
         }
 
         /// <summary>
-        /// The editor's hierarchy window is all these touch; there is none here.
+        /// These only change what the editor's hierarchy window lists, so at run time they do nothing.
         /// </summary>
         public void ShowInHierarchy()
         {
