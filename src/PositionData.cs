@@ -8,7 +8,7 @@ using UnityEngine;
 /// </summary>
 public class PositionData : SingletonBase<PositionData>
 {
-    private const int MaxSeatLevel = 9;
+    public const int MaxSeatLevel = 9;
 
     public int GetSeatCount(int level)
     {

@@ -83,7 +83,7 @@ public class SeatPanel : EventTrigger {
 
 	void PlayerLevelChange(int playerLevel) {
 		// Above level 9 no more slots are added.
-		if (playerLevel > 9) {
+		if (playerLevel > PositionData.MaxSeatLevel) {
 			return;
 		}
 		positionList = PositionData.Instance.GetPositionList(playerLevel);
