@@ -55,7 +55,7 @@ public class CardItem : MonoBehaviour,IComparable
 
         valueText.text = cardValue + "%";
 
-        price = (decimal)CardData.Instance.GetPrice(index);
+        price = CardData.Instance.GetPrice(index);
         countText.text = Util.Format(price);
         //卡片等级购买进度改变
         PlayerData.Instance.CardLevelChange += CardLevelChange;
@@ -86,8 +86,8 @@ public class CardItem : MonoBehaviour,IComparable
         //钻石
         else
         {
-            redPoint.SetActive((decimal)PlayerData.Instance.Jewel >= price);
-            return ((decimal)PlayerData.Instance.Jewel >= price);
+            redPoint.SetActive(PlayerData.Instance.Jewel >= price);
+            return (PlayerData.Instance.Jewel >= price);
         }
     }
 
@@ -134,7 +134,7 @@ public class CardItem : MonoBehaviour,IComparable
         }
         else
         {
-            if ((decimal)PlayerData.Instance.Jewel < price)
+            if (PlayerData.Instance.Jewel < price)
             {
                 TipsPanel.Instance.ShowTips(LanguageData.Instance.GetText("Tips20"));
                 return;
