@@ -368,7 +368,7 @@ public class SeatPanel : EventTrigger {
 	/// </summary>
 	void JudgeDropFreeCar() {
 		//离线时间戳
-		int carCount = Mathf.RoundToInt((float)((int)(Util.DateTime2TimeStamp(DateTime.Now) - SingletonBase<PlayerData>.Instance.OfflineTS) / 20));
+		int carCount = Mathf.RoundToInt((int)(Util.DateTime2TimeStamp(DateTime.Now) - SingletonBase<PlayerData>.Instance.OfflineTS) / 20);
 		DropFreeCar(carCount, CarBoxType.Free);
 	}
 
